@@ -1,0 +1,10 @@
+public delegate void Callback();
+
+/// <summary>
+/// Generic overloads take up to three arguments, matched by type parameter count.
+/// </summary>
+public delegate void Callback<T>(T arg1);
+
+public delegate void Callback<T, U>(T arg1, U arg2);
+
+public delegate void Callback<T, U, V>(T arg1, U arg2, V arg3);

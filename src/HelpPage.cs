@@ -1,0 +1,10 @@
+public class HelpPage : Page {
+    public override void Start()
+    {
+        base.Start();
+    }
+
+    void Update()
+    {
+    }
+}

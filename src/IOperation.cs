@@ -1,0 +1,10 @@
+using UnityEngine;
+/// <summary>
+/// Each command must be able to reverse what ExecuteCommand did.
+/// </summary>
+public interface IOperation
+{
+	void ExecuteCommand();
+	void RevocationCommand();
+	
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Both Unity callbacks are empty, so this component adds no behaviour.
+/// </summary>
+public class MoveController : MonoBehaviour
+{
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

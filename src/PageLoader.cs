@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 页面加载
+/// </summary>
+public class PageLoader : MonoBehaviour
+{
+
+}
