@@ -1,5 +1,4 @@
 using UnityEngine;
-using Drakkar_LitJson;
 using UnityEngine.Events;
 
 public class AudioManager : MonoBehaviour {

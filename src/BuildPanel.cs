@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Yoyo.JSON;
-using SimpleFramework;
 
 public class BuildPanel : Page
 {

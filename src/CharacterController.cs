@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
 using System;
-using SimpleFileBrowser;
 
 /// <summary>
 /// Controller for a character that shows its image in a RawImage, loaded from a local path or a

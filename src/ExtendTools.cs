@@ -320,7 +320,7 @@ public static class ExtendTools {
     /// </summary>  
     /// <param name="str"></param>  
     /// <returns></returns>  
-    public static string StringChinaeseTounicode(string str)
+    public static string StringChinaeseTounicode(this string str)
     {
         // Besides the host swap, every space is removed, including spaces inside file names. A
         // null argument throws.
