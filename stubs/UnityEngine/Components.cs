@@ -150,6 +150,20 @@ namespace UnityEngine
         public int vertexCount => vertices.Length;
         public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
         public void RecalculateNormals() { }
+        /// <summary>Joins the meshes' vertices, each moved by its instance's matrix, and their triangles.</summary>
+        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes)
+        {
+            var v = new List<Vector3>(); var t = new List<int>();
+            foreach (var c in combine)
+            {
+                if (c.mesh == null) continue;
+                int offset = v.Count;
+                foreach (var p in c.mesh.vertices) v.Add(c.transform.MultiplyPoint3x4(p));
+                foreach (var i in c.mesh.triangles) t.Add(offset + i);
+            }
+            vertices = v.ToArray(); triangles = t.ToArray();
+            RecalculateBounds();
+        }
         public void RecalculateBounds()
         {
             if (vertices.Length == 0) { bounds = default; return; }
@@ -158,6 +172,8 @@ namespace UnityEngine
             bounds = b;
         }
     }
+
+    public struct CombineInstance { public Mesh mesh; public Matrix4x4 transform; public int subMeshIndex; }
 
     public class AudioClip : Object
     {
@@ -314,6 +330,8 @@ namespace UnityEngine
         public CollisionFlags Move(Vector3 motion) { transform.position += motion; return CollisionFlags.None; }
         public bool SimpleMove(Vector3 speed) { transform.position += speed * Time.deltaTime; return true; }
     }
+    public class Collider2D : Behaviour { public Vector2 offset { get; set; } public bool isTrigger { get; set; } }
+    public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; }
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
     public class Rigidbody : Component
@@ -441,6 +459,21 @@ namespace UnityEngine
         public static bool Button(string text, params GUILayoutOption[] options) => false;
     }
     public class GUILayoutOption { }
+    public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8 }
+    /// <summary>The IMGUI event that OnGUI reads; the host sets it when it plays pointer input.</summary>
+    public class Event
+    {
+        public static Event current { get; set; } = new Event { type = EventType.Layout };
+        public EventType type { get; set; }
+        public Vector2 mousePosition { get; set; }
+        public Vector2 delta { get; set; }
+        public KeyCode keyCode { get; set; }
+        public bool control { get; set; }
+        public bool shift { get; set; }
+        public bool alt { get; set; }
+        public int button { get; set; }
+        public void Use() { }
+    }
     public class GUIStyle { public int fontSize { get; set; } }
 }
 

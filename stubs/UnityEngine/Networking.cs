@@ -331,7 +331,7 @@ namespace UnityEngine.Networking
                     else { isNetworkError = true; error = "Cannot connect to destination host"; }
                     return;
                 }
-                var msg = new HttpRequestMessage(new HttpMethod(method), url);
+                var msg = new HttpRequestMessage(new HttpMethod(method), url.Contains("://") ? url : "http://" + url);
                 if (uploadHandler?.payload != null)
                 {
                     msg.Content = new ByteArrayContent(uploadHandler.payload);

@@ -290,6 +290,7 @@ namespace UnityEngine
     }
 
     public class SerializeField : Attribute { }
+    public class UnityException : Exception { public UnityException() { } public UnityException(string message) : base(message) { } }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }

@@ -73,6 +73,7 @@ namespace UnityEngine
         public Object LoadAsset(string name, Type type) => type == typeof(GameObject) || type == typeof(Object) ? root : typeof(Component).IsAssignableFrom(type) ? root.GetComponent(type) : Asset.Blank(type, name);
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => new AssetBundleRequest { asset = LoadAsset<T>(name) };
         public string[] GetAllAssetNames() => new[] { root.name };
+        public bool Contains(string name) => root != null && root.name == name;
         public void Unload(bool unloadAllLoadedObjects) { }
     }
     public class AssetBundleCreateRequest : AsyncOperation { public AssetBundle assetBundle { get; internal set; } }
