@@ -77,6 +77,10 @@ public class GameManager : MonoBehaviour
         Reset();
         gameView = GetComponent<GameView>();
         ScreenResolution.CheckResolution();
+        // The run starts by its mode: the editor's preview, one stage by its id, or the stage list.
+        GameLoader gameLoader = SceneLogicData.Instance.BIsPreview ? new PreviewLoader(this)
+            : string.IsNullOrEmpty(LoadStageID) ? new TestModeLoader(this) : new LoadPointLoader(this);
+        gameLoader.GameInit();
     }
 
     #region LoadStageOnePageFunction 加载关卡一页功能

@@ -82,7 +82,7 @@ public class HomePage : Page
 
         ExtendTools.GetChildComponent<Button>(objTipPlane.transform, "ButtonOrderClass").onClick.AddListener(OnClickJiaZhang);
 
-        if (ParentOperateData.Instance.CurrentOpeType != ParentOperateType.None)
+        if (ParentOperateData.Instance.CurrentOpeType != ParentOperateType.Normal)
         {
             Display(false);
             PageManagement.DisplayPage(PageIdentify.ParentCenter, true, this);
@@ -222,7 +222,7 @@ public class HomePage : Page
     private void AutoLogin()
     {
         int num = PlayerPrefs.GetInt("LoginType", 0);
-        if (num == (int)LoginType.MoblieNumberLogin)
+        if (num == (int)LoginType.AccountLogin)
         {
             string mobileNumber = PlayerPrefs.GetString("mobileNumber");
             string password = PlayerPrefs.GetString("password");
@@ -231,7 +231,7 @@ public class HomePage : Page
                 LoginPage.Instance.OnAccountLogin(mobileNumber, password);
             }
         }
-        else if (num == (int)LoginType.WeiXinOrQQLogon)
+        else if (num == (int)LoginType.WeiXinOrQQLogin)
         {
             string account = PlayerPrefs.GetString("Account");
             string nickName = PlayerPrefs.GetString("NickName");

@@ -37,7 +37,7 @@ public class LoadFinishState : PreLoadBaseState
                     jsonInfo);
             }
 
-            if (StageLoaderData.LoadMode == LoadMode.Manual)
+            if (StageLoaderData.LoadMode == LoadMode.ClickLoad)
             {
 
             }

@@ -54,11 +54,11 @@ public class PreLoadSystem
             stageLoadData.BPreIndex = 0;
             stageLoadData.TrainingMode = trainingMode;
         }
-        else if (mode == LoadMode.Manual)
+        else if (mode == LoadMode.ClickLoad)
         {
             if (trainingMode == 0)
             {
-                // Manual mode asks for 120 levels in test mode and 100 in daily mode; other modes
+                // Click loading asks for 120 levels in test mode and 100 in daily mode; other modes
                 // keep the previous size.
                 stageLoadData.StageSize = 120;
             }

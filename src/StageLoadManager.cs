@@ -341,6 +341,10 @@ public class StageLoadManager
 }
 public class StageLoader
 {
+    /// <summary>
+    /// The channel's folder under StageAsset.
+    /// </summary>
+    public const string CHANNELQB = "QingBao";
     private static WwwText wt = new WwwText();
 
 

@@ -47,7 +47,7 @@ public class StageObjectWriter
                     // normally queues a download.
                     if (wwwImage.ImageContent == null)
                     {
-                        WwwQueue.AddMission(WwwQueue.WwwQueueType.Image, wwwImage, null, null, eduCallback);
+                        WwwQueue.AddMission(WwwQueue.WwwQueueType.DownLoad, wwwImage, null, null, eduCallback);
                     }
                     else
                     {
@@ -77,7 +77,7 @@ public class StageObjectWriter
                             eduFrameList.Add(wwwImage);
                             if (wwwImage.ImageContent == null)
                             {
-                                WwwQueue.AddMission(WwwQueue.WwwQueueType.Image, wwwImage, null, null, eduframeCallback);
+                                WwwQueue.AddMission(WwwQueue.WwwQueueType.DownLoad, wwwImage, null, null, eduframeCallback);
                             }
                             else
                             {
@@ -111,7 +111,7 @@ public class StageObjectWriter
                     characterList.Add(wwwImage);
                     if (wwwImage.ImageContent == null)
                     {
-                        WwwQueue.AddMission(WwwQueue.WwwQueueType.Image, wwwImage, null, null, characterCallback);
+                        WwwQueue.AddMission(WwwQueue.WwwQueueType.DownLoad, wwwImage, null, null, characterCallback);
                     }
                     else
                     {
@@ -134,7 +134,7 @@ public class StageObjectWriter
                 audioList.Add(wwwText);
                 // Audio is queued with the Image queue type but as a WwwText, so the raw Data
                 // bytes are written unchanged instead of being re-encoded.
-                WwwQueue.AddMission(WwwQueue.WwwQueueType.Image, wwwText, null, null, videoCallback);
+                WwwQueue.AddMission(WwwQueue.WwwQueueType.DownLoad, wwwText, null, null, videoCallback);
             }
            
         }

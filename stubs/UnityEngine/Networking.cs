@@ -110,7 +110,7 @@ namespace UnityEngine
         static Type ElementOf(Type t) => t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
         static bool Serializable(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
             || IsList(t) && !IsList(ElementOf(t)) && Serializable(ElementOf(t))
-            || !t.IsAbstract && !t.IsGenericType && (t.IsDefined(typeof(SerializableAttribute), false) || t.Namespace == "UnityEngine" && t.IsValueType);
+            || !t.IsAbstract && !typeof(IDictionary).IsAssignableFrom(t) && (t.IsDefined(typeof(SerializableAttribute), false) || t.Namespace == "UnityEngine" && t.IsValueType);
 
         static void WriteObject(Utf8JsonWriter w, object obj, int depth)
         {
