@@ -614,12 +614,12 @@ public class EduElementPage : Page
     private void OnLayerDownClick()
     {
         // Moves the element one step in the layer order: -1 for down, +1 for up.
-        ThemeData.ChangeLayerEduToResourcesList(CurrentSelectObject, Val: -1);
+        ThemeData.ChangeLayerEduToResourcesList(CurrentSelectObject, changeLayer: -1);
     }
 
     private void OnLayerUpClick()
     {
-        ThemeData.ChangeLayerEduToResourcesList(CurrentSelectObject, Val: 1);
+        ThemeData.ChangeLayerEduToResourcesList(CurrentSelectObject, changeLayer: 1);
     }
 
     private void OnFrameEndEditorClick()
