@@ -500,6 +500,7 @@ namespace UnityEngine.Video
         public VideoRenderMode renderMode { get; set; }
         public VideoAudioOutputMode audioOutputMode { get; set; }
         public RenderTexture targetTexture { get; set; }
+        public Renderer targetMaterialRenderer { get; set; }
         public Texture texture => targetTexture;
         public bool isLooping { get; set; }
         public bool playOnAwake { get; set; }

@@ -196,6 +196,13 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; }
     }
 
+    /// <summary>This machine, as the legacy networking API names it.</summary>
+    public static class Network
+    {
+        public static NetworkPlayer player => new NetworkPlayer { ipAddress = "127.0.0.1" };
+    }
+    public struct NetworkPlayer { public string ipAddress; }
+
     public enum CursorMode { Auto, ForceSoftware }
     public enum CursorLockMode { None, Locked, Confined }
     public static class Cursor
@@ -244,6 +251,7 @@ namespace UnityEngine.SceneManagement
         }
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(int index) => LoadSceneAsync(table[index].name);
+        public static AsyncOperation LoadSceneAsync(int index, LoadSceneMode mode) => LoadSceneAsync(table[index].name, mode);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             bool loaded = false;
