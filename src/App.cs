@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The app's own object, kept across scene loads: the coroutine host for work that must outlive a
-/// page, and for classes that are not MonoBehaviours.
+/// The app's own object, kept across scene loads: it reads the settings when it starts, and hosts
+/// the coroutines of work that must outlive a page and of classes that are not MonoBehaviours.
 /// </summary>
 public class App : MonoBehaviour
 {
@@ -29,5 +29,7 @@ public class App : MonoBehaviour
         }
         instance = this;
         DontDestroyOnLoad(gameObject);
+        // The settings first, so that every request goes where they say.
+        new VersionManager().LoadInnerVersion();
     }
 }

@@ -88,7 +88,7 @@ public class LaunchControll : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        initCheckVersion();
     }
 
     IEnumerator LoadSceneAnysc()

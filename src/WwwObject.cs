@@ -84,7 +84,7 @@ public class WwwObject
 
     internal string RequestUrl
     {
-        get { return localData && !sourceUrl.Contains("://") ? "file://" + sourceUrl : sourceUrl; }
+        get { string url = sourceUrl ?? string.Empty; return localData && !url.Contains("://") ? "file://" + url : url; }
     }
 
     public virtual void Dispose()

@@ -6,8 +6,8 @@ using UnityEngine.Networking;
 /// <summary>
 /// Requests to the game server whose answer is text. needToken sends the login token with it (the
 /// form field "token" on a POST, the query parameter "token" on a GET): only the calls made before
-/// a login leave it out. showError shows a failed request's error to the user; the callers that
-/// tell the user themselves leave it out.
+/// a login leave it out. showError shows a failed request's error to the user, for the callers that
+/// do not tell the user themselves.
 /// </summary>
 public static class WwwUpload
 {
@@ -19,7 +19,7 @@ public static class WwwUpload
         set { token = value ?? string.Empty; }
     }
 
-    public static void Post(WwwText wt, WWWForm form, UnityAction<float> progress, UnityAction<WwwObject> onEnd, bool needToken = true, bool showError = true)
+    public static void Post(WwwText wt, WWWForm form, UnityAction<float> progress, UnityAction<WwwObject> onEnd, bool needToken = true, bool showError = false)
     {
         form = form ?? new WWWForm();
         if (needToken)
@@ -29,7 +29,7 @@ public static class WwwUpload
         Send(wt, UnityWebRequest.Post(wt.RequestUrl, form), progress, onEnd, showError);
     }
 
-    public static void Get(WwwText wt, UnityAction<float> progress, UnityAction<WwwObject> onEnd, bool needToken = true, bool showError = true)
+    public static void Get(WwwText wt, UnityAction<float> progress, UnityAction<WwwObject> onEnd, bool needToken = true, bool showError = false)
     {
         string url = wt.RequestUrl;
         if (needToken)

@@ -380,14 +380,17 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
         public float spatialBlend { get; set; }
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
+        bool playing;
+        float startedAt;
+        /// <summary>A clip plays for its length (a blank clip's is 0), or on and on when looping.</summary>
+        public bool isPlaying { get => playing && (loop || Time.time - startedAt < (clip?.length ?? 0)); private set => playing = value; }
+        public void Play() { isPlaying = clip != null; startedAt = Time.time; }
         public void Play(ulong delay) => Play();
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
+        public void UnPause() { isPlaying = clip != null; startedAt = Time.time; }
     }
     public class AudioListener : Behaviour { public static float volume { get; set; } = 1; }
 

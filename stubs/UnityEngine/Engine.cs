@@ -23,6 +23,22 @@ namespace UnityEngine
         /// <summary>Web requests still on their way; the host waits on these to let the screen settle.</summary>
         public static int PendingRequests => pendingRequests;
 
+        /// <summary>The objects at the top of the hierarchy, the active scene's and the DontDestroyOnLoad ones.</summary>
+        public static GameObject[] RootObjects => roots.Where(g => !g.destroyed && g.transform.parent == null).ToArray();
+
+        /// <summary>The object at PATH from its scene root ("Root/Child/..."), active ones first.</summary>
+        public static GameObject FindPath(string path)
+        {
+            var parts = path.Trim('/').Split(new[] { '/' }, 2);
+            foreach (var root in RootObjects.OrderBy(r => r.activeSelf ? 0 : 1))
+            {
+                if (root.name != parts[0]) continue;
+                var t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+                if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
         internal class InvokeEntry { public MonoBehaviour target; public string method; public float at; public float repeat; }
 
         internal static IEnumerable<GameObject> AllObjects()

@@ -1,5 +1,6 @@
 // Stand-in for Unity's web requests (WWW, WWWForm, UnityEngine.Networking.UnityWebRequest) over real HTTP
 // with System.Net.Http, and for JsonUtility (Unity's field rules, parsing handed to System.Text.Json).
+// The stand-in's network is this machine: a request to any other host fails as an unreachable host does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -331,7 +332,9 @@ namespace UnityEngine.Networking
                     else { isNetworkError = true; error = "Cannot connect to destination host"; }
                     return;
                 }
-                var msg = new HttpRequestMessage(new HttpMethod(method), url.Contains("://") ? url : "http://" + url);
+                var uri = new Uri(url.Contains("://") ? url : "http://" + url);
+                if (!uri.IsLoopback) throw new HttpRequestException("this machine only");
+                var msg = new HttpRequestMessage(new HttpMethod(method), uri);
                 if (uploadHandler?.payload != null)
                 {
                     msg.Content = new ByteArrayContent(uploadHandler.payload);

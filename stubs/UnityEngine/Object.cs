@@ -62,7 +62,9 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.sceneRef = Scene.DontDestroy;
+            if (go == null) return;
+            if (go.transform.parent == null) go.sceneRef = Scene.DontDestroy;
+            else Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects");
         }
 
         internal virtual void OnDestroyNow() { destroyed = true; }

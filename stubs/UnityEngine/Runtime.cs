@@ -44,7 +44,7 @@ namespace UnityEngine
         {
             var dir = Path.Combine(Views.Root, path);
             if (!Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir).Select(f => Path.Combine(path, Path.GetFileNameWithoutExtension(f)))
+            return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).Select(f => Path.Combine(path, Path.GetFileNameWithoutExtension(f)))
                 .Distinct().Select(p => Load(p, typeof(T)) as T).Where(x => x != null).ToArray();
         }
         public static Object[] LoadAll(string path, Type type) => LoadAll<Object>(path).Where(type.IsInstanceOfType).ToArray();

@@ -337,7 +337,8 @@ namespace UnityEngine.UI
         [SerializeField] int m_Value;
         [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
         public RectTransform template { get; set; }
-        public Text captionText { get; set; }
+        [SerializeField, Wired] Text m_CaptionText;
+        public Text captionText { get => m_CaptionText; set => m_CaptionText = value; }
         public Image captionImage { get; set; }
         public Text itemText { get; set; }
         public Image itemImage { get; set; }
