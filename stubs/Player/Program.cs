@@ -15,29 +15,14 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-static class Player
+public static class Player
 {
-    /// <summary>The scene table in build order: each scene the code loads and its root objects, a view
-    /// under Resources/ or "type:Name" for a bare object holding that component.</summary>
-    static readonly (string name, string[] roots)[] Scenes =
-    {
-        ("Launch", new[] { "type:App", "Scenes/Launch/Canvas" }),
-        ("Jump", new[] { "Scenes/Jump/Canvas" }),
-        ("Home2", new[] { "Scenes/Home2/Canvas", "Scenes/Home2/SDKManager", "Scenes/Home2/PaySDK", "type:AudioManager", "type:SceneMain" }),
-        ("UpdateResourceScene", new string[0]),
-        ("LevelScene", new string[0]),
-        ("TDEditor_Marry", new string[0]),
-        ("tdview", new string[0]),
-        ("Home", new string[0]),
-        ("Logon", new string[0]),
-    };
-
     static readonly BlockingCollection<string> input = new BlockingCollection<string>();
 
     static int Main()
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
-        SceneManager.table.AddRange(Scenes);
+        SceneTable.Install();
         SceneManager.LoadScene(0);
         new Thread(() =>
         {
@@ -65,7 +50,7 @@ static class Player
     }
 
     /// <summary>Runs frames until the screen settles: web requests answered, a second at most.</summary>
-    static void Settle(float max)
+    public static void Settle(float max)
     {
         var start = DateTime.UtcNow;
         var quietSince = DateTime.UtcNow;
@@ -78,7 +63,7 @@ static class Player
         }
     }
 
-    static void Run(string line)
+    public static void Run(string line)
     {
         var words = line.Split(' ', 2);
         string rest = words.Length > 1 ? words[1].Trim() : "";

@@ -1,0 +1,27 @@
+// Part of the stand-in for the Unity player: the scene table, in build order. Each scene the code loads
+// holds its root objects: a view under Resources/ (what the scene file would hold), or "type:Name" for a
+// bare object holding that component.
+using UnityEngine.SceneManagement;
+
+public static class SceneTable
+{
+    public static readonly (string name, string[] roots)[] Scenes =
+    {
+        ("Launch", new[] { "type:App", "Scenes/Launch/Canvas" }),
+        ("Jump", new[] { "Scenes/Jump/Canvas" }),
+        ("Home2", new[] { "Scenes/Home2/Canvas", "Scenes/Home2/SDKManager", "Scenes/Home2/PaySDK", "type:AudioManager", "type:SceneMain" }),
+        ("UpdateResourceScene", new string[0]),
+        ("LevelScene", new string[0]),
+        ("TDEditor_Marry", new string[0]),
+        ("tdview", new string[0]),
+        ("Home", new string[0]),
+        ("Logon", new string[0]),
+    };
+
+
+    /// <summary>Hands the table to the engine, once.</summary>
+    public static void Install()
+    {
+        if (SceneManager.table.Count == 0) SceneManager.table.AddRange(Scenes);
+    }
+}
