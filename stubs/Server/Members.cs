@@ -55,8 +55,7 @@ public static class Members
         });
         r["/member/changePassword"] = q => With(q, m => ChangePassword(m, q));
         r["/member/verifySendCode"] = q =>
-            Store.VerifyCodes.TryGetValue(q["mobileNumber"], out var v) && v.Code == q["verifyCode"] && v.Until > DateTime.Now
-                ? Api.Ok("true") : Api.Err(Codes.BadVerifyCode, "验证码错误");
+            Store.UseVerifyCode(q["mobileNumber"], q["verifyCode"], checkOnly: true) ? Api.Ok("true") : Api.Err(Codes.BadVerifyCode, "验证码错误或已过期");
         r["/member/modify"] = q => With(q, m =>
         {
             if (q.Has("nickName")) m.NickName = q["nickName"];
@@ -136,13 +135,7 @@ public static class Members
         if (q.Has("confirmPassword") && q["password"] != q["confirmPassword"]) return Api.Err(Codes.PasswordsDiffer, "两次密码不一致");
         if (Store.MemberByPhone(phone) != null) return Api.Err(Codes.AccountExists, "该手机号已注册");
         if (!Store.UseVerifyCode(phone, q["verifyCode"])) return Api.Err(Codes.BadVerifyCode, "验证码错误或已过期");
-        var m = new Member
-        {
-            Id = Store.NewId(), Account = phone, MobileNumber = phone, Password = q["password"], NickName = "", Sex = "",
-            RegisterTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), AccountState = "1", Pin = "", GameTime = "60", UnlockTime = "5",
-        };
-        Store.Members.Add(m);
-        return Api.Ok(m.Id, "注册成功");
+        return Api.Ok(NewMember(phone, phone, q["password"], "", "").Id, "注册成功");
     }
 
     static Reply ResetPassword(string phone, string code, string password, string confirm)
@@ -169,17 +162,20 @@ public static class Members
     {
         string account = q["account"];
         if (account == "") return Api.Err(Codes.BadField, "账号不能为空");
-        var m = Store.Members.FirstOrDefault(x => x.Account == account);
-        if (m == null)
-        {
-            m = new Member
-            {
-                Id = Store.NewId(), Account = account, MobileNumber = "", Password = "", NickName = q["nickName"], Sex = q["sex"] is "0" or "1" ? q["sex"] : "",
-                RegisterTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), AccountState = "1", Pin = "", GameTime = "60", UnlockTime = "5",
-            };
-            Store.Members.Add(m);
-        }
+        var m = Store.Members.FirstOrDefault(x => x.Account == account) ?? NewMember(account, "", "", q["nickName"], q["sex"] is "0" or "1" ? q["sex"] : "");
         return Api.Ok(IssueToken(m), "登录成功");
+    }
+
+    // A new member with the default play and rest limits (60 and 5 minutes) and no parent PIN.
+    static Member NewMember(string account, string phone, string password, string nickName, string sex)
+    {
+        var m = new Member
+        {
+            Id = Store.NewId(), Account = account, MobileNumber = phone, Password = password, NickName = nickName, Sex = sex,
+            RegisterTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), AccountState = "1", Pin = "", GameTime = "60", UnlockTime = "5",
+        };
+        Store.Members.Add(m);
+        return m;
     }
 
     static string IssueToken(Member m)
@@ -222,9 +218,8 @@ public static class Members
         m.Child.Sex = q["sex"];
         if (q.Files.TryGetValue("headPortrait", out var file) && file.Data.Length > 0)
         {
-            string path = $"/files/uploads/head_{m.Child.Id}_{DateTime.Now.Ticks}{Path.GetExtension(file.Name).ToLowerInvariant() switch { "" => ".png", var e => e }}";
-            Store.Uploads[path] = file with { Type = Program.MimeOf(path) };
-            m.Child.HeadPortrait = path;
+            string ext = Path.GetExtension(file.Name).ToLowerInvariant();
+            m.Child.HeadPortrait = Store.Keep($"/files/uploads/head_{m.Child.Id}_{DateTime.Now.Ticks}{(ext == "" ? ".png" : ext)}", file);
         }
         return Api.Ok(new { }, "保存成功");
     });

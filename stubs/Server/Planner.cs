@@ -25,12 +25,7 @@ public static class Planner
         {
             var mine = Store.Themes.Where(t => q["mine"] == "1" ? Store.Str(t, "owner") == m.Id : Store.Str(t, "owner") == "")
                 .Where(t => q["name"] == "" || Store.Str(t, "name").Contains(q["name"])).ToList();
-            var (items, pageNo, pageSize, pageCount) = Api.Page(mine, q.Int("pageNo", 1), q.Int("pageSize", 10));
-            return Api.Ok(new
-            {
-                pageNo, pageSize, startRow = (pageNo - 1) * pageSize + 1, endRow = (pageNo - 1) * pageSize + items.Count, rowCount = mine.Count, pageCount,
-                data = items.Select((t, i) => Theme(t, i)).ToList(),
-            });
+            return Api.Ok(IntPage(mine, q.Int("pageNo", 1), q.Int("pageSize", 10), Theme));
         });
         r["/marry/theme/delete"] = q => Members.With(q, m =>
         {
@@ -43,9 +38,7 @@ public static class Planner
         r["/marry/resource/material/uploadThumbnail"] = q =>
         {
             if (!q.Files.TryGetValue("thumbnailFile", out var file) || file.Data.Length == 0) return Api.Err(Codes.BadField, "缺少缩略图thumbnailFile");
-            string path = $"/files/uploads/thumb_{Store.NewId()}.png";
-            Store.Uploads[path] = file with { Type = "image/png" };
-            return Api.Ok(new { name = file.Name, configUrl = Store.Abs(path), volume = (float)file.Data.Length }, "上传成功");
+            return Api.Uploaded(file, Store.Keep($"/files/uploads/thumb_{Store.NewId()}.png", file));
         };
 
         r["/marry/hotel/getBySelf"] = q => Members.With(q, m =>
@@ -86,12 +79,7 @@ public static class Planner
             string key = q["SearchText"];
             var all = Store.HotelOrders.Where(o => Store.Str(o, "owner") == m.Id
                 && (key == "" || Store.Str(o, "orderNumber").Contains(key) || Store.Str(o, "salesStaff").Contains(key))).ToList();
-            var (items, pageNo, pageSize, pageCount) = Api.Page(all, q.Int("pageNo", 1), q.Int("pageSize", 6));
-            return Api.Ok(new
-            {
-                pageNo, pageSize, startRow = (pageNo - 1) * pageSize + 1, endRow = (pageNo - 1) * pageSize + items.Count, rowCount = all.Count, pageCount,
-                data = items.Select(Order).ToList(),
-            });
+            return Api.Ok(IntPage(all, q.Int("pageNo", 1), q.Int("pageSize", 6), (o, i) => Order(o)));
         });
         // WebPath.GetDeleteOrderInfoPath is the server root itself.
         r["/"] = q => q.Method == "GET" && !q.Has("OrderNum")
@@ -184,7 +172,18 @@ public static class Planner
         return r;
     }
 
-    // The planner's pages carry their numbers as strings.
+    // The editor's theme pages and the planner's order pages (PageAnalysis): numbers as numbers.
+    static object IntPage(List<JsonObject> all, int pageNo, int pageSize, Func<JsonObject, int, JsonObject> item)
+    {
+        var (items, no, size, count) = Api.Page(all, pageNo, pageSize);
+        return new
+        {
+            pageNo = no, pageSize = size, startRow = (no - 1) * size + 1, endRow = (no - 1) * size + items.Count, rowCount = all.Count, pageCount = count,
+            data = items.Select(item).ToList(),
+        };
+    }
+
+    // The planner's client pages and resource pages carry their numbers as strings.
     static object StringPage(List<JsonObject> all, int pageNo, int pageSize, Func<JsonObject, JsonObject> item)
     {
         var (items, no, size, count) = Api.Page(all, pageNo, pageSize);

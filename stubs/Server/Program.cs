@@ -25,7 +25,12 @@ public static class Program
 
         var listener = new HttpListener();
         listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-        listener.Start();
+        try { listener.Start(); }
+        catch (HttpListenerException e)
+        {
+            Console.Error.WriteLine($"[server] cannot listen on 127.0.0.1:{port}: {e.Message}");
+            Environment.Exit(1);
+        }
         Console.WriteLine($"[server] listening on http://127.0.0.1:{port}/ (report service at /admin, files at /files/)");
         while (true)
         {
@@ -227,6 +232,9 @@ public static class Api
     public static Reply Err(string code, string message) => Json(new { code, message, data = (object)null });
 
     public static Reply TokenExpired() => Err(Codes.TokenExpired, "token失效,请重新登录");
+
+    // An uploaded file's reply (BackFileInfo): its name, its address here and its size.
+    public static Reply Uploaded(Upload file, string path) => Ok(new { name = file.Name, configUrl = Store.Abs(path), volume = (float)file.Data.Length }, "上传成功");
 
     public static Reply ReportOk(object info, string msg = "success") => Json(new { code = "0", msg, info });
 

@@ -25,7 +25,7 @@ public static class Reports
         r["/admin/eva/query-by-user"] = q => With(q, () => QueryByUser(q));
         r["/admin/eva/evaluate_share_callback"] = q => With(q, () =>
         {
-            var rep = Store.Reports.FirstOrDefault(x => x.Code == q["code"]);
+            var rep = Find(q["code"]);
             if (rep == null) return Api.ReportErr("1", "报告不存在");
             rep.ShareStatus = q.Int("shareStatus", 0);
             Console.WriteLine($"[report] {rep.Code} shareStatus = {rep.ShareStatus}");
@@ -33,7 +33,7 @@ public static class Reports
         });
         r["/admin/eva/generate_evaluate_order"] = q => With(q, () =>
         {
-            var rep = Store.Reports.FirstOrDefault(x => x.Code == q["code"]);
+            var rep = Find(q["code"]);
             if (rep == null) return Api.ReportErr("1", "报告不存在");
             var order = new ReportOrder { OrderId = "EO" + DateTime.Now.ToString("yyyyMMddHHmmss") + Store.NewId(), Code = rep.Code, Price = Store.Str(Store.App, "reportPrice") };
             Store.ReportOrders.Add(order);
@@ -44,13 +44,15 @@ public static class Reports
             var order = Store.ReportOrders.FirstOrDefault(o => o.OrderId == q["orderid"]);
             if (order == null) return Api.ReportErr("1", "订单不存在");
             order.PaymentStatus = q.Int("paymentStatus", 0);
-            var rep = Store.Reports.First(x => x.Code == order.Code);
+            var rep = Find(order.Code);
             if (order.PaymentStatus == 1) rep.PaymentStatus = 1;
             Console.WriteLine($"[report] order {order.OrderId} for {rep.Code}: paymentStatus = {order.PaymentStatus} (as the client sent it)");
             return Api.ReportOk(new string[0]);
         });
         r["/admin/eva/send_evaluate"] = Send;
     }
+
+    static Report Find(string code) => Store.Reports.FirstOrDefault(x => x.Code == code);
 
     static Reply With(Req q, Func<Reply> f) =>
         Store.ReportTokens.ContainsKey(q.Raw.Headers["Token"] ?? "") ? f() : Api.ReportErr(Codes.TokenExpired, "token失效", 401);
@@ -89,7 +91,7 @@ public static class Reports
     // get_preview_info?code=: the report's scores by field, with its share and payment state.
     static Reply Preview(Req q)
     {
-        var rep = Store.Reports.FirstOrDefault(x => x.Code == q["code"]);
+        var rep = Find(q["code"]);
         if (rep == null) return Api.ReportErr("1", "报告不存在");
         var info = new JsonObject
         {
@@ -149,7 +151,7 @@ public static class Reports
     // send_evaluate?address=&code=&nickName=: "sends" the report by printing the mail.
     static Reply Send(Req q)
     {
-        var rep = Store.Reports.FirstOrDefault(x => x.Code == q["code"]);
+        var rep = Find(q["code"]);
         if (rep == null) return Api.ReportErr("1", "报告不存在");
         if (!q["address"].Contains('@')) return Api.ReportErr("1", "邮箱地址不正确");
         Console.WriteLine($"[mail] to: {q["address"]}");

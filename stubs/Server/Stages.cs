@@ -131,9 +131,7 @@ public static class Stages
         if (!q.Files.TryGetValue("resource", out var file)) return Api.Err(Codes.BadField, "缺少关卡文件resource");
         try { if (JsonNode.Parse(file.Data) is not JsonObject) throw new JsonException(); }
         catch (JsonException) { return Api.Err(Codes.BadField, "关卡文件不是JSON对象"); }
-        string path = $"/files/uploads/stage_{Store.NewId()}.json";
-        Store.Uploads[path] = file with { Type = "application/json; charset=utf-8" };
-        return Api.Ok(new { name = file.Name, configUrl = Store.Abs(path), volume = (float)file.Data.Length }, "上传成功");
+        return Api.Uploaded(file, Store.Keep($"/files/uploads/stage_{Store.NewId()}.json", file));
     }
 
     static Reply Score(Req q, bool lines) => Members.With(q, m =>

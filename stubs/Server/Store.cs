@@ -137,12 +137,19 @@ public static class Store
         Console.WriteLine($"[sms] verify code for {phone}: {code} ({purpose})");
     }
 
-    // True when the code is the one issued for this phone (and still valid); it is then used up.
-    public static bool UseVerifyCode(string phone, string code)
+    // True when the code is the one issued for this phone (and still valid); it is then used up, unless only checked.
+    public static bool UseVerifyCode(string phone, string code, bool checkOnly = false)
     {
         if (string.IsNullOrEmpty(phone) || !VerifyCodes.TryGetValue(phone, out var v) || v.Code != code || v.Until < DateTime.Now) return false;
-        VerifyCodes.Remove(phone);
+        if (!checkOnly) VerifyCodes.Remove(phone);
         return true;
+    }
+
+    // An uploaded file kept in memory and served at path (under /files/uploads/).
+    public static string Keep(string path, Upload file)
+    {
+        Uploads[path] = file with { Type = Program.MimeOf(path) };
+        return path;
     }
 
     // VIP days left from the member's paid orders: each one adds its days after the end of the previous one.
