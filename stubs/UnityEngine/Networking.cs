@@ -109,9 +109,9 @@ namespace UnityEngine
 
         static bool IsList(Type t) => t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
         static Type ElementOf(Type t) => t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-        static bool Serializable(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+        static bool Serializable(Type t) => t != typeof(object) && (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
             || IsList(t) && !IsList(ElementOf(t)) && Serializable(ElementOf(t))
-            || !t.IsAbstract && !typeof(IDictionary).IsAssignableFrom(t) && (t.IsDefined(typeof(SerializableAttribute), false) || t.Namespace == "UnityEngine" && t.IsValueType);
+            || !t.IsAbstract && !typeof(IDictionary).IsAssignableFrom(t) && (t.IsDefined(typeof(SerializableAttribute), false) || t.Namespace == "UnityEngine" && t.IsValueType));
 
         static void WriteObject(Utf8JsonWriter w, object obj, int depth)
         {

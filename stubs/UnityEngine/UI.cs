@@ -255,7 +255,13 @@ namespace UnityEngine.UI
         public float verticalNormalizedPosition { get => m_NormalizedPosition.y; set => normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
         public void StopMovement() => velocity = Vector2.zero;
         public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
+        /// <summary>A drag moves the content along the axes the view scrolls on.</summary>
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (m_Content == null) return;
+            var d = eventData.delta;
+            m_Content.anchoredPosition += new Vector2(m_Horizontal ? d.x : 0, m_Vertical ? d.y : 0);
+        }
         public virtual void OnEndDrag(PointerEventData eventData) { }
         public virtual void OnScroll(PointerEventData data) { }
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { }
