@@ -30,11 +30,26 @@ namespace Game.Tests
         public void LaunchReadsTheSettingsAndFillsTheBarToTheStartPanel()
         {
             var launch = Launch().transform.Find("LaunchControll");
-            Assert.Equal("http://127.0.0.1:8082", WebPath.DefaultPath);
+            Assert.Equal("http://127.0.0.1:8082", EngineSetup.SettingsPath);
             Assert.False(launch.Find("QiDongPanel").gameObject.activeSelf);
             Engine.Run(2f);
             Assert.Equal("80%", launch.Find("textProgress").GetComponent<Text>().text);
             Assert.True(launch.Find("QiDongPanel").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void StartPanelShowsTheBootImagesInOrderAndSkipsToTheHall()
+        {
+            var panel = Launch().transform.Find("LaunchControll/QiDongPanel");
+            Engine.Run(2.5f);
+            var images = panel.Find("imagePos");
+            Assert.Equal(3, images.childCount);
+            Assert.NotNull(images.GetChild(1).GetComponent<RawImage>().texture);
+            Assert.NotNull(images.GetChild(2).GetComponent<RawImage>().texture);
+            Assert.True(panel.Find("Toggles").GetChild(1).GetComponent<Toggle>().isOn);
+            Player.Run("click Canvas/LaunchControll/QiDongPanel/Button_Jump");
+            Engine.Run(0.2f);
+            Assert.Equal("Jump", SceneManager.GetActiveScene().name);
         }
 
         [Fact]
