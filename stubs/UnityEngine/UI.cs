@@ -382,8 +382,24 @@ namespace UnityEngine.UI
         public float flexibleWidth { get; set; } = -1;
         public float flexibleHeight { get; set; } = -1;
     }
+    /// <summary>Places its active children one after another (a grid: row by row) at the end of each frame.</summary>
     public abstract class LayoutGroup : UIBehaviour
     {
+        protected virtual Vector2 Place(int index, Vector2 size, Vector2 start) => start;
+        void LateUpdate()
+        {
+            var start = new Vector2(m_Padding.left, -m_Padding.top);
+            int i = 0;
+            foreach (Transform child in transform)
+            {
+                if (!child.gameObject.activeSelf || child.GetComponent<LayoutElement>()?.ignoreLayout == true) continue;
+                var rt = (RectTransform)child;
+                rt.anchoredPosition = Place(i++, rt.sizeDelta, start);
+                if (this is HorizontalOrVerticalLayoutGroup) start = rt.anchoredPosition + (this is VerticalLayoutGroup
+                    ? new Vector2(0, -rt.sizeDelta.y - ((HorizontalOrVerticalLayoutGroup)this).spacing)
+                    : new Vector2(rt.sizeDelta.x + ((HorizontalOrVerticalLayoutGroup)this).spacing, 0));
+            }
+        }
         [SerializeField] RectOffset m_Padding = new RectOffset();
         public RectOffset padding { get => m_Padding; set => m_Padding = value; }
         public TextAnchor childAlignment { get; set; }
@@ -406,6 +422,13 @@ namespace UnityEngine.UI
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class GridLayoutGroup : LayoutGroup
     {
+        protected override Vector2 Place(int index, Vector2 size, Vector2 start)
+        {
+            int columns = constraint == Constraint.FixedColumnCount ? Math.Max(1, constraintCount) : constraint == Constraint.FixedRowCount ? int.MaxValue : 1;
+            int rows = constraint == Constraint.FixedRowCount ? Math.Max(1, constraintCount) : 0;
+            int col = rows > 0 ? index / rows : index % columns, row = rows > 0 ? index % rows : index / columns;
+            return start + new Vector2(col * (cellSize.x + spacing.x), -row * (cellSize.y + spacing.y));
+        }
         public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
         public enum Axis { Horizontal, Vertical }
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
