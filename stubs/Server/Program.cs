@@ -63,6 +63,9 @@ public static class Program
             Console.WriteLine($"[server] {ctx.Request.Url}: {e}");
             reply = Api.Json(new { code = "500", message = "服务器错误: " + e.Message, data = (object)null }, 500);
         }
+        var code = System.Text.RegularExpressions.Regex.Match(Encoding.UTF8.GetString(reply.Body, 0, Math.Min(reply.Body.Length, 200)), "\"code\":\"?([0-9]+)");
+        if (!ctx.Request.Url.AbsolutePath.StartsWith("/files/"))
+            Console.WriteLine($"[server] {ctx.Request.HttpMethod} {ctx.Request.Url.AbsolutePath} -> {reply.Status}" + (code.Success ? " code " + code.Groups[1].Value : ""));
         try
         {
             ctx.Response.StatusCode = reply.Status;

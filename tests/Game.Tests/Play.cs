@@ -1,0 +1,62 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Game.Tests
+{
+    /// <summary>Runs the game as a user of the player does: scenes from the player's table, the
+    /// player's typed commands, and what the screen then shows.</summary>
+    public static class Play
+    {
+        public const string Login = "Canvas/PageGroup/LoginPage(Clone)/";
+        public const string Hall = "Canvas/PageGroup/HallPage(Clone)/";
+        public const string Parent = "Canvas/PageGroup/ParentCenterPage(Clone)/";
+
+        /// <summary>The hall with nobody logged in and nothing saved.</summary>
+        public static void FreshHall()
+        {
+            EngineSetup.Init();
+            SceneTable.Install();
+            PlayerPrefs.DeleteAll();
+            UserModel.Instance.LoginUserInfo = new UserInfo();
+            UserModel.Instance.UserChildInfo = new UserChildInfo();
+            WwwUpload.Token = string.Empty;
+            HallLogicData.Instance.IsLogOff = false;
+            SceneManager.Load("Home2");
+            Player.Settle(1f);
+        }
+
+        public static void Do(params string[] commands)
+        {
+            foreach (var c in commands)
+            {
+                Player.Run(c);
+                Player.Settle(1f);
+            }
+        }
+
+        /// <summary>Logs in from the hall with the phone and password given.</summary>
+        public static void LogIn(string phone, string password)
+        {
+            Do("click " + Hall + "Button_DefaultPlane",
+               "set " + Login + "PanelLoginContent/InputPhone " + phone,
+               "set " + Login + "PanelLoginContent/InputPassword " + password,
+               "click " + Login + "PanelLoginContent/ButtonLogin");
+            Player.Settle(1f);
+        }
+
+        public static GameObject Get(string path) => Engine.FindPath(path);
+
+        public static bool Shown(string path) => Get(path) is GameObject go && go.activeInHierarchy;
+
+        public static string Text(string path) => Get(path).GetComponent<Text>().text;
+
+        /// <summary>The toasts and message boxes showing now.</summary>
+        public static string[] Messages() => Engine.RootObjects
+            .Where(g => g.name == "SimpleMessage" || g.name == "MessageBox")
+            .Select(g => g.transform.Find("Content").GetComponent<Text>().text).ToArray();
+
+        public static string VerifyCode(string phone) => Server.Store.VerifyCodes[phone].Code;
+    }
+}
