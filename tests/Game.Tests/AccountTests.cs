@@ -1,4 +1,7 @@
+using System.Collections;
+using cn.sharesdk.unity3d;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using static Game.Tests.Play;
 
@@ -53,6 +56,101 @@ namespace Game.Tests
             Do("set " + panel + "Inputyanzhengma " + VerifyCode("13800000000"), "click " + panel + "ButtonSure");
             Assert.Equal("777777", Server.Store.MemberByPhone("13800000000").Password);
             Assert.False(Shown(panel));
+        }
+
+        [Fact]
+        public void WeChatLoginThatTheUserCancelsLeavesTheLoginPageAndOneThatSucceedsLogsIn()
+        {
+            FreshHall();
+            Do("click " + Hall + "Button_DefaultPlane", "click " + Login + "PanelLoginContent/Buttonweixin");
+            Assert.True(Shown(Login));
+            Assert.Empty(WwwUpload.Token);
+            try
+            {
+                ShareSDK.Answer = ResponseState.Success;
+                ShareSDK.UserInfo = new Hashtable { { "openid", "wx-openid-1" }, { "nickname", "微信家长" }, { "sex", 1 }, { "headimgurl", "" } };
+                Do("click " + Login + "PanelLoginContent/Buttonweixin");
+                Player.Settle(1f);
+            }
+            finally { ShareSDK.Answer = ResponseState.Cancel; }
+            Assert.NotEmpty(WwwUpload.Token);
+            Assert.Equal(2, PlayerPrefs.GetInt("LoginType"));
+            Assert.NotNull(Server.Store.Members.Find(m => m.Account == "wx-openid-1"));
+        }
+
+        [Fact]
+        public void NextStartLogsInAgainFromTheSavedPreferences()
+        {
+            FreshHall();
+            LogIn("13700000000", "123456");
+            UserModel.Instance.LoginUserInfo = new UserInfo();
+            WwwUpload.Token = string.Empty;
+            SceneManager.Load("Home2");
+            Player.Settle(1f);
+            Player.Settle(1f);
+            Assert.NotEmpty(WwwUpload.Token);
+            Assert.Equal("小刚", UserModel.Instance.UserChildInfo.NickName);
+        }
+
+        [Fact]
+        public void FirstLoginSavesTheChildsNameSexAndBirthdayFromTheWheels()
+        {
+            FreshHall();
+            string reg = Login + "PanelRegisterContent/RegisterBack1/", child = Login + "ChildMessagePage/", wheel = child + "go_BornTime/yearView/Content/";
+            Do("click " + Hall + "Button_DefaultPlane", "click " + Login + "AccountRegister",
+               "set " + reg + "InputPhone 13855550003", "click " + reg + "HuoquoMa");
+            Do("set " + reg + "Inputyanzhengma " + VerifyCode("13855550003"),
+               "set " + reg + "Inputpassword 654321", "set " + reg + "Inpusurepassword 654321", "click " + reg + "ButtonNext");
+            Do("click " + child + "button_Sure");
+            Assert.Contains("姓名不能为空", Messages());
+            Do("set " + child + "inputField_Name 小美", "click " + child + "toggle_Girl", "click " + child + "button_ClickTime",
+               "drag " + wheel + "Item_5 " + wheel + "Item_2", "click " + child + "go_BornTime/button_Sure");
+            string year = "2017";
+            Assert.Equal(year + "-6-15", Text(child + "text_BornTime"));
+            Do("click " + child + "button_Sure");
+            Player.Settle(1f);
+            var saved = Server.Store.MemberByPhone("13855550003").Child;
+            Assert.Equal(("小美", "1", year + "-06-15"), (saved.NickName, saved.Sex, saved.Birthday));
+            Assert.True(Shown(Hall));
+        }
+
+        [Fact]
+        public void ClosingTheLoginPageGoesBackToTheHall()
+        {
+            FreshHall();
+            Do("click " + Hall + "Button_DefaultPlane", "click " + Login + "CloseButton");
+            Assert.True(Shown(Hall));
+            Assert.False(Shown(Login));
+        }
+
+        [Fact]
+        public void LogoutForgetsTheUserAndOpensTheLoginPage()
+        {
+            FreshHall();
+            LogIn("13700000000", "123456");
+            Do("click " + Hall + "Button_Head", "click Canvas/PageGroup/UserInfoPage(Clone)/Button_LogOff");
+            Assert.True(Shown(Login));
+            Assert.Null(UserModel.Instance.LoginUserInfo.Id);
+            Assert.Equal(0, PlayerPrefs.GetInt("LoginType"));
+        }
+
+        [Fact]
+        public void ParentCentreChangesTheLoginPasswordOnlyWithTheRightOldOne()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            string pin = Parent + "surePage/ParentSurePage/", pw = Parent + "ParentSettingPage/ModifyPWPage/";
+            Do("click " + Hall + "Button_JiaZhuang", "click " + pin + "Num1", "click " + pin + "Num2", "click " + pin + "Num3",
+               "click " + pin + "Num4", "click " + pin + "button_Sure",
+               "click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/ModifyPW",
+               "set " + pw + "inputField_InitialPW 000000", "set " + pw + "inputField_ModifyPW 888888",
+               "set " + pw + "inputField_SurePW 888888", "click " + pw + "button_Keep");
+            Assert.Equal("123456", Server.Store.MemberByPhone("13900000000").Password);
+            Do("set " + pw + "inputField_InitialPW 123456", "click " + pw + "button_Keep");
+            Assert.Contains("修改成功", Messages());
+            Assert.Equal("888888", Server.Store.MemberByPhone("13900000000").Password);
+            Assert.Equal("888888", PlayerPrefs.GetString("password"));
+            Server.Store.MemberByPhone("13900000000").Password = "123456";
         }
     }
 }

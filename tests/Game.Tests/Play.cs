@@ -18,11 +18,15 @@ namespace Game.Tests
         {
             EngineSetup.Init();
             SceneTable.Install();
+            WwwQueue.RemoveAllMission();
+            App.Instance.StopAllCoroutines();
             PlayerPrefs.DeleteAll();
             UserModel.Instance.LoginUserInfo = new UserInfo();
             UserModel.Instance.UserChildInfo = new UserChildInfo();
             WwwUpload.Token = string.Empty;
             HallLogicData.Instance.IsLogOff = false;
+            StageLoader.StageLoaderData = new StageLoaderData();
+            ParentOperateData.Instance.CurrentOpeType = ParentOperateType.Normal;
             SceneManager.Load("Home2");
             Player.Settle(1f);
         }
