@@ -9,12 +9,12 @@ public static class Shop
 {
     public static void Map(Dictionary<string, Func<Req, Reply>> r)
     {
-        r["/goods/getSellingGoods"] = q => Api.Ok(Store.Goods.Select((g, i) =>
+        r["/goods/getSellingGoods"] = q => Members.With(q, m => Api.Ok(Store.Goods.Select((g, i) =>
         {
             var o = (JsonObject)g.DeepClone();
             o["index"] = i;
             return o;
-        }).ToList());
+        }).ToList()));
         r["/goods/buy"] = q => Members.With(q, m =>
         {
             var g = Store.Goods.FirstOrDefault(x => Store.Str(x, "id") == q["goodsId"]);

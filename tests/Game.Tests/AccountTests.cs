@@ -152,5 +152,19 @@ namespace Game.Tests
             Assert.Equal("888888", PlayerPrefs.GetString("password"));
             Server.Store.MemberByPhone("13900000000").Password = "123456";
         }
+
+        [Fact]
+        public void AnExpiredTokenSendsTheUserBackToLogIn()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            Server.Store.Tokens.Clear();
+            Do("click " + Hall + "Button_Shop");
+            Assert.Contains("token失效,请重新登录", Messages());
+            Do("click MessageBox/OK");
+            Engine.Run(1.5f);
+            Assert.Equal("Home2", SceneManager.GetActiveScene().name);
+            Assert.True(HallLogicData.Instance.IsEnterLogin);
+        }
     }
 }
