@@ -126,6 +126,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type)) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
+            Members.InitSerialized(c);
             c.Attach(this);
             components.Add(c);
             if (!Engine.building) { Wiring.Wire(c); Engine.Awaken(c); }
