@@ -11,7 +11,7 @@ public static class SceneTable
         ("Jump", new[] { "Scenes/Jump/Canvas" }),
         ("Home2", new[] { "Scenes/Home2/Canvas", "Scenes/Home2/SDKManager", "Scenes/Home2/PaySDK", "type:AudioManager", "type:SceneMain" }),
         ("UpdateResourceScene", new string[0]),
-        ("LevelScene", new[] { "Scenes/LevelScene/MainCamera", "Scenes/LevelScene/Canvas", "Scenes/LevelScene/Canvas_Editor", "type:TimeManager" }),
+        ("LevelScene", new[] { "Scenes/LevelScene/MainCamera", "Scenes/LevelScene/Canvas", "Scenes/LevelScene/Canvas_Editor", "Scenes/LevelScene/Video", "type:TimeManager" }),
         ("TDEditor_Marry", new string[0]),
         ("tdview", new string[0]),
         ("Home", new string[0]),
