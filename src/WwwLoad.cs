@@ -5,7 +5,8 @@ using UnityEngine.Networking;
 
 /// <summary>
 /// Downloads into the loader object that is passed in. Each runs as a coroutine on
-/// WwwRequestAnysc.Agent and calls onEnd once, with that object, whether it succeeded or not.
+/// WwwRequestAnysc.Agent and calls onEnd once, with that object, whether it succeeded or not, and
+/// never before the call returns.
 /// Pooled images and queued bundles go through WwwMemeryPool, keyed by the loader's Name.
 /// </summary>
 public static class WwwLoad
@@ -26,7 +27,7 @@ public static class WwwLoad
         if (block != null)
         {
             wi.ImageContent = block.Content as Texture2D;
-            End(wi, onEnd);
+            WwwRequestAnysc.Agent.StartCoroutine(EndNextFrame(wi, onEnd));
             return;
         }
         Request(wi, UnityWebRequest.Get(wi.RequestUrl), progress, delegate (UnityWebRequest done)
@@ -65,7 +66,7 @@ public static class WwwLoad
             {
                 wb.BundleContent = pooled.LoadAsset<GameObject>(wb.Name);
             }
-            End(wb, onEnd);
+            WwwRequestAnysc.Agent.StartCoroutine(EndNextFrame(wb, onEnd));
             return;
         }
         Request(wb, UnityWebRequest.Get(wb.RequestUrl), progress, delegate (UnityWebRequest done)
@@ -133,6 +134,15 @@ public static class WwwLoad
             progress(1);
         }
         request.Dispose();
+        End(wo, onEnd);
+    }
+
+    /// <summary>
+    /// A load from the pool ends on the next frame, as a download does, never inside the call.
+    /// </summary>
+    private static IEnumerator EndNextFrame(WwwObject wo, UnityAction<WwwObject> onEnd)
+    {
+        yield return null;
         End(wo, onEnd);
     }
 

@@ -45,5 +45,37 @@ namespace Game.Tests
             var result = Server.Store.Results.FindLast(r => r.StageId == "1001");
             Assert.Equal(result.Score.ToString(), Text("Canvas/GameManager/summaryPage/text_Score"));
         }
+
+        [Fact]
+        public void CourseRunsItsDragAndLineLevelsToTheEndOfCoursePage()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
+            UnityEngine.Engine.Run(7f);
+            Do("click " + Panel + "Edu_1/RawImage_Content", "click " + Panel + "Edu_3/RawImage_Content");
+            UnityEngine.Engine.Run(2f);
+            Do("click Canvas/GameManager/summaryPage/button_Continue");
+            UnityEngine.Engine.Run(6f);
+            Assert.Equal("drag", ThemeData.Instance.EduMenuData.Channel);
+            Do("drag " + Panel + "Edu_3/RawImage_Content " + Panel + "Edu_2/RawImage_Content");
+            Assert.Equal(1, BaseStage.GameResultData.ErrorClick);
+            Assert.Equal(2, ThemeData.Instance.LevelData.ResultData.Result.Count);
+            Do("drag " + Panel + "Edu_3/RawImage_Content " + Panel + "Edu_1/RawImage_Content",
+               "drag " + Panel + "Edu_4/RawImage_Content " + Panel + "Edu_2/RawImage_Content");
+            Assert.Empty(ThemeData.Instance.LevelData.ResultData.Result);
+            UnityEngine.Engine.Run(2f);
+            Assert.True(Shown("Canvas/GameManager/summaryPage"));
+            Assert.Equal(Server.Store.Results.FindLast(r => r.StageId == "1002").Score.ToString(), Text("Canvas/GameManager/summaryPage/text_Score"));
+
+            Do("click Canvas/GameManager/summaryPage/button_Continue");
+            UnityEngine.Engine.Run(6f);
+            Assert.Equal("line", ThemeData.Instance.EduMenuData.Channel);
+            Do("draw " + Panel + "Edu_1 " + Panel + "Edu_2 " + Panel + "Edu_3");
+            Assert.Empty(ThemeData.Instance.LevelData.ResultDrawLineData.Result);
+            UnityEngine.Engine.Run(3f);
+            Assert.True(Shown("Canvas/GameManager/gameOverPage"));
+            Assert.Contains("记忆力", Text("Canvas/GameManager/gameOverPage/text_Title"));
+        }
     }
 }
