@@ -77,5 +77,23 @@ namespace Game.Tests
             Assert.True(Shown("Canvas/GameManager/gameOverPage"));
             Assert.Contains("记忆力", Text("Canvas/GameManager/gameOverPage/text_Title"));
         }
+
+        [Fact]
+        public void PauseStopsTheClockUntilTheChildGoesOn()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
+            UnityEngine.Engine.Run(7f);
+            Do("click Canvas/GameManager/go_Stage/Button_Pause");
+            float paused = TimeManager.CurrentTime;
+            UnityEngine.Engine.Run(1f);
+            Assert.True(Shown("Canvas/GameManager/go_Stage/GamePausePage"));
+            Assert.Equal(paused, TimeManager.CurrentTime);
+            Do("click Canvas/GameManager/go_Stage/GamePausePage/button_Continue");
+            UnityEngine.Engine.Run(1f);
+            Assert.True(TimeManager.CurrentTime < paused);
+            UnityEngine.Time.timeScale = 1f;
+        }
     }
 }

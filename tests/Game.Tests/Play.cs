@@ -13,7 +13,7 @@ namespace Game.Tests
         public const string Hall = "Canvas/PageGroup/HallPage(Clone)/";
         public const string Parent = "Canvas/PageGroup/ParentCenterPage(Clone)/";
 
-        /// <summary>The hall with nobody logged in and nothing saved.</summary>
+        /// <summary>The hall with nobody logged in and nothing saved, as on a fresh start of the program.</summary>
         public static void FreshHall()
         {
             EngineSetup.Init();
@@ -27,6 +27,9 @@ namespace Game.Tests
             HallLogicData.Instance.IsLogOff = false;
             StageLoader.StageLoaderData = new StageLoaderData();
             ParentOperateData.Instance.CurrentOpeType = ParentOperateType.Normal;
+            BaseStage.EventOnChoice.RemoveAllListeners();
+            BaseStage.EventAnimTrigger.RemoveAllListeners();
+            Time.timeScale = 1f;
             SceneManager.Load("Home2");
             Player.Settle(1f);
         }
