@@ -95,5 +95,30 @@ namespace Game.Tests
             Assert.True(TimeManager.CurrentTime < paused);
             UnityEngine.Time.timeScale = 1f;
         }
+
+        [Fact]
+        public void LoginStartsThePreDownloadOfEachTargetsLevelsWithTheirMedia()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            UnityEngine.Engine.Run(4f);
+            string stages = UnityEngine.Application.persistentDataPath + "/StageAsset/QingBao/ThemeDatas/";
+            foreach (var id in new[] { "1001", "1002", "1003" })
+                Assert.True(System.IO.File.Exists(stages + id + "/ThemeData"), id);
+            Assert.True(System.IO.File.Exists(stages + "1002/item3.png"));
+            Assert.True(System.IO.File.Exists(stages + "1003/item2.png"));
+        }
+
+        [Fact]
+        public void BackLeavesTheLevelForTheHall()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
+            UnityEngine.Engine.Run(7f);
+            Do("click Canvas/GameManager/go_Stage/Button_Back");
+            UnityEngine.Engine.Run(1.5f);
+            Assert.Equal("Home2", SceneManager.GetActiveScene().name);
+        }
     }
 }
