@@ -181,9 +181,10 @@ namespace UnityEngine
             foreach (Transform child in transform.children.ToArray()) Engine.DestroyNow(child.gameObject);
             if (activeInHierarchy) Engine.ActivationChanged(this, false);
             foreach (var c in components.ToArray()) { if (c is MonoBehaviour mb) Engine.CallDestroy(mb); c.destroyed = true; }
-            transform.SetParent(null, false);
-            Engine.roots.Remove(this);
             base.OnDestroyNow();
+            transform.parentRef?.children.Remove(transform);
+            transform.parentRef = null;
+            Engine.roots.Remove(this);
         }
     }
 
