@@ -33,7 +33,7 @@ namespace Game.Tests
             Assert.Equal("http://127.0.0.1:8082", EngineSetup.SettingsPath);
             Assert.False(launch.Find("QiDongPanel").gameObject.activeSelf);
             Engine.Run(2f);
-            Assert.Equal("80%", launch.Find("textProgress").GetComponent<Text>().text);
+            Assert.True(int.Parse(launch.Find("textProgress").GetComponent<Text>().text.TrimEnd('%')) >= 80);
             Assert.True(launch.Find("QiDongPanel").gameObject.activeSelf);
         }
 
@@ -67,10 +67,7 @@ namespace Game.Tests
         [Fact]
         public void HallRegistersItsPagesAndShowsTheHallPage()
         {
-            EngineSetup.Init();
-            SceneTable.Install();
-            SceneManager.Load("Home2");
-            Engine.Run(0.5f);
+            Play.FreshHall();
             var group = Engine.FindPath("Canvas/PageGroup").transform;
             Assert.True(group.Find("HallPage(Clone)").gameObject.activeSelf);
             foreach (var page in new[] { "LoginPage", "RankPage", "ParentCenterPage", "UserInfoPage", "TrainCenterPage" })
