@@ -1,0 +1,44 @@
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests
+{
+    /// <summary>The parent centre's PIN: set on the first visit, asked for on later ones.</summary>
+    public class ParentTests
+    {
+        static void Keys(string pad, string digits)
+        {
+            foreach (var d in digits) Do("click " + pad + "Num" + d);
+        }
+
+        [Fact]
+        public void FirstVisitSetsThePinAndLaterVisitsAskForIt()
+        {
+            FreshHall();
+            Server.Store.MemberByPhone("13700000000").Pin = null;
+            LogIn("13700000000", "123456");
+            Do("click " + Hall + "Button_JiaZhuang");
+            string prove = Parent + "ParentProvePage/";
+            Assert.True(Shown(prove));
+            Keys(prove, "123");
+            Do("click " + prove + "button_Sure");
+            Assert.Contains("密码长度不够", Messages());
+            Keys(prove, "4");
+            Do("click " + prove + "button_Sure");
+            Assert.Equal("1234", Server.Store.MemberByPhone("13700000000").Pin);
+
+            Do("click " + Parent + "button_Close");
+            Do("click " + Hall + "Button_JiaZhuang");
+            string sure = Parent + "surePage/ParentSurePage/";
+            Assert.True(Shown(sure));
+            Keys(sure, "9999");
+            Do("click " + sure + "button_Sure");
+            Assert.Contains("密码输入错误", Messages());
+            Do("click " + sure + "button_Delete");
+            Keys(sure, "1234");
+            Do("click " + sure + "button_Sure");
+            Assert.False(Shown(sure));
+            Assert.True(Shown(Parent + "Panel_left"));
+        }
+    }
+}
