@@ -40,5 +40,25 @@ namespace Game.Tests
             Assert.False(Shown(sure));
             Assert.True(Shown(Parent + "Panel_left"));
         }
+
+        [Fact]
+        public void PlayAndRestLimitsAreSavedOnlyForAMemberWithVipDays()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            string pin = Parent + "surePage/ParentSurePage/", fcm = Parent + "ParentSettingPage/FangChenMiPage/";
+            Do("click " + Hall + "Button_JiaZhuang");
+            Keys(pin, "1234");
+            Do("click " + pin + "button_Sure", "click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/FangChenMi",
+               "click " + fcm + "Game/Game45", "click " + fcm + "Rest/Rest8", "click " + fcm + "button_KeepSet");
+            var m = Server.Store.MemberByPhone("13900000000");
+            Assert.Equal(("45", "8"), (m.GameTime, m.UnlockTime));
+            Assert.Equal("45", UserModel.Instance.UserAntiAddictionInfo.GameTime);
+
+            UserModel.Instance.LoginUserInfo.VipRemainingDate = "0";
+            Do("click " + fcm + "Game/Game15", "click " + fcm + "button_KeepSet");
+            Assert.Contains("当前没有修改权限", Messages());
+            Assert.Equal("45", m.GameTime);
+        }
     }
 }
