@@ -156,7 +156,12 @@ namespace UnityEngine.UI
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
-            if (m_Group != null && isActiveAndEnabled && value) m_Group.NotifyToggleOn(this, notify);
+            // In a group that may not be all off, the last toggle on stays on.
+            if (m_Group != null && isActiveAndEnabled && (value || !m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+            {
+                if (!value) { m_IsOn = true; return; }
+                m_Group.NotifyToggleOn(this, notify);
+            }
             if (graphic != null) graphic.CrossFadeAlpha(value ? 1 : 0, 0, true);
             if (notify) onValueChanged.Invoke(m_IsOn);
         }

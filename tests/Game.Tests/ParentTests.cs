@@ -60,5 +60,22 @@ namespace Game.Tests
             Assert.Contains("当前没有修改权限", Messages());
             Assert.Equal("45", m.GameTime);
         }
+
+        [Fact]
+        public void SettingsKeepTheVolumesAndAboutUsShowsTheCompany()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            string pin = Parent + "surePage/ParentSurePage/", game = Parent + "ParentSettingPage/GameSettingPage/";
+            Do("click " + Hall + "Button_JiaZhuang");
+            Keys(pin, "1234");
+            Do("click " + pin + "button_Sure", "click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/Game",
+               "set " + game + "slider_Music 0.5", "set " + game + "slider_Sound 0.25", "click " + game + "button_KeepSetting");
+            Assert.Contains("保存成功", Messages());
+            Assert.Equal(("0.5", "0.25"), (UnityEngine.PlayerPrefs.GetString("MusicVolume"), UnityEngine.PlayerPrefs.GetString("SoundVolume")));
+
+            Do("click " + Parent + "ParentSettingPage/Tabs/AboutUs");
+            Assert.Contains("微信公众号:qingbao_kids", Text(Parent + "ParentSettingPage/AboutUsPage/text_Introduce"));
+        }
     }
 }
