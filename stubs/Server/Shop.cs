@@ -9,12 +9,7 @@ public static class Shop
 {
     public static void Map(Dictionary<string, Func<Req, Reply>> r)
     {
-        r["/goods/getSellingGoods"] = q => Members.With(q, m => Api.Ok(Store.Goods.Select((g, i) =>
-        {
-            var o = (JsonObject)g.DeepClone();
-            o["index"] = i;
-            return o;
-        }).ToList()));
+        r["/goods/getSellingGoods"] = q => Members.With(q, m => Api.Ok(Store.Goods));
         r["/goods/buy"] = q => Members.With(q, m =>
         {
             var g = Store.Goods.FirstOrDefault(x => Store.Str(x, "id") == q["goodsId"]);

@@ -77,5 +77,29 @@ namespace Game.Tests
             Do("click " + Parent + "ParentSettingPage/Tabs/AboutUs");
             Assert.Contains("微信公众号:qingbao_kids", Text(Parent + "ParentSettingPage/AboutUsPage/text_Introduce"));
         }
+
+        [Fact]
+        public void BuyingAMembershipMakesAnUnpaidOrderAndOnlyAPaidOneAddsDays()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            string pin = Parent + "surePage/ParentSurePage/", shop = Parent + "ShopPayPage/";
+            Do("click " + Hall + "Button_Shop");
+            Keys(pin, "1234");
+            Do("click " + pin + "button_Sure", "click " + shop + "sellingGoodsView/Content/Goods_3", "click " + shop + "button_Sure");
+            UnityEngine.Engine.Run(1f);
+            var order = Server.Store.Orders.FindLast(o => o.MemberId == "102");
+            Assert.Equal(("3", false), (order.GoodsId, order.Paid));
+            Assert.Equal("355", UserModel.Instance.LoginUserInfo.VipRemainingDate);
+            try
+            {
+                cn.paysdk.unity.PaySDK.Answer = cn.paysdk.unity.PaySDKStatus.Status_Success;
+                Do("click " + shop + "button_Sure");
+                UnityEngine.Engine.Run(1f);
+            }
+            finally { cn.paysdk.unity.PaySDK.Answer = cn.paysdk.unity.PaySDKStatus.Status_Cancel; }
+            Assert.Equal((355 + 365).ToString(), UserModel.Instance.LoginUserInfo.VipRemainingDate);
+            Assert.Contains("开始提升注意力吧！", Messages());
+        }
     }
 }
