@@ -101,5 +101,24 @@ namespace Game.Tests
             Assert.Equal((355 + 365).ToString(), UserModel.Instance.LoginUserInfo.VipRemainingDate);
             Assert.Contains("开始提升注意力吧！", Messages());
         }
+
+        [Fact]
+        public void MyClassShowsTheVipDaysOrTheOfferToBuy()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            string pin = Parent + "surePage/ParentSurePage/", mine = Parent + "MyClassPage/";
+            Do("click " + Hall + "Button_JiaZhuang");
+            Keys(pin, "1234");
+            Do("click " + pin + "button_Sure", "click " + Parent + "Panel_left/MyClass");
+            Assert.True(Shown(mine + "myOrderPage"));
+            Assert.False(Shown(mine + "noOrderPage"));
+            Assert.Contains("355", Text(mine + "myOrderPage/text_UseTime"));
+
+            UserModel.Instance.LoginUserInfo.VipRemainingDate = "";
+            Do("click " + Parent + "Panel_left/Setting", "click " + Parent + "Panel_left/MyClass");
+            Assert.True(Shown(mine + "noOrderPage"));
+            Assert.False(Shown(mine + "myOrderPage"));
+        }
     }
 }
