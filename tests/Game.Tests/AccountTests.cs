@@ -137,12 +137,9 @@ namespace Game.Tests
         [Fact]
         public void ParentCentreChangesTheLoginPasswordOnlyWithTheRightOldOne()
         {
-            FreshHall();
-            LogIn("13900000000", "123456");
-            string pin = Parent + "surePage/ParentSurePage/", pw = Parent + "ParentSettingPage/ModifyPWPage/";
-            Do("click " + Hall + "Button_JiaZhuang", "click " + pin + "Num1", "click " + pin + "Num2", "click " + pin + "Num3",
-               "click " + pin + "Num4", "click " + pin + "button_Sure",
-               "click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/ModifyPW",
+            EnterAsVip("Button_JiaZhuang");
+            string pw = Parent + "ParentSettingPage/ModifyPWPage/";
+            Do("click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/ModifyPW",
                "set " + pw + "inputField_InitialPW 000000", "set " + pw + "inputField_ModifyPW 888888",
                "set " + pw + "inputField_SurePW 888888", "click " + pw + "button_Keep");
             Assert.Equal("123456", Server.Store.MemberByPhone("13900000000").Password);

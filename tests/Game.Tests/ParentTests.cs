@@ -6,11 +6,6 @@ namespace Game.Tests
     /// <summary>The parent centre's PIN: set on the first visit, asked for on later ones.</summary>
     public class ParentTests
     {
-        static void Keys(string pad, string digits)
-        {
-            foreach (var d in digits) Do("click " + pad + "Num" + d);
-        }
-
         [Fact]
         public void FirstVisitSetsThePinAndLaterVisitsAskForIt()
         {
@@ -29,7 +24,7 @@ namespace Game.Tests
 
             Do("click " + Parent + "button_Close");
             Do("click " + Hall + "Button_JiaZhuang");
-            string sure = Parent + "surePage/ParentSurePage/";
+            string sure = Pin;
             Assert.True(Shown(sure));
             Keys(sure, "9999");
             Do("click " + sure + "button_Sure");
@@ -44,12 +39,9 @@ namespace Game.Tests
         [Fact]
         public void PlayAndRestLimitsAreSavedOnlyForAMemberWithVipDays()
         {
-            FreshHall();
-            LogIn("13900000000", "123456");
-            string pin = Parent + "surePage/ParentSurePage/", fcm = Parent + "ParentSettingPage/FangChenMiPage/";
-            Do("click " + Hall + "Button_JiaZhuang");
-            Keys(pin, "1234");
-            Do("click " + pin + "button_Sure", "click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/FangChenMi",
+            EnterAsVip("Button_JiaZhuang");
+            string fcm = Parent + "ParentSettingPage/FangChenMiPage/";
+            Do("click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/FangChenMi",
                "click " + fcm + "Game/Game45", "click " + fcm + "Rest/Rest8", "click " + fcm + "button_KeepSet");
             var m = Server.Store.MemberByPhone("13900000000");
             Assert.Equal(("45", "8"), (m.GameTime, m.UnlockTime));
@@ -64,12 +56,9 @@ namespace Game.Tests
         [Fact]
         public void SettingsKeepTheVolumesAndAboutUsShowsTheCompany()
         {
-            FreshHall();
-            LogIn("13900000000", "123456");
-            string pin = Parent + "surePage/ParentSurePage/", game = Parent + "ParentSettingPage/GameSettingPage/";
-            Do("click " + Hall + "Button_JiaZhuang");
-            Keys(pin, "1234");
-            Do("click " + pin + "button_Sure", "click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/Game",
+            EnterAsVip("Button_JiaZhuang");
+            string game = Parent + "ParentSettingPage/GameSettingPage/";
+            Do("click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/Game",
                "set " + game + "slider_Music 0.5", "set " + game + "slider_Sound 0.25", "click " + game + "button_KeepSetting");
             Assert.Contains("保存成功", Messages());
             Assert.Equal(("0.5", "0.25"), (UnityEngine.PlayerPrefs.GetString("MusicVolume"), UnityEngine.PlayerPrefs.GetString("SoundVolume")));
@@ -81,12 +70,9 @@ namespace Game.Tests
         [Fact]
         public void BuyingAMembershipMakesAnUnpaidOrderAndOnlyAPaidOneAddsDays()
         {
-            FreshHall();
-            LogIn("13900000000", "123456");
-            string pin = Parent + "surePage/ParentSurePage/", shop = Parent + "ShopPayPage/";
-            Do("click " + Hall + "Button_Shop");
-            Keys(pin, "1234");
-            Do("click " + pin + "button_Sure", "click " + shop + "sellingGoodsView/Content/Goods_3", "click " + shop + "button_Sure");
+            EnterAsVip("Button_Shop");
+            string shop = Parent + "ShopPayPage/";
+            Do("click " + shop + "sellingGoodsView/Content/Goods_3", "click " + shop + "button_Sure");
             UnityEngine.Engine.Run(1f);
             var order = Server.Store.Orders.FindLast(o => o.MemberId == "102");
             Assert.Equal(("3", false), (order.GoodsId, order.Paid));
@@ -105,12 +91,9 @@ namespace Game.Tests
         [Fact]
         public void MyClassShowsTheVipDaysOrTheOfferToBuy()
         {
-            FreshHall();
-            LogIn("13900000000", "123456");
-            string pin = Parent + "surePage/ParentSurePage/", mine = Parent + "MyClassPage/";
-            Do("click " + Hall + "Button_JiaZhuang");
-            Keys(pin, "1234");
-            Do("click " + pin + "button_Sure", "click " + Parent + "Panel_left/MyClass");
+            EnterAsVip("Button_JiaZhuang");
+            string mine = Parent + "MyClassPage/";
+            Do("click " + Parent + "Panel_left/MyClass");
             Assert.True(Shown(mine + "myOrderPage"));
             Assert.False(Shown(mine + "noOrderPage"));
             Assert.Contains("355", Text(mine + "myOrderPage/text_UseTime"));

@@ -53,6 +53,24 @@ namespace Game.Tests
             Player.Settle(1f);
         }
 
+        public const string Pin = Parent + "surePage/ParentSurePage/";
+
+        /// <summary>Presses the digits on a PIN pad.</summary>
+        public static void Keys(string pad, string digits)
+        {
+            foreach (var d in digits) Do("click " + pad + "Num" + d);
+        }
+
+        /// <summary>The seeded VIP member, logged in, through a hall button and the PIN into the parent centre.</summary>
+        public static void EnterAsVip(string hallButton)
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            Do("click " + Hall + hallButton);
+            Keys(Pin, "1234");
+            Do("click " + Pin + "button_Sure");
+        }
+
         public static GameObject Get(string path) => Engine.FindPath(path);
 
         public static bool Shown(string path) => Get(path) is GameObject go && go.activeInHierarchy;
