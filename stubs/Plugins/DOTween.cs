@@ -31,13 +31,6 @@ namespace DG.Tweening
         /// <summary>Shows the tween at t, the linear fraction (0..1) of one loop.</summary>
         internal abstract void Apply(float t);
 
-        /// <summary>Stops the tween; with complete it first jumps to its end (not with infinite loops).</summary>
-        public void Kill(bool complete = false)
-        {
-            if (complete && !killed && loops >= 0) GoTo(FullDuration);
-            killed = true;
-        }
-
         internal void Advance(float dt)
         {
             if (delayLeft > 0) { delayLeft -= dt; if (delayLeft > 0) return; dt = -delayLeft; delayLeft = 0; }
@@ -123,7 +116,6 @@ namespace DG.Tweening
             TweenRunner.Add(this);
         }
 
-        public Sequence Append(Tween t) => Insert(duration, t);
         public Sequence Join(Tween t) => Insert(lastInsertAt, t);
         public Sequence Insert(float atPosition, Tween t)
         {
@@ -134,8 +126,6 @@ namespace DG.Tweening
             duration = Math.Max(duration, atPosition + t.delay + t.FullDuration);
             return this;
         }
-        public Sequence AppendInterval(float interval) { duration += interval; return this; }
-        public Sequence AppendCallback(TweenCallback callback) { callbacks.Add((duration, callback)); return this; }
 
         internal override void Apply(float t)
         {

@@ -68,11 +68,9 @@ namespace UnityEngine
         public static Texture2D blackTexture => new Texture2D(4, 4);
         /// <summary>Keeps the bytes as the image; the size stays as it was (no decoder).</summary>
         public bool LoadImage(byte[] data) { encoded = data; return data != null && data.Length > 0; }
-        public void LoadRawTextureData(byte[] data) { encoded = data; }
         public byte[] EncodeToPNG() => encoded ?? new byte[0];
         public byte[] EncodeToJPG() => encoded ?? new byte[0];
         public byte[] EncodeToJPG(int quality) => EncodeToJPG();
-        public byte[] GetRawTextureData() => encoded ?? new byte[0];
         public Color GetPixel(int x, int y) => pixels.Length == 0 ? Color.clear : pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
         public Color[] GetPixels() => (Color[])pixels.Clone();
@@ -95,7 +93,6 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
         public static RenderTexture active { get; set; }
         public bool Create() => true;
-        public void Release() { }
     }
 
     public class Sprite : Object
@@ -111,7 +108,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name) => name.GetHashCode();
     }
 
     public class Material : Object
@@ -126,17 +122,11 @@ namespace UnityEngine
         public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public int renderQueue { get; set; }
         public void SetColor(string name, Color c) => props[name] = c;
-        public Color GetColor(string name) => props.TryGetValue(name, out var v) ? (Color)v : Color.white;
         public void SetFloat(string name, float f) => props[name] = f;
         public float GetFloat(string name) => props.TryGetValue(name, out var v) ? (float)v : 0;
         public void SetInt(string name, int i) => props[name] = i;
-        public void SetTexture(string name, Texture t) => props[name] = t;
         public Texture GetTexture(string name) => props.TryGetValue(name, out var v) ? (Texture)v : null;
         public void SetTextureOffset(string name, Vector2 o) => props[name + "_offset"] = o;
-        public void SetVector(string name, Vector4 v) => props[name] = v;
-        public bool HasProperty(string name) => true;
-        public void EnableKeyword(string k) { }
-        public void DisableKeyword(string k) { }
     }
 
     public class Mesh : Object
@@ -149,7 +139,6 @@ namespace UnityEngine
         public Bounds bounds { get; set; }
         public int vertexCount => vertices.Length;
         public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
-        public void RecalculateNormals() { }
         /// <summary>Joins the meshes' vertices, each moved by its instance's matrix, and their triangles.</summary>
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes)
         {
@@ -222,11 +211,7 @@ namespace UnityEngine
             float f = Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
             return transform.TransformPoint(new Vector3((s.x - Screen.width / 2f) / f * s.z, (s.y - Screen.height / 2f) / f * s.z, s.z));
         }
-        public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-        public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
-        public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
         public Ray ScreenPointToRay(Vector3 s) => new Ray(transform.position, ScreenToWorldPoint(new Vector3(s.x, s.y, 1)) - transform.position);
-        public Ray ViewportPointToRay(Vector3 v) => ScreenPointToRay(new Vector3(v.x * Screen.width, v.y * Screen.height, 0));
     }
 
     public enum LightType { Spot, Directional, Point, Area }
@@ -289,12 +274,7 @@ namespace UnityEngine
         public int numCornerVertices { get; set; }
         public LineAlignment alignment { get; set; }
         public void SetPosition(int i, Vector3 p) { points[i] = p; }
-        public Vector3 GetPosition(int i) => points[i];
         public void SetPositions(Vector3[] p) { points = (Vector3[])p.Clone(); }
-        public int GetPositions(Vector3[] p) { Array.Copy(points, p, Math.Min(points.Length, p.Length)); return points.Length; }
-        public void SetWidth(float s, float e) { startWidth = s; endWidth = e; }
-        public void SetColors(Color s, Color e) { startColor = s; endColor = e; }
-        public void SetVertexCount(int n) => positionCount = n;
     }
 
     public class Collider : Component
@@ -328,7 +308,6 @@ namespace UnityEngine
     {
         public bool isGrounded => true;
         public CollisionFlags Move(Vector3 motion) { transform.position += motion; return CollisionFlags.None; }
-        public bool SimpleMove(Vector3 speed) { transform.position += speed * Time.deltaTime; return true; }
     }
     public class Collider2D : Behaviour { public Vector2 offset { get; set; } public bool isTrigger { get; set; } }
     public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; }
@@ -341,7 +320,6 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
         public void AddForce(Vector3 f) { }
         public void AddForce(Vector3 f, ForceMode mode) { }
-        public void MovePosition(Vector3 p) { transform.position = p; }
     }
 
     public struct RaycastHit
@@ -390,7 +368,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; startedAt = Time.time; }
     }
     public class AudioListener : Behaviour { public static float volume { get; set; } = 1; }
 
@@ -409,21 +386,14 @@ namespace UnityEngine
         public bool Play(string name) { isPlaying = true; return true; }
         public void Stop() { isPlaying = false; }
         public void Stop(string name) { isPlaying = false; }
-        public void CrossFade(string name) { isPlaying = true; }
         public bool IsPlaying(string name) => isPlaying;
-        public void AddClip(AnimationClip c, string name) { this[name].clip = c; }
-        public int GetClipCount() => states.Count;
     }
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed { get; set; } = 1;
         public void Play(string state) { }
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void SetBool(string name, bool v) => parameters[name] = v;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && (bool)v;
         public void SetFloat(string name, float v) => parameters[name] = v;
-        public void SetInteger(string name, int v) => parameters[name] = v;
     }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -436,7 +406,6 @@ namespace UnityEngine
         public float scaleFactor { get; set; } = 1;
         public Canvas rootCanvas { get { Canvas c = this; foreach (var p in GetComponentsInParent<Canvas>()) c = p; return c; } }
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
-        public static void ForceUpdateCanvases() { }
     }
     public class CanvasGroup : Behaviour
     {
@@ -454,7 +423,6 @@ namespace UnityEngine
         public static void DrawTexture(Rect r, Texture t) { }
         public static bool Button(Rect r, string text) => false;
         public static void Label(Rect r, string text) { }
-        public static void Box(Rect r, string text) { }
     }
     public static class GUILayout
     {
@@ -519,8 +487,6 @@ namespace UnityEngine.Video
         public event EventHandler loopPointReached;
         public event EventHandler started;
         public event ErrorEventHandler errorReceived;
-        public void SetTargetAudioSource(ushort track, AudioSource source) { }
-        public void EnableAudioTrack(ushort track, bool enabled) { }
         public void Prepare() { isPrepared = true; prepareCompleted?.Invoke(this); }
         public void Play()
         {

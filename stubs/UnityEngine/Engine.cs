@@ -208,13 +208,10 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void Log(object message, Object context) => Console.WriteLine(message);
-        public static void LogFormat(string format, params object[] args) => Console.WriteLine(format, args);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
-        public static void LogErrorFormat(string format, params object[] args) => Console.WriteLine("Error: " + string.Format(format, args));
         public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
         public static void Assert(bool condition) { }
         public static bool isDebugBuild => true;
     }

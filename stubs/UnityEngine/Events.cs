@@ -19,7 +19,6 @@ namespace UnityEngine.Events
         protected void Add(Delegate d) { if (d != null) listeners.Add(d); }
         protected void Remove(Delegate d) { int i = listeners.LastIndexOf(d); if (i >= 0) listeners.RemoveAt(i); }
         public void RemoveAllListeners() => listeners.Clear();
-        public int GetPersistentEventCount() => 0;
         protected IEnumerable<T> Each<T>() where T : Delegate => listeners.ToArray().Cast<T>();
         protected static void Safe(Action a)
         {
@@ -143,8 +142,6 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
         public virtual bool IsActive() => isActiveAndEnabled;
-        protected virtual void OnRectTransformDimensionsChange() { }
-        protected virtual void OnValidate() { }
         protected virtual void Reset() { }
     }
 

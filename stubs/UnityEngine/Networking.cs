@@ -72,7 +72,6 @@ namespace UnityEngine
         public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip();
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType type) => GetAudioClip();
         public AssetBundle assetBundle => AssetBundle.LoadFromMemory(bytes);
-        public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(bytes);
         public static string EscapeURL(string s) => Uri.EscapeDataString(s);
         public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s);
         public void Dispose() => request.Dispose();
@@ -100,11 +99,6 @@ namespace UnityEngine
             var obj = Activator.CreateInstance(type, true);
             ReadInto(doc.RootElement, obj, 0);
             return obj;
-        }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            using var doc = JsonDocument.Parse(json);
-            ReadInto(doc.RootElement, objectToOverwrite, 0);
         }
 
         static bool IsList(Type t) => t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
@@ -304,9 +298,6 @@ namespace UnityEngine.Networking
         public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s);
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
-        public string GetRequestHeader(string name) => headers.TryGetValue(name, out var v) ? v : null;
-        public string GetResponseHeader(string name) => responseHeaders.TryGetValue(name, out var v) ? v : null;
-        public Dictionary<string, string> GetResponseHeaders() => responseHeaders;
 
         public UnityWebRequestAsyncOperation Send() => SendWebRequest();
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -369,7 +360,6 @@ namespace UnityEngine.Networking
             }
         }
 
-        public void Abort() { }
         public void Dispose() { }
     }
 

@@ -66,13 +66,11 @@ namespace UnityEngine
             var text = System.Text.Encoding.UTF8.GetString(binary ?? new byte[0]);
             return new AssetBundle { root = Views.Build(text, "Bundle", true) };
         }
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) };
         public Object mainAsset => root;
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
         public Object LoadAsset(string name) => root;
         public Object LoadAsset(string name, Type type) => type == typeof(GameObject) || type == typeof(Object) ? root : typeof(Component).IsAssignableFrom(type) ? root.GetComponent(type) : Asset.Blank(type, name);
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => new AssetBundleRequest { asset = LoadAsset<T>(name) };
-        public string[] GetAllAssetNames() => new[] { root.name };
         public bool Contains(string name) => root != null && root.name == name;
         public void Unload(bool unloadAllLoadedObjects) { }
     }
@@ -143,8 +141,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue) => Data.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out var i) ? i : defaultValue;
         public static float GetFloat(string key) => GetFloat(key, 0);
         public static float GetFloat(string key, float defaultValue) => Data.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
-        public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
         public static void DeleteAll() { Data.Clear(); Save(); }
     }
 
@@ -181,16 +177,11 @@ namespace UnityEngine
         public static int touchCount => touches.Count;
         public static Touch GetTouch(int i) => touches[i];
         public static bool GetKey(KeyCode k) => keys.Contains(k);
-        public static bool GetKeyDown(KeyCode k) => false;
-        public static bool GetKeyUp(KeyCode k) => false;
         public static bool GetKey(string name) => false;
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
-        public static float GetAxisRaw(string name) => GetAxis(name);
         public static bool GetMouseButton(int b) => mouseButtons[b];
         public static bool GetMouseButtonDown(int b) => mouseDown[b];
         public static bool GetMouseButtonUp(int b) => mouseUp[b];
-        public static bool GetButton(string name) => false;
-        public static bool GetButtonDown(string name) => false;
         public static bool anyKey => keys.Count > 0;
         public static bool anyKeyDown => false;
         public static bool multiTouchEnabled { get; set; }
@@ -223,7 +214,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
         public bool isLoaded => true;
-        public bool IsValid() => name != null;
         public static bool operator ==(Scene a, Scene b) => a.name == b.name;
         public static bool operator !=(Scene a, Scene b) => a.name != b.name;
         public override bool Equals(object o) => o is Scene s && s == this;

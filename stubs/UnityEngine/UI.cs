@@ -31,15 +31,8 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => (RectTransform)transform;
         public Canvas canvas => GetComponentInParent<Canvas>();
         public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
-        public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetMaterialDirty() { }
-        public virtual void SetLayoutDirty() { }
         public virtual void SetNativeSize() { }
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = m_Color; c.a = alpha; m_Color = c; }
-        public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) { m_Color = target; }
-        protected virtual void OnPopulateMesh(VertexHelper vh) { }
-        protected virtual void UpdateGeometry() { }
     }
 
     public class MaskableGraphic : Graphic { public bool maskable { get; set; } = true; }
@@ -121,7 +114,6 @@ namespace UnityEngine.UI
         public virtual void OnDeselect(BaseEventData eventData) { }
         public virtual void OnMove(AxisEventData eventData) { }
         public virtual void Select() => EventSystem.current.SetSelectedGameObject(gameObject);
-        protected virtual void DoStateTransition(int state, bool instant) { }
     }
 
     public class Button : Selectable, IPointerClickHandler, ISubmitHandler
@@ -185,7 +177,6 @@ namespace UnityEngine.UI
                 if (t != on && t.isOn) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
         }
         public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
-        public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
         public void SetAllTogglesOff() { bool a = allowSwitchOff; allowSwitchOff = true; foreach (var t in toggles.ToArray()) t.isOn = false; allowSwitchOff = a; }
         public void SetAllTogglesOff(bool sendCallback) => SetAllTogglesOff();
     }
@@ -258,7 +249,6 @@ namespace UnityEngine.UI
         public Vector2 normalizedPosition { get => m_NormalizedPosition; set { if (m_NormalizedPosition == value) return; m_NormalizedPosition = value; m_OnValueChanged.Invoke(value); } }
         public float horizontalNormalizedPosition { get => m_NormalizedPosition.x; set => normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
         public float verticalNormalizedPosition { get => m_NormalizedPosition.y; set => normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
-        public void StopMovement() => velocity = Vector2.zero;
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         /// <summary>A drag moves the content along the axes the view scrolls on.</summary>
         public virtual void OnDrag(PointerEventData eventData)
@@ -270,7 +260,6 @@ namespace UnityEngine.UI
         public virtual void OnEndDrag(PointerEventData eventData) { }
         public virtual void OnScroll(PointerEventData data) { }
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { }
-        public virtual void Rebuild(CanvasUpdate executing) { }
     }
     public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender }
 
@@ -320,13 +309,9 @@ namespace UnityEngine.UI
                 m_OnValueChanged.Invoke(v);
             }
         }
-        public void SetTextWithoutNotify(string v) { m_Text = v ?? ""; if (textComponent != null) textComponent.text = m_Text; }
         /// <summary>What a user's typing does: the text changes, then editing ends.</summary>
         public void Type(string v) { isFocused = true; text = v; isFocused = false; m_OnEndEdit.Invoke(m_Text); }
         public void ActivateInputField() => isFocused = true;
-        public void DeactivateInputField() => isFocused = false;
-        public void ForceLabelUpdate() { }
-        public void MoveTextEnd(bool shift) { caretPosition = m_Text.Length; }
         public virtual void OnPointerClick(PointerEventData eventData) => ActivateInputField();
         public virtual void OnSubmit(BaseEventData eventData) { isFocused = false; m_OnEndEdit.Invoke(m_Text); }
     }
@@ -369,7 +354,6 @@ namespace UnityEngine.UI
         public void AddOptions(List<OptionData> o) { m_Options.AddRange(o); RefreshShownValue(); }
         public void AddOptions(List<string> o) { m_Options.AddRange(o.Select(s => new OptionData(s))); RefreshShownValue(); }
         public void AddOptions(List<Sprite> o) { m_Options.AddRange(o.Select(s => new OptionData(s))); RefreshShownValue(); }
-        public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
         public void Show() { }
         public void Hide() { }
         public virtual void OnPointerClick(PointerEventData eventData) => Show();
@@ -410,10 +394,6 @@ namespace UnityEngine.UI
         public TextAnchor childAlignment { get; set; }
         public float preferredWidth { get; set; }
         public float preferredHeight { get; set; }
-        public virtual void CalculateLayoutInputHorizontal() { }
-        public virtual void CalculateLayoutInputVertical() { }
-        public virtual void SetLayoutHorizontal() { }
-        public virtual void SetLayoutVertical() { }
     }
     public class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
@@ -469,14 +449,10 @@ namespace UnityEngine.UI
         public int currentVertCount => verts.Count;
         public int currentIndexCount => indices.Count;
         public void Clear() { verts.Clear(); indices.Clear(); }
-        public void PopulateUIVertex(ref UIVertex v, int i) => v = verts[i];
         public void SetUIVertex(UIVertex v, int i) => verts[i] = v;
         public void AddVert(UIVertex v) => verts.Add(v);
         public void AddVert(Vector3 position, Color32 color, Vector2 uv0) => verts.Add(new UIVertex { position = position, color = color, uv0 = uv0 });
-        public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }
-        public void AddUIVertexTriangleStream(List<UIVertex> stream) { for (int i = 0; i < stream.Count; i++) { verts.Add(stream[i]); indices.Add(verts.Count - 1); } }
         public void GetUIVertexStream(List<UIVertex> stream) { stream.Clear(); stream.AddRange(indices.Select(i => verts[i])); }
-        public void FillMesh(Mesh mesh) { mesh.vertices = verts.Select(v => v.position).ToArray(); mesh.triangles = indices.ToArray(); }
         public void Dispose() { }
     }
     public abstract class BaseMeshEffect : UIBehaviour
@@ -491,6 +467,5 @@ namespace UnityEngine.UI
     public static class LayoutRebuilder
     {
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
     }
 }
