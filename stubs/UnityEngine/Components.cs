@@ -64,8 +64,6 @@ namespace UnityEngine
             this.width = width; this.height = height; this.format = format;
             pixels = new Color[Math.Max(0, width * height)];
         }
-        public static Texture2D whiteTexture => new Texture2D(4, 4);
-        public static Texture2D blackTexture => new Texture2D(4, 4);
         /// <summary>Keeps the bytes as the image; the size stays as it was (no decoder).</summary>
         public bool LoadImage(byte[] data) { encoded = data; return data != null && data.Length > 0; }
         public byte[] EncodeToPNG() => encoded ?? new byte[0];
@@ -119,8 +117,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public int renderQueue { get; set; }
         public void SetColor(string name, Color c) => props[name] = c;
         public void SetFloat(string name, float f) => props[name] = f;
         public float GetFloat(string name) => props.TryGetValue(name, out var v) ? (float)v : 0;
@@ -134,10 +130,8 @@ namespace UnityEngine
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public int[] triangles { get; set; } = new int[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
         public Color[] colors { get; set; } = new Color[0];
         public Bounds bounds { get; set; }
-        public int vertexCount => vertices.Length;
         public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
         /// <summary>Joins the meshes' vertices, each moved by its instance's matrix, and their triangles.</summary>
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes)
@@ -167,12 +161,8 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; set; }
-        public int samples { get; set; }
         public int channels { get; set; } = 1;
-        public int frequency { get; set; } = 44100;
     }
-
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Camera : Behaviour
     {
@@ -183,17 +173,12 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60;
         public float orthographicSize { get; set; } = 5;
         public bool orthographic { get; set; }
-        public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; }
         public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public float aspect { get; set; } = 16f / 9f;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
         public void Render() { }
 
         // A pinhole projection from the camera's transform: enough for the project's screen/world conversions.
@@ -225,11 +210,8 @@ namespace UnityEngine
         public float intensity { get; set; } = 1;
         public float range { get; set; } = 10;
         public float spotAngle { get; set; } = 30;
-        public float bounceIntensity { get; set; } = 1;
-        public float shadowStrength { get; set; } = 1;
         public LightShadows shadows { get; set; }
         public LightRenderMode renderMode { get; set; }
-        public Texture cookie { get; set; }
         public int cullingMask { get; set; } = -1;
     }
 
@@ -240,12 +222,8 @@ namespace UnityEngine
         public Material material { get => mats.Length > 0 ? mats[0] : null; set => mats = new[] { value }; }
         public Material sharedMaterial { get => material; set => material = value; }
         public Material[] materials { get => mats; set => mats = value ?? new Material[0]; }
-        public Material[] sharedMaterials { get => mats; set => mats = value ?? new Material[0]; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
-        public bool isVisible => enabled;
         public int sortingOrder { get; set; }
-        public bool receiveShadows { get; set; }
-        public Rendering.ShadowCastingMode shadowCastingMode { get; set; }
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
@@ -262,13 +240,10 @@ namespace UnityEngine
     {
         Vector3[] points = new Vector3[0];
         public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
-        public int numPositions { get => positionCount; set => positionCount = value; }
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
         public float startWidth { get; set; } = 1;
         public float endWidth { get; set; } = 1;
-        public float widthMultiplier { get; set; } = 1;
-        public bool useWorldSpace { get; set; } = true;
         public bool loop { get; set; }
         public int numCapVertices { get; set; }
         public int numCornerVertices { get; set; }
@@ -306,21 +281,11 @@ namespace UnityEngine
     public class MeshCollider : Collider { public Mesh sharedMesh { get; set; } public bool convex { get; set; } }
     public class CharacterController : Collider
     {
-        public bool isGrounded => true;
         public CollisionFlags Move(Vector3 motion) { transform.position += motion; return CollisionFlags.None; }
     }
     public class Collider2D : Behaviour { public Vector2 offset { get; set; } public bool isTrigger { get; set; } }
     public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; }
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public void AddForce(Vector3 f) { }
-        public void AddForce(Vector3 f, ForceMode mode) { }
-    }
 
     public struct RaycastHit
     {
@@ -345,19 +310,15 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) => Raycast(new Ray(origin, direction), out hit, maxDistance);
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(new Ray(origin, direction), out _, maxDistance);
         public static RaycastHit[] RaycastAll(Ray ray) => Raycast(ray, out var h) ? new[] { h } : new RaycastHit[0];
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
-        public float pitch { get; set; } = 1;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
-        public float spatialBlend { get; set; }
         bool playing;
         float startedAt;
         /// <summary>A clip plays for its length (a blank clip's is 0), or on and on when looping.</summary>
@@ -378,7 +339,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
         public bool isPlaying { get; private set; }
         public AnimationState this[string name] => states.TryGetValue(name, out var s) ? s : states[name] = new AnimationState { name = name };
@@ -388,22 +348,13 @@ namespace UnityEngine
         public void Stop(string name) { isPlaying = false; }
         public bool IsPlaying(string name) => isPlaying;
     }
-    public class Animator : Behaviour
-    {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed { get; set; } = 1;
-        public void Play(string state) { }
-        public void SetFloat(string name, float v) => parameters[name] = v;
-    }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
         public bool overrideSorting { get; set; }
-        public float scaleFactor { get; set; } = 1;
         public Canvas rootCanvas { get { Canvas c = this; foreach (var p in GetComponentsInParent<Canvas>()) c = p; return c; } }
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
     }
@@ -412,8 +363,6 @@ namespace UnityEngine
         [SerializeField] float m_Alpha = 1;
         public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     public static class GUI
@@ -441,7 +390,6 @@ namespace UnityEngine
         public KeyCode keyCode { get; set; }
         public bool control { get; set; }
         public bool shift { get; set; }
-        public bool alt { get; set; }
         public int button { get; set; }
         public void Use() { }
     }
@@ -450,6 +398,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
+    // ThemeView and ToolElementView name this namespace in a using directive.
     public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 }
 
@@ -458,7 +407,6 @@ namespace UnityEngine.Video
     public class VideoClip : Object { public double length { get; set; } }
     public enum VideoSource { VideoClip, Url }
     public enum VideoRenderMode { CameraFarPlane, CameraNearPlane, RenderTexture, MaterialOverride, APIOnly }
-    public enum VideoAudioOutputMode { None, AudioSource, Direct }
 
     /// <summary>Plays nothing: a started video ends at once (loopPointReached), so what waits on its end goes on.</summary>
     public class VideoPlayer : Behaviour
@@ -469,20 +417,17 @@ namespace UnityEngine.Video
         public string url { get; set; }
         public VideoSource source { get; set; }
         public VideoRenderMode renderMode { get; set; }
-        public VideoAudioOutputMode audioOutputMode { get; set; }
         public RenderTexture targetTexture { get; set; }
         public Renderer targetMaterialRenderer { get; set; }
         public Texture texture => targetTexture;
         public bool isLooping { get; set; }
         public bool playOnAwake { get; set; }
-        public bool waitForFirstFrame { get; set; }
         public bool isPlaying { get; private set; }
         public bool isPrepared { get; private set; }
         public double time { get; set; }
         public double length => clip?.length ?? 0;
         public ulong frame { get; set; }
         public ulong frameCount => 0;
-        public float playbackSpeed { get; set; } = 1;
         public event EventHandler prepareCompleted;
         public event EventHandler loopPointReached;
         public event EventHandler started;

@@ -189,8 +189,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime => realtimeSinceStartup;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float realtimeSinceStartup => (float)(DateTime.UtcNow - start).TotalSeconds;
         public static int frameCount { get; private set; }
         internal static void Advance()
@@ -213,7 +211,6 @@ namespace UnityEngine
         public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
         public static void Assert(bool condition) { }
-        public static bool isDebugBuild => true;
     }
 
     public class YieldInstruction { }

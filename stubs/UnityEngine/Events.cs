@@ -70,7 +70,6 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public enum PointerEventDataInputButton { Left, Right, Middle }
 
     public class BaseEventData
     {
@@ -85,7 +84,6 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject;
         public Vector3 worldPosition;
         public Vector2 screenPosition;
-        public bool isValid => gameObject != null;
     }
 
     public class PointerEventData : BaseEventData
@@ -97,19 +95,12 @@ namespace UnityEngine.EventSystems
         public Vector2 pressPosition { get; set; }
         public Vector2 scrollDelta { get; set; }
         public InputButton button { get; set; }
-        public int clickCount { get; set; } = 1;
-        public float clickTime { get; set; }
         public int pointerId { get; set; }
         public bool dragging { get; set; }
-        public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
-        public GameObject rawPointerPress { get; set; }
-        public GameObject lastPress { get; set; }
         public Camera pressEventCamera { get; set; }
         public Camera enterEventCamera { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
         public List<GameObject> hovered { get; } = new List<GameObject>();
     }
 
@@ -129,7 +120,6 @@ namespace UnityEngine.EventSystems
     public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
     public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
     public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
     public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
@@ -150,7 +140,6 @@ namespace UnityEngine.EventSystems
         static EventSystem instance;
         public static EventSystem current { get => instance ?? (instance = new GameObject("EventSystem").AddComponent<EventSystem>()); set => instance = value; }
         public GameObject currentSelectedGameObject { get; private set; }
-        public bool alreadySelecting => false;
         public void SetSelectedGameObject(GameObject go) => currentSelectedGameObject = go;
         public void SetSelectedGameObject(GameObject go, BaseEventData data) => currentSelectedGameObject = go;
         public bool IsPointerOverGameObject() => false;
@@ -170,7 +159,6 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IDragHandler> dragHandler => (h, d) => h.OnDrag((PointerEventData)d);
         public static EventFunction<IEndDragHandler> endDragHandler => (h, d) => h.OnEndDrag((PointerEventData)d);
         public static EventFunction<IDropHandler> dropHandler => (h, d) => h.OnDrop((PointerEventData)d);
-        public static EventFunction<ISubmitHandler> submitHandler => (h, d) => h.OnSubmit(d);
 
         /// <summary>Calls the handler on each active, enabled component of the object that has it.</summary>
         public static bool Execute<T>(GameObject target, BaseEventData data, EventFunction<T> functor) where T : IEventSystemHandler

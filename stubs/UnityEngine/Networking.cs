@@ -63,10 +63,8 @@ namespace UnityEngine
         public string error => request.error;
         public string text => request.downloadHandler.text;
         public byte[] bytes => request.downloadHandler.data;
-        public int bytesDownloaded => bytes?.Length ?? 0;
         public Dictionary<string, string> responseHeaders => request.responseHeaders;
         public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
-        public Texture2D textureNonReadable => texture;
         public AudioClip GetAudioClip() => new AudioClip { name = url };
         public AudioClip GetAudioClip(bool threeD) => GetAudioClip();
         public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip();
@@ -269,9 +267,6 @@ namespace UnityEngine.Networking
         public Uri uri { get => new Uri(url); set => url = value.ToString(); }
         public string method { get; set; } = "GET";
         public int timeout { get; set; }
-        public bool chunkedTransfer { get; set; }
-        public bool useHttpContinue { get; set; }
-        public int redirectLimit { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public long responseCode { get; private set; }
@@ -283,8 +278,6 @@ namespace UnityEngine.Networking
         public Result result => !done ? Result.InProgress : isNetworkError ? Result.ConnectionError : isHttpError ? Result.ProtocolError : Result.Success;
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
         public float downloadProgress => done ? 1 : 0;
-        public float uploadProgress => done ? 1 : 0;
-        public ulong downloadedBytes => (ulong)(downloadHandler?.data?.Length ?? 0);
         internal Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() };
@@ -371,10 +364,5 @@ namespace UnityEngine.Networking
     public static class UnityWebRequestMultimedia
     {
         public static UnityWebRequest GetAudioClip(string uri, AudioType type) => new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerAudioClip(uri, type) };
-    }
-    public static class UnityWebRequestAssetBundle
-    {
-        public static UnityWebRequest GetAssetBundle(string uri) => new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerAssetBundle(uri, 0) };
-        public static UnityWebRequest GetAssetBundle(string uri, uint crc) => GetAssetBundle(uri);
     }
 }

@@ -110,7 +110,6 @@ namespace UnityEngine
 
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
         
         public void SetActive(bool value)
         {
@@ -245,7 +244,6 @@ namespace UnityEngine
     {
         internal bool awoken, started, enabledCalled;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout { get; set; }
 
         public static void print(object message) => Debug.Log(message);
 

@@ -66,7 +66,6 @@ namespace UnityEngine
             var text = System.Text.Encoding.UTF8.GetString(binary ?? new byte[0]);
             return new AssetBundle { root = Views.Build(text, "Bundle", true) };
         }
-        public Object mainAsset => root;
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
         public Object LoadAsset(string name) => root;
         public Object LoadAsset(string name, Type type) => type == typeof(GameObject) || type == typeof(Object) ? root : typeof(Component).IsAssignableFrom(type) ? root.GetComponent(type) : Asset.Blank(type, name);
@@ -79,7 +78,6 @@ namespace UnityEngine
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { Chinese = 6, English = 10 }
 
     public static class Application
     {
@@ -95,16 +93,9 @@ namespace UnityEngine
         }
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-        public static string temporaryCachePath => Path.GetTempPath();
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string version => "1.0.0";
-        public static string productName => "Game";
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = 60;
-        public static bool runInBackground { get; set; }
-        public static SystemLanguage systemLanguage => SystemLanguage.Chinese;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Set when the program asked to quit; the host stops.</summary>
         public static bool quitRequested { get; private set; }
@@ -146,16 +137,12 @@ namespace UnityEngine
 
     public struct Resolution { public int width, height, refreshRate; public override string ToString() => width + " x " + height; }
     public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; }
-        public static float dpi => 96;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout { get; set; }
         public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
         public static Resolution[] resolutions => new[] { currentResolution };
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
@@ -182,9 +169,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int b) => mouseButtons[b];
         public static bool GetMouseButtonDown(int b) => mouseDown[b];
         public static bool GetMouseButtonUp(int b) => mouseUp[b];
-        public static bool anyKey => keys.Count > 0;
-        public static bool anyKeyDown => false;
-        public static bool multiTouchEnabled { get; set; }
     }
 
     /// <summary>This machine, as the legacy networking API names it.</summary>
@@ -195,11 +179,9 @@ namespace UnityEngine
     public struct NetworkPlayer { public string ipAddress; }
 
     public enum CursorMode { Auto, ForceSoftware }
-    public enum CursorLockMode { None, Locked, Confined }
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) { }
     }
 }
@@ -213,7 +195,6 @@ namespace UnityEngine.SceneManagement
         internal static readonly Scene DontDestroy = new Scene { name = "DontDestroyOnLoad", buildIndex = -1 };
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded => true;
         public static bool operator ==(Scene a, Scene b) => a.name == b.name;
         public static bool operator !=(Scene a, Scene b) => a.name != b.name;
         public override bool Equals(object o) => o is Scene s && s == this;
@@ -228,7 +209,6 @@ namespace UnityEngine.SceneManagement
         internal static Scene current = new Scene { name = "", buildIndex = -1 };
         static (string name, AsyncOperation op)? pending;
 
-        public static int sceneCountInBuildSettings => table.Count;
         public static Scene GetActiveScene() => current;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 

@@ -9,9 +9,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
     public class Font : Object { public Font() { } public Font(string name) { this.name = name; } public int fontSize { get; set; } }
     public struct UIVertex { public Vector3 position; public Vector3 normal; public Color32 color; public Vector2 uv0, uv1; public Vector4 tangent; public static UIVertex simpleVert => new UIVertex(); }
     public class CanvasRenderer : Component { public void SetAlpha(float a) { } public float GetAlpha() => 1; public void Clear() { } }
@@ -26,11 +23,9 @@ namespace UnityEngine.UI
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public bool raycastTarget { get; set; } = true;
         public virtual Material material { get; set; }
-        public virtual Material materialForRendering => material;
         public virtual Texture mainTexture => null;
         public RectTransform rectTransform => (RectTransform)transform;
         public Canvas canvas => GetComponentInParent<Canvas>();
-        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
         public virtual void SetNativeSize() { }
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = m_Color; c.a = alpha; m_Color = c; }
     }
@@ -40,20 +35,11 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-        public enum OriginHorizontal { Left, Right }
-        public enum OriginVertical { Bottom, Top }
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Sprite overrideSprite { get => m_Sprite; set => m_Sprite = value; }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
-        public int fillOrigin { get; set; }
-        public bool fillClockwise { get; set; } = true;
-        public bool preserveAspect { get; set; }
-        public float alphaHitTestMinimumThreshold { get; set; }
-        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
         public override Texture mainTexture => m_Sprite?.texture;
         public override void SetNativeSize() { if (m_Sprite != null) rectTransform.sizeDelta = m_Sprite.rect.size; }
     }
@@ -62,7 +48,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Texture m_Texture;
         public Texture texture { get => m_Texture; set => m_Texture = value; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
         public override Texture mainTexture => m_Texture;
         public override void SetNativeSize() { if (m_Texture != null) rectTransform.sizeDelta = new Vector2(m_Texture.width, m_Texture.height); }
     }
@@ -71,15 +56,9 @@ namespace UnityEngine.UI
     {
         [SerializeField] string m_Text = "";
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-        public Font font { get; set; }
         public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
         public float lineSpacing { get; set; } = 1;
-        public HorizontalWrapMode horizontalOverflow { get; set; }
-        public VerticalWrapMode verticalOverflow { get; set; }
         public float preferredWidth => m_Text.Length * fontSize;
         public float preferredHeight => (m_Text.Count(c => c == '\n') + 1) * fontSize * lineSpacing;
     }
@@ -102,7 +81,6 @@ namespace UnityEngine.UI
         public Graphic targetGraphic { get; set; }
         public Transition transition { get; set; } = Transition.ColorTint;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public SpriteState spriteState { get; set; }
         public Navigation navigation { get; set; } = Navigation.defaultNavigation;
         public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
         public virtual bool IsInteractable() => m_Interactable && (GetComponentInParent<CanvasGroup>()?.interactable ?? true);
@@ -188,14 +166,10 @@ namespace UnityEngine.UI
         [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
         [SerializeField] bool m_WholeNumbers;
         public SliderEvent onValueChanged = new SliderEvent();
-        public RectTransform fillRect { get; set; }
-        public RectTransform handleRect { get; set; }
         public Direction direction { get; set; }
         public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value, true); } }
         public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value, true); }
-        public float normalizedValue { get => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0 : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
         public void SetValueWithoutNotify(float v) => Set(v, false);
         void Set(float v, bool notify)
         {
@@ -216,7 +190,6 @@ namespace UnityEngine.UI
         [SerializeField] float m_Value, m_Size = 0.2f;
         public ScrollEvent onValueChanged = new ScrollEvent();
         public Direction direction { get; set; }
-        public int numberOfSteps { get; set; }
         public float size { get => m_Size; set => m_Size = Mathf.Clamp01(value); }
         public float value { get => m_Value; set { float v = Mathf.Clamp01(value); if (m_Value == v) return; m_Value = v; onValueChanged.Invoke(v); } }
         public virtual void OnBeginDrag(PointerEventData eventData) { }
@@ -225,8 +198,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler, IInitializePotentialDragHandler
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
-        public enum ScrollbarVisibility { Permanent, AutoHide, AutoHideAndExpandViewport }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         [SerializeField, Wired] RectTransform m_Content;
         [SerializeField] RectTransform m_Viewport;
@@ -237,18 +208,8 @@ namespace UnityEngine.UI
         public RectTransform viewport { get => m_Viewport ?? (RectTransform)transform; set => m_Viewport = value; }
         public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
         public bool vertical { get => m_Vertical; set => m_Vertical = value; }
-        public MovementType movementType { get; set; } = MovementType.Elastic;
-        public float elasticity { get; set; } = 0.1f;
-        public bool inertia { get; set; } = true;
-        public float decelerationRate { get; set; } = 0.135f;
-        public float scrollSensitivity { get; set; } = 1;
-        public Scrollbar horizontalScrollbar { get; set; }
         public Scrollbar verticalScrollbar { get; set; }
-        public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public Vector2 normalizedPosition { get => m_NormalizedPosition; set { if (m_NormalizedPosition == value) return; m_NormalizedPosition = value; m_OnValueChanged.Invoke(value); } }
-        public float horizontalNormalizedPosition { get => m_NormalizedPosition.x; set => normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
-        public float verticalNormalizedPosition { get => m_NormalizedPosition.y; set => normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         /// <summary>A drag moves the content along the axes the view scrolls on.</summary>
         public virtual void OnDrag(PointerEventData eventData)
@@ -261,17 +222,12 @@ namespace UnityEngine.UI
         public virtual void OnScroll(PointerEventData data) { }
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { }
     }
-    public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender }
 
     public class InputField : Selectable, IPointerClickHandler, ISubmitHandler
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        public enum InputType { Standard, AutoCorrect, Password }
-        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
-        public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
         [SerializeField] string m_Text = "";
         [SerializeField] ContentType m_ContentType;
         [SerializeField] int m_CharacterLimit;
@@ -281,20 +237,9 @@ namespace UnityEngine.UI
         public Graphic placeholder { get; set; }
         public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
         public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public OnChangeEvent onValueChange => m_OnValueChanged;
-        public OnValidateInput onValidateInput { get; set; }
         public ContentType contentType { get => m_ContentType; set => m_ContentType = value; }
-        public InputType inputType { get; set; }
-        public LineType lineType { get; set; }
         public TouchScreenKeyboardType keyboardType { get; set; }
-        public CharacterValidation characterValidation { get; set; }
-        public int characterLimit { get => m_CharacterLimit; set => m_CharacterLimit = value; }
-        public bool readOnly { get; set; }
         public bool isFocused { get; private set; }
-        public bool multiLine => lineType != LineType.SingleLine;
-        public int caretPosition { get; set; }
-        public Color caretColor { get; set; }
-        public Color selectionColor { get; set; }
 
         public string text
         {
@@ -364,12 +309,9 @@ namespace UnityEngine.UI
     public class LayoutElement : UIBehaviour
     {
         public bool ignoreLayout { get; set; }
-        public float minWidth { get; set; } = -1;
         public float minHeight { get; set; } = -1;
         public float preferredWidth { get; set; } = -1;
         public float preferredHeight { get; set; } = -1;
-        public float flexibleWidth { get; set; } = -1;
-        public float flexibleHeight { get; set; } = -1;
     }
     /// <summary>Places its active children one after another (a grid: row by row) at the end of each frame.</summary>
     public abstract class LayoutGroup : UIBehaviour
@@ -391,56 +333,24 @@ namespace UnityEngine.UI
         }
         [SerializeField] RectOffset m_Padding = new RectOffset();
         public RectOffset padding { get => m_Padding; set => m_Padding = value; }
-        public TextAnchor childAlignment { get; set; }
         public float preferredWidth { get; set; }
         public float preferredHeight { get; set; }
     }
     public class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         public float spacing { get; set; }
-        public bool childForceExpandWidth { get; set; } = true;
-        public bool childForceExpandHeight { get; set; } = true;
-        public bool childControlWidth { get; set; }
-        public bool childControlHeight { get; set; }
     }
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup
-    {
-        protected override Vector2 Place(int index, Vector2 size, Vector2 start)
-        {
-            int columns = constraint == Constraint.FixedColumnCount ? Math.Max(1, constraintCount) : constraint == Constraint.FixedRowCount ? int.MaxValue : 1;
-            int rows = constraint == Constraint.FixedRowCount ? Math.Max(1, constraintCount) : 0;
-            int col = rows > 0 ? index / rows : index % columns, row = rows > 0 ? index % rows : index / columns;
-            return start + new Vector2(col * (cellSize.x + spacing.x), -row * (cellSize.y + spacing.y));
-        }
-        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
-        public enum Axis { Horizontal, Vertical }
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
-        public Vector2 spacing { get; set; }
-        public Corner startCorner { get; set; }
-        public Axis startAxis { get; set; }
-        public Constraint constraint { get; set; }
-        public int constraintCount { get; set; } = 2;
-    }
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
-        public FitMode horizontalFit { get; set; }
-        public FitMode verticalFit { get; set; }
-    }
     public class AspectRatioFitter : UIBehaviour { public float aspectRatio { get; set; } = 1; }
     public class CanvasScaler : UIBehaviour
     {
         public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
         public ScaleMode uiScaleMode { get; set; }
         public Vector2 referenceResolution { get; set; } = new Vector2(1920, 1080);
-        public float matchWidthOrHeight { get; set; }
     }
     public class GraphicRaycaster : UIBehaviour { public bool ignoreReversedGraphics { get; set; } = true; }
     public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
-    public class RectMask2D : UIBehaviour { }
 
     public class VertexHelper : IDisposable
     {
@@ -462,7 +372,6 @@ namespace UnityEngine.UI
         public virtual void ModifyMesh(Mesh mesh) { }
     }
     public class Shadow : BaseMeshEffect { public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f); public Vector2 effectDistance { get; set; } = new Vector2(1, -1); public override void ModifyMesh(VertexHelper vh) { } }
-    public class Outline : Shadow { }
 
     public static class LayoutRebuilder
     {
