@@ -59,6 +59,9 @@ public class LoadPointLoader : GameLoader
                 // The parsed data becomes the active stage info that LoadForTest passes to
                 // LoadStageObjects.
                 StageRuntimeData.StageActiveInfo = _stageInfoAnalysis.Data;
+                // Scoring reads the stage at the game manager's index in the loader's list.
+                StageLoader.StageLoaderData.CurrentStageInfoList = new System.Collections.Generic.List<StageInfo> { _stageInfoAnalysis.Data };
+                gameManager.Index = 0;
                 // Cleared so that WaitGameOver sends the result for scoring instead of showing the
                 // preview end box.
                 SceneLogicData.Instance.BIsPreview = false;

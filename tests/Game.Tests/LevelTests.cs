@@ -120,5 +120,20 @@ namespace Game.Tests
             UnityEngine.Engine.Run(1.5f);
             Assert.Equal("Home2", SceneManager.GetActiveScene().name);
         }
+
+        [Fact]
+        public void StageByIdFromTheViewRunsThatStageAndSendsItsScore()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            SceneManager.Load("LevelScene");
+            Get("Canvas/GameManager/go_Stage/LoadStage/text_LoadStage").GetComponent<UnityEngine.UI.Text>().text = "1001";
+            UnityEngine.Engine.Run(7f);
+            Assert.Equal("choice", ThemeData.Instance.EduMenuData.Channel);
+            int results = Server.Store.Results.Count;
+            Do("click " + Panel + "Edu_1/RawImage_Content", "click " + Panel + "Edu_3/RawImage_Content");
+            UnityEngine.Engine.Run(2f);
+            Assert.Equal("1001", Server.Store.Results[results].StageId);
+        }
     }
 }
