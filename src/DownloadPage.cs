@@ -183,6 +183,8 @@ public class DownloadPage : Page
     /// </summary>
     private void EventPayWay(int i, bool b)
     {
+        // Only a way being chosen starts it; Display turns every toggle off first.
+        if (!b) return;
         if (i == 2)
         {
             int code = GetTargetCode();

@@ -337,6 +337,7 @@ public class EvaluatePage : Page
 			if (info.Success())
 			{
 				reportResult = info.Data;
+				UpdateDisplay();
 
 				go_Reporting.SetActive(false);
 

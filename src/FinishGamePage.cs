@@ -14,6 +14,7 @@ public class FinishGamePage : Page {
     public override void Start() {
         base.Start();
         button_BackToHome.onClick.AddListener(EventOnClickBack);
+        button_Check.onClick.AddListener(EventOnClickCheck);
     }
 
     /// <summary>

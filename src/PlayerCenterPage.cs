@@ -51,6 +51,8 @@ public class PlayerCenterPage : Page
     {
         base.Awake();
         IsSurePage();
+        // The report list waits for the report service's token.
+        App.Instance.StartCoroutine(RequestGetReportToken());
         // Replaces the serialized array with the Toggles found under Panel_left, in hierarchy
         // order.
         ToggleList = transform.GetChild("Panel_left").GetComponentsInChildren<Toggle>();
@@ -188,7 +190,7 @@ public class PlayerCenterPage : Page
     {
         var request = new UnityEngine.Networking.UnityWebRequest(WebPath.GetReportToken(), "POST");
         TestInfo data = new TestInfo();
-        data.Password = "PASSWORD_PLACEHOLDER";
+        data.Password = "YOUR_REPORT_PASSWORD";
         data.Phone = "10000000000";
         string jsonData = UnityEngine.JsonUtility.ToJson(data); //将登录数据转换成json格式数据
         byte[] postBytes = System.Text.Encoding.UTF8.GetBytes(jsonData);

@@ -87,6 +87,7 @@ public static class Store
         Members = JsonSerializer.Deserialize<List<Member>>(File.ReadAllText(Path.Combine(DataDir, "members.json")), read);
         Results = JsonSerializer.Deserialize<List<Result>>(File.ReadAllText(Path.Combine(DataDir, "results.json")), read);
         Stages = List(Node("stages.json"));
+        Reports.AddRange(JsonSerializer.Deserialize<List<Report>>(File.ReadAllText(Path.Combine(DataDir, "reports.json")), read));
         foreach (var r in Results) r.Target = Str(Stage(r.StageId), "target");
         var goods = Node("goods.json");
         Goods = List(goods["goods"]);

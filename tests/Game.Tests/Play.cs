@@ -27,6 +27,7 @@ namespace Game.Tests
             HallLogicData.Instance.IsLogOff = false;
             StageLoader.StageLoaderData = new StageLoaderData();
             ParentOperateData.Instance.CurrentOpeType = ParentOperateType.Normal;
+            CheckPage.surePage = true;
             BaseStage.EventOnChoice.RemoveAllListeners();
             BaseStage.EventAnimTrigger.RemoveAllListeners();
             Time.timeScale = 1f;
@@ -69,6 +70,20 @@ namespace Game.Tests
             Do("click " + Hall + hallButton);
             Keys(Pin, "1234");
             Do("click " + Pin + "button_Sure");
+        }
+
+        public const string Panel = "Canvas_Editor/EditorArea/EditorMask/EditorPanel/";
+
+        /// <summary>Gives the right answers of the seeded level showing now, by its kind.</summary>
+        public static void AnswerLevel()
+        {
+            switch (ThemeData.Instance.EduMenuData.Channel)
+            {
+                case "choice": Do("click " + Panel + "Edu_1/RawImage_Content", "click " + Panel + "Edu_3/RawImage_Content"); break;
+                case "drag": Do("drag " + Panel + "Edu_3/RawImage_Content " + Panel + "Edu_1/RawImage_Content",
+                                "drag " + Panel + "Edu_4/RawImage_Content " + Panel + "Edu_2/RawImage_Content"); break;
+                default: Do("draw " + Panel + "Edu_1 " + Panel + "Edu_2 " + Panel + "Edu_3"); break;
+            }
         }
 
         public static GameObject Get(string path) => Engine.FindPath(path);
