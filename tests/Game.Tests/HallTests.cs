@@ -30,6 +30,9 @@ namespace Game.Tests
             Assert.False(Shown(Hall + "objTipPlane/TipNormol"));
             Do("click " + Hall + "Button_Service");
             Assert.True(Shown(Hall + "serverPage"));
+            Assert.Equal(Server.Store.Str(Server.Store.App["company"], "csEmail"), Text(Hall + "serverPage/textEmail"));
+            Do("click " + Hall + "serverPage/button_Quit", "click " + Hall + "objTipPlane/ButtonOrderClass");
+            Assert.True(Shown(Parent.TrimEnd('/')));
         }
     }
 }

@@ -76,6 +76,10 @@ namespace Game.Tests
             UnityEngine.Engine.Run(3f);
             Assert.True(Shown("Canvas/GameManager/gameOverPage"));
             Assert.Contains("记忆力", Text("Canvas/GameManager/gameOverPage/text_Title"));
+            // The end page's rank is the course target's.
+            Do("click Canvas/GameManager/gameOverPage/button_Rank");
+            Assert.Equal("昵称：小红", Text("Canvas/GameManager/gameOverPage/rankPage/First/textName"));
+            Assert.Equal("昵称：小刚", Text("Canvas/GameManager/gameOverPage/rankPage/Second/textName"));
         }
 
         [Fact]
