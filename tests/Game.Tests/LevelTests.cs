@@ -139,5 +139,31 @@ namespace Game.Tests
             UnityEngine.Engine.Run(2f);
             Assert.Equal("1001", Server.Store.Results[results].StageId);
         }
+
+        [Fact]
+        public void PlayPastTheDaysLimitSendsTheChildToTheHallUntilTheRestIsOver()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            // The seeded member's limit is 30 minutes a day, then 3 minutes of rest; two seconds are left.
+            UnityEngine.PlayerPrefs.SetInt("UserGameTime", 30 * 60 - 2);
+            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
+            UnityEngine.Engine.Run(7f);
+            try
+            {
+                AnswerLevel();
+                UnityEngine.Engine.Run(4f);
+                Assert.Equal("Home2", SceneManager.GetActiveScene().name);
+                Assert.StartsWith("剩余解锁时长", Text("Video/CountDownPage/text_Show"));
+                int rested = UserModel.Instance.FangChenMiTime;
+                UnityEngine.Engine.Run(2.2f);
+                Assert.InRange(UserModel.Instance.FangChenMiTime - rested, 2, 3);
+            }
+            finally
+            {
+                ParentOperateData.Instance.BCountTimeCount = false;
+                CountDownPage.Instance.Reset();
+            }
+        }
     }
 }
