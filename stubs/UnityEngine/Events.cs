@@ -19,6 +19,13 @@ namespace UnityEngine.Events
         protected void Add(Delegate d) { if (d != null) listeners.Add(d); }
         protected void Remove(Delegate d) { int i = listeners.LastIndexOf(d); if (i >= 0) listeners.RemoveAt(i); }
         public void RemoveAllListeners() => listeners.Clear();
+        /// <summary>The calls a prefab holds; a copy of the prefab makes them on its own objects.</summary>
+        internal readonly List<(Object target, System.Reflection.MethodInfo method, object[] args)> persistent = new List<(Object, System.Reflection.MethodInfo, object[])>();
+        internal void AddPersistent(Object target, System.Reflection.MethodInfo method, object[] args)
+        {
+            persistent.Add((target, method, args));
+            Add((UnityAction)(() => method.Invoke(target, args)));
+        }
         protected IEnumerable<T> Each<T>() where T : Delegate => listeners.ToArray().Cast<T>();
         protected static void Safe(Action a)
         {

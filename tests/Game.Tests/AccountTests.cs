@@ -135,6 +135,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ProfileEditorSavesTheChildsNameAndThePhotoPicked()
+        {
+            FreshHall();
+            LogIn("13800000000", "123456");
+            const string edit = "Canvas/PageGroup/UserInfoPage(Clone)/SetUserInfoPage/";
+            Do("click " + Hall + "Button_Head", "click Canvas/PageGroup/UserInfoPage(Clone)/Button_Edit",
+               "set " + edit + "inputField_NickName  ", "click " + edit + "button_Keep");
+            Assert.Contains("保存失败", Messages());
+            // The photo stand-in hands on the picture saved where the gallery would put it.
+            var photo = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 1, 2, 3 };
+            System.IO.File.WriteAllBytes(Application.persistentDataPath + "/image.png", photo);
+            Do("set " + edit + "inputField_NickName 明明", "click " + edit + "button_EditorHead", "click " + edit + "button_Keep");
+            var child = Server.Store.MemberByPhone("13800000000").Child;
+            Assert.Equal("明明", child.NickName);
+            Assert.Equal(photo, Server.Store.Uploads[child.HeadPortrait].Data);
+            Assert.Equal("明明", UserModel.Instance.UserChildInfo.NickName);
+        }
+
+        [Fact]
         public void ParentCentreChangesTheLoginPasswordOnlyWithTheRightOldOne()
         {
             EnterAsVip("Button_JiaZhuang");
