@@ -57,6 +57,8 @@ namespace Game.Tests
         public void SettingsKeepTheVolumesAndAboutUsShowsTheCompany()
         {
             EnterAsVip("Button_JiaZhuang");
+            // The first tab's lesson list is the page's own three rows.
+            Assert.Equal("课程0", Text(Parent + "PanelCeShi/Content/Row(Clone)/lesson"));
             string game = Parent + "ParentSettingPage/GameSettingPage/";
             Do("click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/Game",
                "set " + game + "slider_Music 0.5", "set " + game + "slider_Sound 0.25", "click " + game + "button_KeepSetting");
