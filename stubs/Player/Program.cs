@@ -19,11 +19,13 @@ public static class Player
 {
     static readonly BlockingCollection<string> input = new BlockingCollection<string>();
 
-    static int Main()
+    /// <summary>Starts at the first scene of the table, or at the scene named (the editor's web build starts at its own).</summary>
+    static int Main(string[] args)
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         SceneTable.Install();
-        SceneManager.LoadScene(0);
+        if (args.Length > 0) SceneManager.LoadScene(args[0]);
+        else SceneManager.LoadScene(0);
         new Thread(() =>
         {
             string line;
