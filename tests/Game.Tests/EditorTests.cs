@@ -25,5 +25,28 @@ namespace Game.Tests
             Assert.Contains("OpenURL " + Application.dataPath + "/help/help.pdf", printed.ToString());
             Assert.False(Shown("Canvas/MenuPanel/helpListPanel"));
         }
+
+        [Fact]
+        public void EditorBootsWithTheDataDictionaryAndTakesTheTokenAndStageFromItsPage()
+        {
+            EngineSetup.Init();
+            SceneTable.Install();
+            SceneLogicData.Instance.EditorLevelID = null;
+            SceneManager.Load("TDEditor_Marry");
+            Engine.Run(1.5f);
+            Player.Settle(1f);
+            Assert.Equal(Server.Store.DataDict.Count, SceneLogicData.Instance.DataDictAllList.Count);
+
+            Do("send WebFlashInteraction ReceiveTokenMessageFromhtml page-token", "send WebFlashInteraction ReceivestageIdMessageFromhtml 1002");
+            Assert.Equal("page-token", WwwUpload.Token);
+            // The stage the page names is opened when the editor's scene starts again.
+            SceneManager.Load("TDEditor_Marry");
+            Engine.Run(1.5f);
+            Player.Settle(1f);
+            Assert.Equal("1002", StageRuntimeData.StageActiveInfo.StageId);
+            Assert.Equal("drag", ThemeData.Instance.EduMenuData.Channel);
+            SceneLogicData.Instance.EditorLevelID = null;
+            WwwUpload.Token = string.Empty;
+        }
     }
 }
