@@ -8,7 +8,6 @@ namespace Game.Tests
     public class LevelTests
     {
         const string Train = "Canvas/PageGroup/TrainCenterPage(Clone)/";
-        const string Panel = "Canvas_Editor/EditorArea/EditorMask/EditorPanel/";
 
         [Fact]
         public void TrainingCourseNeedsVipDaysAndThenLoadsItsLevels()
@@ -39,7 +38,7 @@ namespace Game.Tests
             Do("click " + Panel + "Edu_2/RawImage_Content");
             Assert.Equal(1, BaseStage.GameResultData.ErrorClick);
             Assert.True(TimeManager.CurrentTime < before - 2f);
-            Do("click " + Panel + "Edu_1/RawImage_Content", "click " + Panel + "Edu_3/RawImage_Content");
+            AnswerLevel();
             UnityEngine.Engine.Run(2f);
             Assert.True(Shown("Canvas/GameManager/summaryPage"));
             var result = Server.Store.Results.FindLast(r => r.StageId == "1001");
@@ -53,7 +52,7 @@ namespace Game.Tests
             LogIn("13900000000", "123456");
             Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
             UnityEngine.Engine.Run(7f);
-            Do("click " + Panel + "Edu_1/RawImage_Content", "click " + Panel + "Edu_3/RawImage_Content");
+            AnswerLevel();
             UnityEngine.Engine.Run(2f);
             Do("click Canvas/GameManager/summaryPage/button_Continue");
             UnityEngine.Engine.Run(6f);
@@ -61,8 +60,7 @@ namespace Game.Tests
             Do("drag " + Panel + "Edu_3/RawImage_Content " + Panel + "Edu_2/RawImage_Content");
             Assert.Equal(1, BaseStage.GameResultData.ErrorClick);
             Assert.Equal(2, ThemeData.Instance.LevelData.ResultData.Result.Count);
-            Do("drag " + Panel + "Edu_3/RawImage_Content " + Panel + "Edu_1/RawImage_Content",
-               "drag " + Panel + "Edu_4/RawImage_Content " + Panel + "Edu_2/RawImage_Content");
+            AnswerLevel();
             Assert.Empty(ThemeData.Instance.LevelData.ResultData.Result);
             UnityEngine.Engine.Run(2f);
             Assert.True(Shown("Canvas/GameManager/summaryPage"));
@@ -71,7 +69,7 @@ namespace Game.Tests
             Do("click Canvas/GameManager/summaryPage/button_Continue");
             UnityEngine.Engine.Run(6f);
             Assert.Equal("line", ThemeData.Instance.EduMenuData.Channel);
-            Do("draw " + Panel + "Edu_1 " + Panel + "Edu_2 " + Panel + "Edu_3");
+            AnswerLevel();
             Assert.Empty(ThemeData.Instance.LevelData.ResultDrawLineData.Result);
             UnityEngine.Engine.Run(3f);
             Assert.True(Shown("Canvas/GameManager/gameOverPage"));
@@ -135,7 +133,7 @@ namespace Game.Tests
             UnityEngine.Engine.Run(7f);
             Assert.Equal("choice", ThemeData.Instance.EduMenuData.Channel);
             int results = Server.Store.Results.Count;
-            Do("click " + Panel + "Edu_1/RawImage_Content", "click " + Panel + "Edu_3/RawImage_Content");
+            AnswerLevel();
             UnityEngine.Engine.Run(2f);
             Assert.Equal("1001", Server.Store.Results[results].StageId);
         }
