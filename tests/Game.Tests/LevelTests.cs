@@ -32,14 +32,14 @@ namespace Game.Tests
             FreshHall();
             LogIn("13900000000", "123456");
             Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
-            UnityEngine.Engine.Run(7f);
+            UntilLevel();
             Assert.True(TimeManager.BStart);
             float before = TimeManager.CurrentTime;
             Do("click " + Panel + "Edu_2/RawImage_Content");
             Assert.Equal(1, BaseStage.GameResultData.ErrorClick);
             Assert.True(TimeManager.CurrentTime < before - 2f);
             AnswerLevel();
-            UnityEngine.Engine.Run(2f);
+            Until(() => Shown("Canvas/GameManager/summaryPage"), 20f);
             Assert.True(Shown("Canvas/GameManager/summaryPage"));
             var result = Server.Store.Results.FindLast(r => r.StageId == "1001");
             Assert.Equal(result.Score.ToString(), Text("Canvas/GameManager/summaryPage/text_Score"));
@@ -51,27 +51,27 @@ namespace Game.Tests
             FreshHall();
             LogIn("13900000000", "123456");
             Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
-            UnityEngine.Engine.Run(7f);
+            UntilLevel();
             AnswerLevel();
-            UnityEngine.Engine.Run(2f);
+            Until(() => Shown("Canvas/GameManager/summaryPage"), 20f);
             Do("click Canvas/GameManager/summaryPage/button_Continue");
-            UnityEngine.Engine.Run(6f);
+            UntilLevel("drag");
             Assert.Equal("drag", ThemeData.Instance.EduMenuData.Channel);
             Do("drag " + Panel + "Edu_3/RawImage_Content " + Panel + "Edu_2/RawImage_Content");
             Assert.Equal(1, BaseStage.GameResultData.ErrorClick);
             Assert.Equal(2, ThemeData.Instance.LevelData.ResultData.Result.Count);
             AnswerLevel();
             Assert.Empty(ThemeData.Instance.LevelData.ResultData.Result);
-            UnityEngine.Engine.Run(2f);
+            Until(() => Shown("Canvas/GameManager/summaryPage"), 20f);
             Assert.True(Shown("Canvas/GameManager/summaryPage"));
             Assert.Equal(Server.Store.Results.FindLast(r => r.StageId == "1002").Score.ToString(), Text("Canvas/GameManager/summaryPage/text_Score"));
 
             Do("click Canvas/GameManager/summaryPage/button_Continue");
-            UnityEngine.Engine.Run(6f);
+            UntilLevel("line");
             Assert.Equal("line", ThemeData.Instance.EduMenuData.Channel);
             AnswerLevel();
             Assert.Empty(ThemeData.Instance.LevelData.ResultDrawLineData.Result);
-            UnityEngine.Engine.Run(3f);
+            Until(() => Shown("Canvas/GameManager/gameOverPage"), 20f);
             Assert.True(Shown("Canvas/GameManager/gameOverPage"));
             Assert.Contains("记忆力", Text("Canvas/GameManager/gameOverPage/text_Title"));
             // The end page's rank is the course target's.
@@ -86,7 +86,7 @@ namespace Game.Tests
             FreshHall();
             LogIn("13900000000", "123456");
             Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
-            UnityEngine.Engine.Run(7f);
+            UntilLevel();
             Do("click Canvas/GameManager/go_Stage/Button_Pause");
             float paused = TimeManager.CurrentTime;
             UnityEngine.Engine.Run(1f);
@@ -117,9 +117,9 @@ namespace Game.Tests
             FreshHall();
             LogIn("13900000000", "123456");
             Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
-            UnityEngine.Engine.Run(7f);
+            UntilLevel();
             Do("click Canvas/GameManager/go_Stage/Button_Back");
-            UnityEngine.Engine.Run(1.5f);
+            Until(() => SceneManager.GetActiveScene().name == "Home2", 20f);
             Assert.Equal("Home2", SceneManager.GetActiveScene().name);
         }
 
@@ -130,11 +130,11 @@ namespace Game.Tests
             LogIn("13900000000", "123456");
             SceneManager.Load("LevelScene");
             Get("Canvas/GameManager/go_Stage/LoadStage/text_LoadStage").GetComponent<UnityEngine.UI.Text>().text = "1001";
-            UnityEngine.Engine.Run(7f);
+            UntilLevel();
             Assert.Equal("choice", ThemeData.Instance.EduMenuData.Channel);
             int results = Server.Store.Results.Count;
             AnswerLevel();
-            UnityEngine.Engine.Run(2f);
+            Until(() => Server.Store.Results.Count > results, 20f);
             Assert.Equal("1001", Server.Store.Results[results].StageId);
         }
 
@@ -143,14 +143,15 @@ namespace Game.Tests
         {
             FreshHall();
             LogIn("13900000000", "123456");
-            // The seeded member's limit is 30 minutes a day, then 3 minutes of rest; two seconds are left.
-            UnityEngine.PlayerPrefs.SetInt("UserGameTime", 30 * 60 - 2);
+            // Two seconds of the member's daily limit are left.
+            UnityEngine.PlayerPrefs.SetInt("UserGameTime", int.Parse(UserModel.Instance.UserAntiAddictionInfo.GameTime) * 60 - 2);
             Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
-            UnityEngine.Engine.Run(7f);
+            UntilLevel();
+            UnityEngine.Engine.Run(3f);
             try
             {
                 AnswerLevel();
-                UnityEngine.Engine.Run(4f);
+                Until(() => SceneManager.GetActiveScene().name == "Home2", 20f);
                 Assert.Equal("Home2", SceneManager.GetActiveScene().name);
                 Assert.StartsWith("剩余解锁时长", Text("Video/CountDownPage/text_Show"));
                 int rested = UserModel.Instance.FangChenMiTime;

@@ -31,6 +31,7 @@ namespace Game.Tests
             BaseStage.EventOnChoice.RemoveAllListeners();
             BaseStage.EventAnimTrigger.RemoveAllListeners();
             Time.timeScale = 1f;
+            TimeManager.BStart = false;
             SceneManager.Load("Home2");
             Player.Settle(1f);
         }
@@ -85,6 +86,17 @@ namespace Game.Tests
                 default: Do("draw " + Panel + "Edu_1 " + Panel + "Edu_2 " + Panel + "Edu_3"); break;
             }
         }
+
+        /// <summary>Runs frames until the condition holds, or the seconds given are over.</summary>
+        public static void Until(System.Func<bool> done, float seconds)
+        {
+            var end = System.DateTime.UtcNow.AddSeconds(seconds);
+            while (!done() && System.DateTime.UtcNow < end) Engine.Run(0.1f);
+        }
+
+        /// <summary>Waits until a level of the kind given is on screen and its clock runs.</summary>
+        public static void UntilLevel(string channel = "choice") =>
+            Until(() => TimeManager.BStart && ThemeData.Instance.EduMenuData?.Channel == channel && Get(Panel + "Edu_1") != null, 60f);
 
         public static GameObject Get(string path) => Engine.FindPath(path);
 

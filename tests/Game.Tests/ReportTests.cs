@@ -14,11 +14,6 @@ namespace Game.Tests
 
         static GameManager Game => Get("Canvas/GameManager")?.GetComponent<GameManager>();
 
-        static void Until(System.Func<bool> done, float seconds)
-        {
-            for (float t = 0; t < seconds && !done(); t += 0.1f) Engine.Run(0.1f);
-        }
-
         [Fact]
         public void AssessmentRunsTheTestLevelsWithProgressVideosAndMakesTheReport()
         {
@@ -29,9 +24,9 @@ namespace Game.Tests
             var videosShown = new int[6];
             for (int i = 0; i < 6; i++)
             {
-                Until(() => TimeManager.BStart && Game?.Index == i && Get(Panel + "Edu_1") != null, 20f);
+                Until(() => TimeManager.BStart && Game?.Index == i && Get(Panel + "Edu_1") != null, 60f);
                 AnswerLevel();
-                Until(() => Shown("Canvas/GameManager/summaryPage") || Game.Index > i || Shown("Canvas/GameManager/finishGamePage"), 10f);
+                Until(() => Shown("Canvas/GameManager/summaryPage") || Game.Index > i || Shown("Canvas/GameManager/finishGamePage"), 30f);
                 videosShown[i] = PlayerPrefs.GetInt("AnimTime");
                 if (Shown("Canvas/GameManager/summaryPage")) Do("click Canvas/GameManager/summaryPage/button_Continue");
             }
