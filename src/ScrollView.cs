@@ -24,7 +24,15 @@ public class ScrollView<T> : MonoBehaviour where T : ScrollItemInfo, new()
     public List<T> ViewContent
     {
         get { return viewContent; }
-        set { viewContent = value; }
+        set
+        {
+            // A new list replaces the items built for the old one.
+            if (value != viewContent)
+            {
+                DropItems();
+            }
+            viewContent = value;
+        }
     }
 
     public List<GameObject> AllScrollItemList
@@ -90,13 +98,18 @@ public class ScrollView<T> : MonoBehaviour where T : ScrollItemInfo, new()
 
     public void ClearContent()
     {
+        DropItems();
+        viewContent.Clear();
+    }
+
+    private void DropItems()
+    {
         for (int i = 0; i < allScrollItemList.Count; i++)
         {
             allScrollItemList[i].GetComponent<ScrollItem<T>>().Dispose();
             Destroy(allScrollItemList[i]);
         }
         allScrollItemList.Clear();
-        viewContent.Clear();
         currentIndex = -1;
     }
 

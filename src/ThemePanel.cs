@@ -35,12 +35,11 @@ public class ThemePanel : Page {
     }
 
     private void OnPageChanged(int arg0) {
-        // The page count is passed as the page size.
-        UpdateTheme(currentClassifyID, arg0, pagingView.PageAttribute.PageCount, inputFiled_SearchTheme.text);
+        UpdateTheme(currentClassifyID, arg0, pagingView.PageAttribute.PageSize, inputFiled_SearchTheme.text);
     }
 
     private void OnInputSearchEnd(string arg0) {
-        UpdateTheme(currentClassifyID, 1, pagingView.PageAttribute.PageCount, arg0);
+        UpdateTheme(currentClassifyID, 1, pagingView.PageAttribute.PageSize, arg0);
     }
 
     

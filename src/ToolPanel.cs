@@ -165,6 +165,8 @@ public class ToolPanel : Page
                 classifyInfoAllList.AddRange(defaultClassify);
                 classifyInfoOneList = GetChildClassifyList(classifyRoot);
             }
+            classifyOne.ViewContent = classifyInfoOneList;
+            classifyOne.InitScrollView();
 
             toolClassifyManagement.UpdateRootClassify();
         }

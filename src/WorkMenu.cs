@@ -348,6 +348,10 @@ public class WorkMenu : Page
 
     public void OnSaveThemeClick(bool arg0)
     {
+        if (panel_SaveTheme)
+        {
+            panel_SaveTheme.Display(true);
+        }
     }
 
     void OnSpaceChanged(Space arg0)

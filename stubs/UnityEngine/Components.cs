@@ -66,7 +66,47 @@ namespace UnityEngine
         }
         /// <summary>Keeps the bytes as the image; the size stays as it was (no decoder).</summary>
         public bool LoadImage(byte[] data) { encoded = data; return data != null && data.Length > 0; }
-        public byte[] EncodeToPNG() => encoded ?? new byte[0];
+        public byte[] EncodeToPNG() => encoded ?? Png();
+        /// <summary>The pixels as a PNG file: 8-bit RGBA, the top row first.</summary>
+        byte[] Png()
+        {
+            var raw = new System.IO.MemoryStream();
+            for (int y = height - 1; y >= 0; y--)
+            {
+                raw.WriteByte(0);
+                for (int x = 0; x < width; x++)
+                {
+                    Color32 c = pixels[y * width + x];
+                    raw.Write(new[] { c.r, c.g, c.b, c.a }, 0, 4);
+                }
+            }
+            var z = new System.IO.MemoryStream();
+            using (var zs = new System.IO.Compression.ZLibStream(z, System.IO.Compression.CompressionLevel.Optimal, true)) raw.WriteTo(zs);
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            var ihdr = new byte[13];
+            BigEndian(ihdr, 0, width); BigEndian(ihdr, 4, height); ihdr[8] = 8; ihdr[9] = 6;
+            Chunk(png, "IHDR", ihdr); Chunk(png, "IDAT", z.ToArray()); Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+        static void BigEndian(byte[] b, int at, int v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
+        static void Chunk(System.IO.Stream png, string type, byte[] data)
+        {
+            var head = new byte[8];
+            BigEndian(head, 0, data.Length);
+            Encoding.ASCII.GetBytes(type, 0, 4, head, 4);
+            png.Write(head, 0, 8);
+            png.Write(data, 0, data.Length);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < 8 + data.Length; i++)
+            {
+                crc ^= i < 8 ? head[i] : data[i - 8];
+                for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320u & (0u - (crc & 1)));
+            }
+            var tail = new byte[4];
+            BigEndian(tail, 0, (int)~crc);
+            png.Write(tail, 0, 4);
+        }
         public byte[] EncodeToJPG() => encoded ?? new byte[0];
         public byte[] EncodeToJPG(int quality) => EncodeToJPG();
         public Color GetPixel(int x, int y) => pixels.Length == 0 ? Color.clear : pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
