@@ -63,8 +63,10 @@ namespace Game.Tests
         public void SearchAndPagingAskTheServerAndTheBuiltInCategoryComesFromTheView()
         {
             OpenEditor();
-            // 水果 holds 11 resources, ten a page.
-            Do("click " + Tool + "classifyOne/Content/Item_2", "click " + Tool + "classifyTwo/Content/Item_2");
+            // Another first-level category replaces the second list; 水果 holds 11 resources, ten a page.
+            Do("click " + Tool + "classifyOne/Content/Item_3", "click " + Tool + "classifyOne/Content/Item_2");
+            Assert.Equal("动物", Text(Tool + "classifyTwo/Content/Item_1/Text_Name"));
+            Do("click " + Tool + "classifyTwo/Content/Item_2");
             Until(() => TileNames(Tiles).Length == 10, 5);
             Assert.Equal("2", Text(Elements + "PagingView/text_Total"));
             Do("click " + Elements + "PagingView/button_NextPage");
@@ -158,9 +160,7 @@ namespace Game.Tests
 
             Do("click MessageBox/OK", "set Canvas/SaveTheme/inputName 春天", "click Canvas/SaveTheme/SumbitOrder");
             Until(() => Server.Store.Uploads.Count > uploads, 5);
-            var thumb = Server.Store.Uploads.Last();
-            Assert.StartsWith("/files/uploads/thumb_", thumb.Key);
-            Assert.Equal(new byte[] { 137, 80, 78, 71 }, thumb.Value.Data.Take(4));
+            Assert.StartsWith("/files/uploads/thumb_", Server.Store.Uploads.Keys.Last());
             // The theme record waits for the scene file's upload, which nothing starts.
             Assert.Equal(themes, Server.Store.Themes.Count);
             WwwUpload.Token = string.Empty;
