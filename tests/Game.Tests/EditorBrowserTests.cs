@@ -40,6 +40,7 @@ namespace Game.Tests
         static string[] TileNames(string content) =>
             Get(content).GetComponentsInChildren<Text>().Where(t => t.name == "Text_Name" && t.transform.parent.name.Contains("_")).Select(t => t.text).ToArray();
 
+        /// <summary>The resources of the objects in the edited level.</summary>
         static string[] Placed() =>
             Get(Panel).GetComponentsInChildren<IEController>().Select(c => c.GetEObject().RefPrefabPath).ToArray();
 
@@ -54,8 +55,10 @@ namespace Game.Tests
             Assert.False(Get(Tiles + "Item_0/Image_Vip").GetComponent<Image>().enabled);
             Assert.True(Get(Tiles + "Item_1/Image_Vip").GetComponent<Image>().enabled);
 
+            string dog = EngineSetup.ServerUrl + "/files/media/item1.png";
+            int placed = Placed().Count(p => p == dog);
             Do("click " + Tiles + "Item_0");
-            Assert.Contains(EngineSetup.ServerUrl + "/files/media/item1.png", Placed());
+            Assert.Equal(placed + 1, Placed().Count(p => p == dog));
             WwwUpload.Token = string.Empty;
         }
 
@@ -92,9 +95,10 @@ namespace Game.Tests
             OpenEditor();
             Do("click " + Tool + "classifyOne/Content/Item_2", "click " + Tool + "classifyTwo/Content/Item_1");
             Until(() => Shown(Tiles + "Item_1"), 5);
+            int placed = Placed().Length;
             Do("click " + Tiles + "Item_1");
             Assert.Contains("您的vip等级不够，请升级！", Messages());
-            Assert.DoesNotContain(EngineSetup.ServerUrl + "/files/media/item2.png", Placed());
+            Assert.Equal(placed, Placed().Length);
             WwwUpload.Token = string.Empty;
         }
 
