@@ -367,8 +367,8 @@ public class ResultPanel : MonoBehaviour
             ResultDrawLineItemInfo info = new ResultDrawLineItemInfo();
             info.Sort = list[i].Sort;
             info.ID = list[i].Id;
-            // Line-matching rows use 0-based Index, unlike ResultView rows.
-            info.Index = i;
+            // Rows count from 1, as ResultDrawLineItem reads them.
+            info.Index = i + 1;
             this.scrollDrawLineViewResult.ViewContent.Add(info);
         }
 
@@ -410,7 +410,7 @@ public class ResultPanel : MonoBehaviour
         for (int i = 0; i < list.Count; i++)
         {
             // Only objects flagged BResult get a row, but Index keeps the position i in the full
-            // list.
+            // list, counted from 1 as ResultItem reads it.
             if (!list[i].UiEobject.BResult)
             {
                 continue;
@@ -418,7 +418,7 @@ public class ResultPanel : MonoBehaviour
 
             ResultItemInfo info = new ResultItemInfo();
             info.ID = list[i].UiEobject.ID;
-            info.Index = i;
+            info.Index = i + 1;
             // Assumes GetResultAnswer returns an entry for every BResult object; temp is
             // dereferenced without a check.
             ResultData temp = ThemeData.Instance.LevelData.ResultData.GetResultAnswer(info.ID);
