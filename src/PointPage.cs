@@ -141,6 +141,8 @@ public class PointPage :Page {
             if (CurrentSelectObject != null) {
 
                 CurrentSelectLineSegmentObject.FCal = float.Parse(arg0);
+                CurrentSelectObject.Update();
+                CurrentSelectObject.UpdateEnd();
             }
         }
         catch (System.Exception)

@@ -85,19 +85,19 @@ public class ResultDrawLineItem : ScrollItem<ResultDrawLineItemInfo>
         try
         {
             int index = ItemInfo.Index -1;
-            if (index >= ThemeData.Instance.LevelData.ResultData.Result.Count)
+            if (index >= ThemeData.Instance.LevelData.ResultDrawLineData.Result.Count)
             {
-                index = ThemeData.Instance.LevelData.ResultData.Result.Count - 1;
+                index = ThemeData.Instance.LevelData.ResultDrawLineData.Result.Count - 1;
             }
             if (index < 0)
             {
                 index = 0;
             }
-            if (index < ThemeData.Instance.LevelData.ResultData.Result.Count)
+            if (index < ThemeData.Instance.LevelData.ResultDrawLineData.Result.Count)
             {
                 // int.Parse throws on empty or non-numeric text; the catch then drops the edit,
                 // and the field keeps the text the user typed.
-                ThemeData.Instance.LevelData.ResultData.Result[index].Sort = int.Parse(arg0);
+                ThemeData.Instance.LevelData.ResultDrawLineData.Result[index].Sort = int.Parse(arg0);
             }
         }
         catch (Exception)

@@ -170,21 +170,22 @@ public class ThemeResources
 
     /// <summary>
     /// Ids are compared as strings. Sort is the count before adding, so the third path gets 2. Only
-    /// the point positions are copied.
+    /// the point positions are copied. A path already in the answers takes its points, fCal and
+    /// one-stroke flag again, keeping its sort.
     /// </summary>
     public void AddDrawLineResultToResourcesList(LineSegmentPath item)
     {
         AnswerDrawLineResultData ad = ThemeData.Instance.LevelData.ResultDrawLineData;
 
 
-        if (ad. CheckIsAnswer(item.Id+"")>=0)
-        {
-            return;
-        }
-        ResultDrawLineData rd=new ResultDrawLineData();
+        int index = ad.CheckIsAnswer(item.Id + "");
+        ResultDrawLineData rd = index >= 0 ? ad.Result[index] : new ResultDrawLineData();
 
         rd.Id =item.Id+"";
-        rd.Sort = ThemeData.Instance.LevelData.ResultDrawLineData.Result.Count;
+        if (index < 0)
+        {
+            rd.Sort = ThemeData.Instance.LevelData.ResultDrawLineData.Result.Count;
+        }
         rd.PointPos=new List<EVector3>();
         rd.FCal = item.FCal;
         rd.BYiBiHua = item.BYiBiHua;
@@ -195,7 +196,10 @@ public class ThemeResources
            
 
         }
-        ThemeData.Instance.LevelData.ResultDrawLineData.Result.Add(rd);
+        if (index < 0)
+        {
+            ThemeData.Instance.LevelData.ResultDrawLineData.Result.Add(rd);
+        }
        
         if (ResultPanel.Instance)
         {
@@ -212,7 +216,7 @@ public class ThemeResources
             ThemeData.Instance.LevelData.ResultDrawLineData.Result.RemoveAt(index);
         if (ResultPanel.Instance)
         {
-            ResultPanel.Instance.ShowOptionResult();
+            ResultPanel.Instance.ShowResultObjPanel();
         }
 
 
