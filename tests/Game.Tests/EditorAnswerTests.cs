@@ -135,7 +135,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PointsInsertedOrDeletedInALineAreItsAnswersPoints()
+        public void PointsInsertedDeletedOrMovedInALineAreItsAnswersPoints()
         {
             Open("1003");
             DrawPathManager.Instance.SetStartDrawCameraPath();
@@ -162,6 +162,10 @@ namespace Game.Tests
             Do("set pointPage/toggleResult on");
             var answer = ThemeData.Instance.LevelData.ResultDrawLineData.Result.Last();
             Assert.Equal(new[] { -300.0, 0, 300 }, answer.PointPos.Select(p => Math.Round(p.X)));
+            // The move gizmo drags the points after the first by its offset.
+            DrawPathManager.Instance.InitLinePointTempData(line.Id);
+            DrawPathManager.Instance.UpdateLineData(new Vector3(0, 50, 0));
+            Assert.Equal(new[] { -100.0, -50, 150 }, answer.PointPos.Select(p => Math.Round(p.Y)));
 
             // The answers tab lists the line level's lines; a line's sort is its place in an ordered level.
             Do("click " + R + "Toggle_Result", "set " + R + "scrollDrawLineViewResult/Content/Line_2/inputFieldSort 0", "set " + R + "scrollDrawLineViewResult/Content/Line_1/inputFieldSort 1");
