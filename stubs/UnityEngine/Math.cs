@@ -1,6 +1,7 @@
 // Stand-in for Unity's math types (vectors, quaternions, colours, Mathf, Rect, Bounds, Random, Matrix4x4):
 // plain value math, written from the members the project calls.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -357,7 +358,20 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static int NameToLayer(string name) => 0;
+        // Unity's built-in layers; a project's own layer (a project setting the build doesn't carry)
+        // takes the next free one the first time it is named, so layers and masks keep objects apart.
+        static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+        public static int NameToLayer(string name)
+        {
+            lock (layers)
+            {
+                int i = layers.IndexOf(name);
+                if (i < 0 && !string.IsNullOrEmpty(name) && layers.Count < 32) { layers.Add(name); i = layers.Count - 1; }
+                return i;
+            }
+        }
+        public static string LayerToName(int layer) { lock (layers) return layer >= 0 && layer < layers.Count ? layers[layer] : ""; }
+        public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) if (NameToLayer(n) >= 0) m |= 1 << NameToLayer(n); return m; }
     }
 
     public struct Ray
