@@ -209,9 +209,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLinePageSetsTheLinesColourAndSize()
+        public void TheAudioAndLinePagesWriteTheirSettings()
         {
             OpenEditor();
+            // A sound tile places an audio object; its page sets the loop and the source.
+            CreateEObject.CreateEObjectAnysc(new ToolElementInfo { Type = "2", Name = "song", Path = "game/audio/song.mp3" });
+            Input.mousePosition = ScreenOf(new Vector3(1, 1, 0));
+            Engine.Run(0.1f);
+            EventSystem.current.SetSelectedGameObject(Get(Panel));
+            Mouse(0, true);
+            var song = (AudioObject)ThemeData.Instance.ThemeResources.TotalObjectList.Last();
+            const string Audio = "Canvas/AttributePanel/audioPage/";
+            Do("click " + Panel + "/" + song.ETransform.name);
+            Assert.Equal("game/audio/song.mp3", Get(Audio + "InputField_SourceUrl").GetComponent<UnityEngine.UI.InputField>().text);
+            Do("set " + Audio + "Toggle_Loop on", "set " + Audio + "InputField_SourceUrl game/audio/bell.mp3");
+            Assert.True(song.Loop);
+            Assert.Equal("game/audio/bell.mp3", song.RefPrefabPath);
+
+            // The level tab shows the line page for a line level; a size past 80 is held at 80.
             ThemeData.Instance.EduMenuData.Channel = "line";
             Do("set Canvas/AttributePanel/Toggle_Level on");
             const string Line = "Canvas/AttributePanel/lineSegmentPage/";
