@@ -243,6 +243,9 @@ namespace Game.Tests
         public void TheCameraZoomsFromTheSliderAndFocusesTheSelection()
         {
             OpenEditor();
+            // The view is fitted to the edit area: 1440 x 810 in the middle of 1920 x 1080.
+            Assert.True(Until(() => Mathf.Abs(CameraWork.BlindCamera.rect.width - 0.75f) < 0.02f, 3));
+            Assert.Equal(0.125f, CameraWork.BlindCamera.rect.x, 1);
             var rig = CameraWork.Instance.MaxCamera;
             Do("set Canvas/TargetControl/slider_View 4");
             Assert.True(Until(() => Vector3.Distance(rig.transform.position, rig.Target.position) < 4.1f, 5));
