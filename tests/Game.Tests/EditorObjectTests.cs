@@ -234,8 +234,8 @@ namespace Game.Tests
             Do("set " + Line + "LineSizeInput 100");
             Assert.Equal(80, ThemeData.Instance.LevelData.LineInfo.LineSize);
             Do("click " + Line + "LineColorBtn");
-            Assert.True(Shown("Canvas/ColorPanel"));
-            Get("Canvas/ColorPanel/ColorContent/ColorPicker").GetComponent<SpringGUI.ColorPicker>().Pick(Color.red);
+            Assert.True(ColorPanel.Instance.gameObject.activeInHierarchy);
+            ColorPanel.Instance.GetComponentInChildren<SpringGUI.ColorPicker>().Pick(Color.red);
             Assert.Equal(Color.red, ThemeData.Instance.LevelData.LineInfo.LineNormolcolor.ToColor());
         }
 
