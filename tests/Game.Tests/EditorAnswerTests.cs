@@ -23,8 +23,7 @@ namespace Game.Tests
         /// <summary>The editor as its web page opens it on a stage, once the stage's answers are in the panel.</summary>
         static void Open(string stageId)
         {
-            EngineSetup.Init();
-            SceneTable.Install();
+            Fresh();
             SceneLogicData.Instance.EditorLevelID = stageId;
             SceneLogicData.Instance.EditorResult = false;
             ResultPanel.Instance = null;

@@ -25,8 +25,7 @@ namespace Game.Tests
         /// <summary>The editor as its web page opens it, with the token of 13800000000 (no VIP).</summary>
         static void OpenEditor()
         {
-            EngineSetup.Init();
-            SceneTable.Install();
+            Fresh();
             SceneLogicData.Instance.EditorLevelID = null;
             SceneManager.Load("TDEditor_Marry");
             Player.Settle(1f);

@@ -13,8 +13,7 @@ namespace Game.Tests
         [Fact]
         public void HelpOpensTheHelpFileBesideTheEditorsData()
         {
-            EngineSetup.Init();
-            SceneTable.Install();
+            Fresh();
             SceneManager.Load("TDEditor_Marry");
             Player.Settle(1f);
             var printed = new StringWriter();
@@ -29,8 +28,7 @@ namespace Game.Tests
         [Fact]
         public void EditorBootsWithTheDataDictionaryAndTakesTheTokenAndStageFromItsPage()
         {
-            EngineSetup.Init();
-            SceneTable.Install();
+            Fresh();
             SceneLogicData.Instance.EditorLevelID = null;
             SceneManager.Load("TDEditor_Marry");
             Engine.Run(1.5f);

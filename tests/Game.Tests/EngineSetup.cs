@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -38,11 +39,9 @@ namespace Game.Tests
             WebPath.DefaultOtherServerPath = WebPath.DefaultOtherServerDomainPath = ServerUrl + "/admin";
         }
 
-        static bool Listening(int port)
-        {
-            try { using (new TcpClient("127.0.0.1", port)) return true; }
-            catch (SocketException) { return false; }
-        }
+        // Asked of the system, not by connecting: a connection made while the listener starts can crash its start.
+        static bool Listening(int port) =>
+            System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(e => e.Port == port);
 
         public static void Init() { }
     }

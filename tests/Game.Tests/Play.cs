@@ -16,6 +16,14 @@ namespace Game.Tests
         /// <summary>The hall with nobody logged in and nothing saved, as on a fresh start of the program.</summary>
         public static void FreshHall()
         {
+            Fresh();
+            SceneManager.Load("Home2");
+            Player.Settle(1f);
+        }
+
+        /// <summary>What a fresh start of the program holds: nobody logged in, nothing saved, no level or preview under way.</summary>
+        public static void Fresh()
+        {
             EngineSetup.Init();
             SceneTable.Install();
             WwwQueue.RemoveAllMission();
@@ -32,8 +40,7 @@ namespace Game.Tests
             BaseStage.EventAnimTrigger.RemoveAllListeners();
             Time.timeScale = 1f;
             TimeManager.BStart = false;
-            SceneManager.Load("Home2");
-            Player.Settle(1f);
+            SceneLogicData.Instance.BIsPreview = false;
         }
 
         public static void Do(params string[] commands)
