@@ -244,6 +244,8 @@ public class WorkMenu : Page
             InitStarData(ThemeData.Instance.EduMenuData.Star);
 
             InitSchoolAgeData(ThemeData.Instance.EduMenuData.SchoolAges);
+            InitStateData(ThemeData.Instance.EduMenuData.Open);
+            InitCanTestData(ThemeData.Instance.EduMenuData.ICanTest);
 
             // The age dropdown starts at age 3, so option index = Ages - 3; e.g. Ages 7 selects
             // index 4, and anything below 3 falls back to the first option.
