@@ -1,7 +1,8 @@
 using System.IO;
 
 /// <summary>
-/// File-system helpers over System.IO. Writes create the folder they write into.
+/// File-system helpers over System.IO. Writes create the folder they write into. A path may separate
+/// its folders with '\' as on Windows; it is read as '/' so that it also works elsewhere.
 /// </summary>
 public static class FileHelper
 {
@@ -35,6 +36,7 @@ public static class FileHelper
 
     public static void WriteIntoFile(string path, string text)
     {
+        path = Local(path);
         CreateParent(path);
         File.WriteAllText(path, text);
     }
@@ -86,8 +88,14 @@ public static class FileHelper
 
     public static void CopyFile(string srcFile, string dstDir, FileExistType existType)
     {
+        dstDir = Local(dstDir);
         Directory.CreateDirectory(dstDir);
         File.Copy(srcFile, Path.Combine(dstDir, Path.GetFileName(srcFile)), existType == FileExistType.Overlay);
+    }
+
+    private static string Local(string path)
+    {
+        return path.Replace('\\', '/');
     }
 
     private static void CreateParent(string path)

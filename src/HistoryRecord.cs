@@ -78,6 +78,7 @@ public class HistoryRecord : MonoBehaviour
 
     void StartRecord()
     {
+        StartCoroutine(RecordAnysc());
     }
 
     /// <summary>

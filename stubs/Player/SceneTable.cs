@@ -12,7 +12,7 @@ public static class SceneTable
         ("Home2", new[] { "Scenes/Home2/Canvas", "Scenes/Home2/SDKManager", "Scenes/Home2/PaySDK", "type:AudioManager", "type:SceneMain" }),
         ("UpdateResourceScene", new string[0]),
         ("LevelScene", new[] { "Scenes/LevelScene/MainCamera", "Scenes/LevelScene/Canvas", "Scenes/LevelScene/Canvas_Editor", "Scenes/LevelScene/Video", "type:TimeManager" }),
-        ("TDEditor_Marry", new[] { "Scenes/TDEditor_Marry/Canvas", "Scenes/TDEditor_Marry/Canvas_Editor", "type:SelectObjectSingleton", "type:Init3DStage", "type:WebFlashInteraction", "type:AudioManager" }),
+        ("TDEditor_Marry", new[] { "Scenes/TDEditor_Marry/Canvas", "Scenes/TDEditor_Marry/Canvas_Editor", "type:SelectObjectSingleton", "type:Init3DStage", "type:WebFlashInteraction", "type:AudioManager", "type:TitleUI" }),
         ("tdview", new string[0]),
         ("Home", new string[0]),
         ("Logon", new string[0]),

@@ -99,7 +99,16 @@ namespace UnityEngine
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Set when the program asked to quit; the host stops.</summary>
         public static bool quitRequested { get; private set; }
-        public static void Quit() { Console.WriteLine("Application.Quit"); quitRequested = true; }
+        static bool quitting;
+        /// <summary>As Unity's: each object's OnApplicationQuit hears it first, and one that calls CancelQuit keeps the program running.</summary>
+        public static void Quit()
+        {
+            if (quitting) return;
+            quitting = quitRequested = true;
+            try { foreach (var g in Engine.AllObjects().ToArray()) g.SendMessage("OnApplicationQuit"); }
+            finally { quitting = false; }
+            if (quitRequested) Console.WriteLine("Application.Quit");
+        }
         public static void CancelQuit() { quitRequested = false; }
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
         public static void ExternalCall(string functionName, params object[] args) => Console.WriteLine("ExternalCall " + functionName + "(" + string.Join(", ", args) + ")");
