@@ -124,13 +124,14 @@ public static class Stages
         return Api.Ok(Store.Str(s, "stageId"), id == null ? "添加成功" : "修改成功");
     }
 
-    // A level file (ThemeData JSON) from the editor, kept and served back at its configUrl.
+    // A level file (ThemeData JSON) from the editor, kept and served back at its configUrl. The client reads
+    // the reply only on HTTP 200 and shows the body of any other, so a refusal comes with an HTTP error.
     static Reply AddAttachment(Req q)
     {
-        if (Store.MemberByToken(q.Token) == null) return Api.TokenExpired();
-        if (!q.Files.TryGetValue("resource", out var file)) return Api.Err(Codes.BadField, "缺少关卡文件resource");
+        if (Store.MemberByToken(q.Token) == null) return Api.TokenExpired() with { Status = 401 };
+        if (!q.Files.TryGetValue("resource", out var file)) return Api.Err(Codes.BadField, "缺少关卡文件resource") with { Status = 400 };
         try { if (JsonNode.Parse(file.Data) is not JsonObject) throw new JsonException(); }
-        catch (JsonException) { return Api.Err(Codes.BadField, "关卡文件不是JSON对象"); }
+        catch (JsonException) { return Api.Err(Codes.BadField, "关卡文件不是JSON对象") with { Status = 400 }; }
         return Api.Uploaded(file, Store.Keep($"/files/uploads/stage_{Store.NewId()}.json", file));
     }
 
