@@ -142,9 +142,9 @@ namespace Game.Tests
             Editor("1002");
             ThemeData.Instance.LevelData.Name = "改过的名字";
             Do("click " + Menu + "toggle_Preview");
-            Until(() => SceneManager.GetActiveScene().name == "LevelScene" && TimeManager.BStart, 15f);
+            Until(() => SceneManager.GetActiveScene().name == "LevelScene" && Get(Panel + "Edu_4") != null && Shown("Canvas/GameManager/go_Stage/Button_Preview"), 15f);
+            Assert.True(SceneLogicData.Instance.BIsPreview);
             Assert.Equal("drag", ThemeData.Instance.EduMenuData.Channel);
-            Assert.NotNull(Get(Panel + "Edu_4"));
             Assert.True(Shown("Canvas/GameManager/go_Stage/Button_Preview"));
 
             Do("click Canvas/GameManager/go_Stage/Button_Preview");
