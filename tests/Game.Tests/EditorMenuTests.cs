@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text.Json.Nodes;
@@ -46,15 +47,13 @@ namespace Game.Tests
             Until(() => Drop(Menu + "channel").options.Count > 0 && (stageId == null || ThemeData.Instance.LevelData.Id == stageId), 10f);
         }
 
+        /// <summary>A token of the seeded VIP member, as the page hosting the editor would hand it over.</summary>
         static string MemberToken()
         {
             using var http = new HttpClient();
-            var reply = http.PostAsync(EngineSetup.ServerUrl + "/member/login", new FormUrlEncodedContent(new[]
-                { KeyValuePair("mobileNumber", "13900000000"), KeyValuePair("password", "123456") })).Result.Content.ReadAsStringAsync().Result;
-            return (string)JsonNode.Parse(reply)["data"];
+            var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["mobileNumber"] = "13900000000", ["password"] = "123456" });
+            return (string)JsonNode.Parse(http.PostAsync(EngineSetup.ServerUrl + "/member/login", form).Result.Content.ReadAsStringAsync().Result)["data"];
         }
-
-        static System.Collections.Generic.KeyValuePair<string, string> KeyValuePair(string k, string v) => new(k, v);
 
         [Fact]
         public void ANewLevelTakesItsKindAndItsMenuFromTheDictionaryAndItsWeightsAsRateJson()
