@@ -236,7 +236,9 @@ namespace UnityEngine
             float f = Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
             return transform.TransformPoint(new Vector3((s.x - Screen.width / 2f) / f * s.z, (s.y - Screen.height / 2f) / f * s.z, s.z));
         }
-        public Ray ScreenPointToRay(Vector3 s) => new Ray(transform.position, ScreenToWorldPoint(new Vector3(s.x, s.y, 1)) - transform.position);
+        // An orthographic camera's rays run parallel, along its view.
+        public Ray ScreenPointToRay(Vector3 s) => orthographic ? new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0)), transform.forward)
+            : new Ray(transform.position, ScreenToWorldPoint(new Vector3(s.x, s.y, 1)) - transform.position);
     }
 
     public enum LightType { Spot, Directional, Point, Area }

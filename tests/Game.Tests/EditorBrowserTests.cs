@@ -153,15 +153,13 @@ namespace Game.Tests
         {
             OpenEditor();
             StageRuntimeData.ThemeActiveInfo = null;
-            var page = Get("Canvas/SaveTheme").GetComponent<SaveThemePage>();
-            page.Display(true);
-            Player.Settle(1f);
+            Do("click Canvas/WorkMenu/toggle_SaveTheme");
             int uploads = Server.Store.Uploads.Count, themes = Server.Store.Themes.Count;
-            Do("click Canvas/SaveTheme/SumbitOrder");
+            Do("click Canvas/WorkMenu/SaveTheme/SumbitOrder");
             Assert.Contains("主题名称不能为空", Messages());
             Assert.Equal(uploads, Server.Store.Uploads.Count);
 
-            Do("click MessageBox/OK", "set Canvas/SaveTheme/inputName 春天", "click Canvas/SaveTheme/SumbitOrder");
+            Do("click MessageBox/OK", "set Canvas/WorkMenu/SaveTheme/inputName 春天", "click Canvas/WorkMenu/SaveTheme/SumbitOrder");
             Until(() => Server.Store.Uploads.Count > uploads, 5);
             Assert.StartsWith("/files/uploads/thumb_", Server.Store.Uploads.Keys.Last());
             // The theme record waits for the scene file's upload, which nothing starts.

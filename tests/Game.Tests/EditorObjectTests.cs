@@ -245,15 +245,16 @@ namespace Game.Tests
             // The view is fitted to the edit area: 1440 x 810 in the middle of 1920 x 1080.
             Assert.True(Until(() => Mathf.Abs(CameraWork.BlindCamera.rect.width - 0.75f) < 0.02f, 3));
             Assert.Equal(0.125f, CameraWork.BlindCamera.rect.x, 1);
+            // The editor starts in the 2-D front view, where the slider sets the view's size.
             var rig = CameraWork.Instance.MaxCamera;
+            Assert.True(CameraWork.BlindCamera.orthographic);
             Do("set Canvas/TargetControl/slider_View 4");
-            Assert.True(Until(() => Vector3.Distance(rig.transform.position, rig.Target.position) < 4.1f, 5));
+            Assert.True(Until(() => Mathf.Abs(CameraWork.BlindCamera.orthographicSize - 4) < 0.1f, 5));
 
             var apple = Place("apple", new Vector3(2, 1, 0));
             Do("click " + Panel + "/" + apple.ETransform.name);
             CtrlKey(KeyCode.F);
             Assert.Equal(At(apple), rig.Target.position, new Near());
-            Assert.Equal(Vector3.one.magnitude * 2, rig.desiredDistance, 3);
 
             // The empty area drops the selection, and with it the menu; focusing then aims at the origin.
             Do("click Canvas/SelectUI");

@@ -41,6 +41,10 @@ namespace Game.Tests
             Time.timeScale = 1f;
             TimeManager.BStart = false;
             SceneLogicData.Instance.BIsPreview = false;
+            SceneLogicData.Instance.EditorResult = false;
+            SceneLogicData.Instance.EditorLevelID = null;
+            ThemeData.Instance = null;
+            StageRuntimeData.StageActiveInfo = null;
         }
 
         public static void Do(params string[] commands)
