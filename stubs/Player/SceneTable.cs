@@ -15,7 +15,7 @@ public static class SceneTable
         ("TDEditor_Marry", new[] { "Scenes/TDEditor_Marry/Canvas", "Scenes/TDEditor_Marry/Canvas_Editor", "type:SelectObjectSingleton", "type:Init3DStage", "type:WebFlashInteraction" }),
         ("tdview", new string[0]),
         ("Home", new string[0]),
-        ("Logon", new string[0]),
+        ("Logon", new[] { "Scenes/Logon/Canvas", "Scenes/Home2/SDKManager" }),
     };
 
 
