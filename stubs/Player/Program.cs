@@ -24,6 +24,7 @@ public static class Player
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         SceneTable.Install();
+        InstallBundles();
         if (args.Length > 0) SceneManager.LoadScene(args[0]);
         else SceneManager.LoadScene(0);
         new Thread(() =>
@@ -49,6 +50,21 @@ public static class Player
             else Engine.Frame();
         }
         return 0;
+    }
+
+    /// <summary>The planner's module bundles, which its resource patch (not in the tree) downloads into the data folder,
+    /// put there from Resources/StageAsset beside the build where they are missing.</summary>
+    public static void InstallBundles()
+    {
+        string from = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "StageAsset");
+        if (!System.IO.Directory.Exists(from)) return;
+        foreach (var file in System.IO.Directory.GetFiles(from, "*", System.IO.SearchOption.AllDirectories))
+        {
+            string to = System.IO.Path.Combine(Application.persistentDataPath, "StageAsset", System.IO.Path.GetRelativePath(from, file));
+            if (System.IO.File.Exists(to)) continue;
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(to));
+            System.IO.File.Copy(file, to);
+        }
     }
 
     /// <summary>Runs frames until the screen settles: web requests answered, a second at most.</summary>

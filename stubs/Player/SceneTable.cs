@@ -14,7 +14,7 @@ public static class SceneTable
         ("LevelScene", new[] { "Scenes/LevelScene/MainCamera", "Scenes/LevelScene/Canvas", "Scenes/LevelScene/Canvas_Editor", "Scenes/LevelScene/Video", "type:TimeManager" }),
         ("TDEditor_Marry", new[] { "Scenes/TDEditor_Marry/Canvas", "Scenes/TDEditor_Marry/Canvas_Editor", "type:SelectObjectSingleton", "type:Init3DStage", "type:WebFlashInteraction" }),
         ("tdview", new string[0]),
-        ("Home", new string[0]),
+        ("Home", new[] { "Scenes/Home/Canvas", "Scenes/Home/TitleUI" }),
         ("Logon", new[] { "Scenes/Logon/Canvas", "Scenes/Home2/SDKManager" }),
     };
 

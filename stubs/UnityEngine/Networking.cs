@@ -309,6 +309,8 @@ namespace UnityEngine.Networking
         {
             try
             {
+                // As Unity's, a request for a path on this machine reads the file.
+                if (url != null && Path.IsPathRooted(url) && !url.Contains("://")) url = "file://" + url;
                 if (url != null && url.StartsWith("file://"))
                 {
                     var path = Uri.UnescapeDataString(url.Substring(7));
