@@ -103,12 +103,14 @@ using UnityEngine;
     List<string> unnecessaryMsg=new List<string>();
 
     /// <summary>
-    /// Appends the current field values without clearing first, so each call adds another copy of
-    /// every value. Null fields go in as null entries. After one call NecessaryMsg holds 12 entries
-    /// and UnnecessaryMsg holds 8. Id is in neither list.
+    /// Fills the lists afresh from the current field values, so a form sent again is checked on what
+    /// it holds now. Null fields go in as null entries. NecessaryMsg holds 12 entries and
+    /// UnnecessaryMsg holds 8. Id is in neither list.
     /// </summary>
     public void UpdateList()
     {
+        necessaryMsg.Clear();
+        unnecessaryMsg.Clear();
         necessaryMsg.Add(customerName);
         necessaryMsg.Add(sex);
         necessaryMsg.Add(bridegroomName);

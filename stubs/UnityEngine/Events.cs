@@ -47,7 +47,8 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
         public void RemoveListener(UnityAction<T0> call) => Remove(call);
-        public void Invoke(T0 a) { foreach (var l in Each<UnityAction<T0>>()) Safe(() => l(a)); }
+        // A call the prefab holds may take no argument, as Unity's inspector allows.
+        public void Invoke(T0 a) { foreach (var l in listeners.ToArray()) Safe(() => { if (l is UnityAction<T0> f) f(a); else ((UnityAction)l)(); }); }
     }
 
     [Serializable]

@@ -233,7 +233,8 @@ namespace UnityEngine.UI
         [SerializeField] int m_CharacterLimit;
         [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        public Text textComponent { get; set; }
+        [SerializeField] Text m_TextComponent;
+        public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
         public Graphic placeholder { get; set; }
         public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
         public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }

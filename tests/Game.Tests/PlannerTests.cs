@@ -58,5 +58,48 @@ namespace Game.Tests
             Do("click Canvas/Button_MemberInput");
             Assert.True(Shown(Child + "Panel_ClientMsgEnter(Clone)/Page_Contact"));
         }
+
+        const string Form = Child + "Panel_ClientMsgEnter(Clone)/";
+
+        /// <summary>Fills the client form's three pages; the bride's phone as given.</summary>
+        static void FillForm(string bridePhone)
+        {
+            Do("click Canvas/Button_MemberInput",
+               "set " + Form + "Page_Contact/CustomerName 陈先生", "set " + Form + "Page_Contact/MobileNumber 13611112222",
+               "click " + Form + "Page_Contact/NextBtn",
+               "set " + Form + "Page_Couple/BridegroomName 陈先生", "set " + Form + "Page_Couple/BridegroomMobileNumber 13611112222",
+               "set " + Form + "Page_Couple/BrideName 林女士", "set " + Form + "Page_Couple/BrideMobileNumber " + bridePhone,
+               "click " + Form + "Page_Couple/NextBtn",
+               "set " + Form + "Page_Banquet/StewardName 周管家", "set " + Form + "Page_Banquet/StewardMobileNumber 13611113333",
+               "set " + Form + "Page_Banquet/Lobby 二号厅", "set " + Form + "Page_Banquet/Tables 18");
+        }
+
+        [Fact]
+        public void ClientFormChecksItsFieldsThenAddsTheClientToTheList()
+        {
+            Home();
+            FillForm("1361111444");
+            // The colour is still empty: the form is not complete.
+            Do("click " + Form + "Page_Banquet/FinishBtn");
+            Assert.Contains("您所提交的信息不完备，请继续填写", Messages());
+            // Complete, but the bride's phone has ten digits.
+            Do("set " + Form + "Page_Banquet/Color 红色", "click " + Form + "Page_Banquet/FinishBtn");
+            Assert.Contains("您的手机号码不正确，请重新输入", Messages());
+            Assert.Single(Server.Store.Customers.Where(c => Server.Store.Str(c, "owner") == "101"));
+
+            Do("set " + Form + "Page_Couple/BrideMobileNumber 13611114444", "click " + Form + "Page_Banquet/FinishBtn");
+            var added = Server.Store.Customers.Last();
+            Assert.Equal("林女士", Server.Store.Str(added, "brideName"));
+            Assert.Equal(System.DateTime.Now.ToString("yyyy-MM") + "-01", Server.Store.Str(added, "weddingTime"));
+            Assert.True(Shown("Canvas/Panel_Main"));
+
+            // The list shows the member's two clients; a row's button opens the details.
+            Do("click Canvas/Button_MemberManage");
+            const string List = Child + "Panel_ClientMsgManage(Clone)/";
+            var rows = Get(List + "Panel_Main/ClientMsgView/Content").GetComponentsInChildren<ClientMsgItem>();
+            Assert.Equal(new[] { "王先生", "陈先生" }, rows.Select(r => r.transform.Find("customerNameText").GetComponent<UnityEngine.UI.Text>().text));
+            Do("click " + List + "Panel_Main/ClientMsgView/Content/Item_0/clientMsgBtn");
+            Assert.Equal("李女士", Text(List + "Panel_ClientMsg/BrideNameText"));
+        }
     }
 }
