@@ -8,7 +8,7 @@ public static class AppConfig
 
     public static OrderInfo CurrentOrderInfo { private get; set; }
 
-    public static HotelInfo HotelInfo { get; set; }
+    public static HotelInfo HotelInfo { get; set; } = new HotelInfo();
 
     public static WindowSetting WindowSettingInfo { get; } = new WindowSetting();
 }

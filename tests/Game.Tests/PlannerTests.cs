@@ -101,5 +101,34 @@ namespace Game.Tests
             Do("click " + List + "Panel_Main/ClientMsgView/Content/Item_0/clientMsgBtn");
             Assert.Equal("李女士", Text(List + "Panel_ClientMsg/BrideNameText"));
         }
+
+        [Fact]
+        public void OrdersShowAnOrdersDetailsThenSubmitAndDeleteIt()
+        {
+            Home();
+            const string Orders = Child + "Panel_OrderManage(Clone)/";
+            const string Detail = Orders + "m_OrderDetailShow/";
+            Do("click Canvas/Button_Order");
+            Assert.Equal("订单编号:HO20251201001", Text(Orders + "m_OrderView/Content/Item_0/Text_OrderNum"));
+            Do("click " + Orders + "m_OrderView/Content/Item_0/Btn_OrderDetail");
+            Until(() => Text(Detail + "PanelThemeInfo/themename") != "", 5);
+            Assert.Equal("订单编号：HO20251201001", Text(Detail + "PanelOrderInfo/id"));
+            Assert.Equal("宴会大厅：一号厅", Text(Detail + "PanelClientInfo/hallname"));
+            Assert.Equal("主题名称：森林主题", Text(Detail + "PanelThemeInfo/themename"));
+
+            Do("click " + Detail + "m_SumbitOrder");
+            Assert.Contains("提交成功", Messages());
+            var order = Server.Store.HotelOrders.Single(o => Server.Store.Str(o, "orderNumber") == "HO20251201001");
+            Assert.Equal("2", Server.Store.Str(order, "status"));
+
+            // Deleting asks first; cancelling keeps the order.
+            Do("click " + Orders + "m_OrderView/Content/Item_0/Btn_delete", "click " + Orders + "m_ShowMessBox/Button_Cancel");
+            Assert.False(Shown(Orders + "m_ShowMessBox"));
+            Assert.Contains(order, Server.Store.HotelOrders);
+            Do("click " + Orders + "m_OrderView/Content/Item_0/Btn_delete", "click " + Orders + "m_ShowMessBox/Button_Sure");
+            Assert.Contains("删除成功", Messages());
+            Assert.DoesNotContain(order, Server.Store.HotelOrders);
+            Server.Store.HotelOrders.Add(order);
+        }
     }
 }
