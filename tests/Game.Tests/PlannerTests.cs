@@ -130,5 +130,30 @@ namespace Game.Tests
             Assert.DoesNotContain(order, Server.Store.HotelOrders);
             Server.Store.HotelOrders.Add(order);
         }
+
+        [Fact]
+        public void StaffFoodAndHotelPagesShowTheHotelsResources()
+        {
+            Home();
+            const string Staff = Child + "Panel_StaffManage(Clone)/";
+            Do("click Canvas/Panel_MerryFood");
+            Assert.Equal("张摄影", Text(Staff + "StaffView/Content/Item_0/staffName"));
+            Until(() => Get(Staff + "StaffView/Content/Item_0/headerImage").GetComponent<UnityEngine.UI.RawImage>().texture != null, 5);
+            Do("click " + Staff + "Toggle_Host");
+            Assert.Equal("婚礼主持", Text(Staff + "StaffView/Content/Item_0/city"));
+
+            const string Food = Child + "PanelFoodControl(Clone)/";
+            Do("click Canvas/Panel_Food");
+            Assert.Equal("十人一桌", Text(Food + "Panel_FoodMenuSuit/Content/Panel_FoodSuitItem(Clone)/Text_DescribeSuit"));
+            Do("click " + Food + "Menu/Toggles/Toggle_Dish");
+            Assert.True(Shown(Food + "Panel_FoodMenu"));
+            var dishes = Get(Food + "Panel_FoodMenu/Content").GetComponentsInChildren<FoodItem>();
+            Assert.Equal(new[] { "清蒸鲈鱼", "红烧肘子" }, dishes.Select(d => d.transform.Find("Text_food").GetComponent<UnityEngine.UI.Text>().text));
+
+            Do("click Canvas/Panel_HotelInfo");
+            Assert.Equal("青宝婚礼酒店", AppConfig.HotelInfo.Name);
+            Until(() => Get(Child + "Hotel(Clone)/Content").transform.childCount == 2, 5);
+            Assert.NotNull(Get(Child + "Hotel(Clone)/Content/Picture(Clone)").GetComponent<UnityEngine.UI.RawImage>().texture);
+        }
     }
 }
