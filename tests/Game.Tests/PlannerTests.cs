@@ -155,5 +155,30 @@ namespace Game.Tests
             Until(() => Get(Child + "Hotel(Clone)/Content").transform.childCount == 2, 5);
             Assert.NotNull(Get(Child + "Hotel(Clone)/Content/Picture(Clone)").GetComponent<UnityEngine.UI.RawImage>().texture);
         }
+
+        [Fact]
+        public void AccountSettingsChangeTheNameAndPasswordAndCheckTheMobile()
+        {
+            Home("13700000000");
+            const string Account = Child + "Panel_AccountSetting(Clone)/";
+            Do("click Canvas/m_UserInfoUI/HeadBtn", "click Canvas/m_UserInfoUI/UserDetailInfo/Button_SetUserInfo");
+            Do("set " + Account + "NameModify/NameInput 刚刚", "click " + Account + "SureBtn");
+            Assert.Contains("姓名修改成功！", Messages());
+            Assert.Equal("刚刚", Server.Store.Members.Single(m => m.Id == "103").NickName);
+            Server.Store.Members.Single(m => m.Id == "103").NickName = "小刚家长";
+
+            Do("click " + Account + "PasswordModifyToggle", "set " + Account + "PasswordModify/OldPasswordInput 654321",
+               "set " + Account + "PasswordModify/NewPasswordInput 111111", "set " + Account + "PasswordModify/PasswordRepeatInput 111111",
+               "click " + Account + "SureBtn");
+            Assert.Contains("原密码错误", Messages());
+            Do("set " + Account + "PasswordModify/OldPasswordInput 123456", "click " + Account + "SureBtn");
+            Assert.Contains("密码修改成功！", Messages());
+            Assert.Equal("111111", Server.Store.Members.Single(m => m.Id == "103").Password);
+            Server.Store.Members.Single(m => m.Id == "103").Password = "123456";
+
+            Do("click " + Account + "BindMobileModifyToggle", "set " + Account + "BindMobileModify/BindMobileInput 1361111",
+               "set " + Account + "BindMobileModify/SMSInput 1234", "click " + Account + "SureBtn");
+            Assert.Contains("手机号输入不正确，请重新输入", Messages());
+        }
     }
 }
