@@ -131,6 +131,11 @@ public class SceneController : MonoBehaviour
     /// <param name="scene"></param>
     public static void JumpToScene(string scene)
     {
+        //释放Tilte监听事件 (the learning app's scenes have no title bar)
+        if (TitleUI.Instance != null)
+        {
+            TitleUI.Instance.ClearBindingEvent();
+        }
         // Clearing the number keeps a stale scene index from being used.
         targetSceneName = scene;
         targetSceneNo = -1;

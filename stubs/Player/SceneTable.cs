@@ -13,7 +13,7 @@ public static class SceneTable
         ("UpdateResourceScene", new string[0]),
         ("LevelScene", new[] { "Scenes/LevelScene/MainCamera", "Scenes/LevelScene/Canvas", "Scenes/LevelScene/Canvas_Editor", "Scenes/LevelScene/Video", "type:TimeManager" }),
         ("TDEditor_Marry", new[] { "Scenes/TDEditor_Marry/Canvas", "Scenes/TDEditor_Marry/Canvas_Editor", "type:SelectObjectSingleton", "type:Init3DStage", "type:WebFlashInteraction" }),
-        ("tdview", new string[0]),
+        ("tdview", new[] { "Scenes/tdview/Canvas", "Scenes/tdview/Sun", "Scenes/tdview/CharacterControl", "Scenes/Home/TitleUI" }),
         ("Home", new[] { "Scenes/Home/Canvas", "Scenes/Home/TitleUI" }),
         ("Logon", new[] { "Scenes/Logon/Canvas", "Scenes/Home2/SDKManager" }),
     };

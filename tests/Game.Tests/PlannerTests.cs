@@ -11,10 +11,10 @@ namespace Game.Tests
     {
         const string Logon = "Canvas/Panel_LogonMain/";
 
-        const string Child = "Canvas/Panel_Child/";
+        internal const string Child = "Canvas/Panel_Child/";
 
         /// <summary>Runs the game until the condition holds, or the seconds pass.</summary>
-        static bool Until(System.Func<bool> condition, float seconds)
+        internal static bool Until(System.Func<bool> condition, float seconds)
         {
             var end = System.DateTime.UtcNow.AddSeconds(seconds);
             while (!condition() && System.DateTime.UtcNow < end) Player.Settle(0.2f);
@@ -40,7 +40,7 @@ namespace Game.Tests
         }
 
         /// <summary>The planner's home, entered after a login in its login scene.</summary>
-        static void Home(string phone = "13800000000")
+        internal static void Home(string phone = "13800000000")
         {
             Start("Logon");
             Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "set " + Logon + "Account " + phone, "set " + Logon + "Password 123456",
