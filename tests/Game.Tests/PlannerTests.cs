@@ -35,7 +35,7 @@ namespace Game.Tests
             Start("Logon");
             Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "set " + Logon + "Account 13800000000", "set " + Logon + "Password 123456",
                "click " + Logon + "LogonBtn");
-            Assert.False(string.IsNullOrEmpty(WwwUpload.Token));
+            Assert.True(Until(() => WwwUpload.Token != "", 5));
             Assert.Equal(WwwUpload.Token, UserModel.Instance.LoginUserInfo.Token);
         }
 
@@ -45,6 +45,7 @@ namespace Game.Tests
             Start("Logon");
             Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "set " + Logon + "Account " + phone, "set " + Logon + "Password 123456",
                "click " + Logon + "LogonBtn");
+            Until(() => WwwUpload.Token != "", 5);
             SceneManager.Load("Home");
             Player.Settle(1f);
         }
@@ -179,6 +180,78 @@ namespace Game.Tests
             Do("click " + Account + "BindMobileModifyToggle", "set " + Account + "BindMobileModify/BindMobileInput 1361111",
                "set " + Account + "BindMobileModify/SMSInput 1234", "click " + Account + "SureBtn");
             Assert.Contains("手机号输入不正确，请重新输入", Messages());
+        }
+
+        [Fact]
+        public void LoginChecksTheFieldsAndRefusesAWrongPassword()
+        {
+            Start("Logon");
+            Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "click " + Logon + "LogonBtn");
+            Assert.Contains("账号不能为空", Messages());
+            Do("set " + Logon + "Account 13800000000", "set " + Logon + "Password 654321", "click " + Logon + "LogonBtn");
+            Assert.Contains("账号或密码错误", Messages());
+            Assert.Equal("", WwwUpload.Token);
+            // Remember me keeps the account and password for the next start.
+            Do("click " + Logon + "RememberMe", "set " + Logon + "Password 123456", "click " + Logon + "LogonBtn");
+            Assert.True(Until(() => WwwUpload.Token != "", 5));
+            Assert.Equal("13800000000", PlayerPrefs.GetString("account"));
+        }
+
+        [Fact]
+        public void ForgottenPasswordIsResetWithTheTextedCode()
+        {
+            Start("Logon");
+            const string Forget = "Canvas/Panel_ForgetPW/";
+            Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "click " + Logon + "ForgetPWBtn",
+               "set " + Forget + "StepPhone/Phone 1370000000", "click " + Forget + "StepPhone/NextBtn");
+            Assert.Contains("手机输入有误，请重新输入", Messages());
+            Do("set " + Forget + "StepPhone/Phone 13700000000", "click " + Forget + "StepPhone/NextBtn");
+            Assert.Equal("137******00", Text(Forget + "StepCode/PhoneShow/Text"));
+            Do("click " + Forget + "StepCode/AchieveCodeBtn");
+            Assert.True(Shown(Forget + "StepCode/Resend"));
+            Do("set " + Forget + "StepCode/Code " + VerifyCode("13700000000"), "click " + Forget + "StepCode/NextBtn",
+               "set " + Forget + "StepPassword/Password 222222", "set " + Forget + "StepPassword/Confirm 333333", "click " + Forget + "StepPassword/FinishBtn");
+            Assert.Contains("密码不一致", Messages());
+            Do("set " + Forget + "StepPassword/Confirm 222222", "click " + Forget + "StepPassword/FinishBtn");
+            Assert.Contains("修改成功！", Messages());
+            Assert.Equal("222222", Server.Store.Members.Single(m => m.Id == "103").Password);
+            Server.Store.Members.Single(m => m.Id == "103").Password = "123456";
+        }
+
+        [Fact]
+        public void SignUpChecksThePhoneAndPasswordsAndItsBackButtonShowsTheStart()
+        {
+            Start("Logon");
+            const string Sign = "Canvas/Panel_Register/";
+            Do("click Canvas/Panel_Body/RegisterLogonBtn/RegisterBtn", "set " + Sign + "Moblie 1380000", "click " + Sign + "ButtonRegister");
+            Assert.Contains("手机长度不是11位", Messages());
+            Do("set " + Sign + "Moblie 13500000000", "set " + Sign + "Code 1234", "set " + Sign + "MiMa1 123456", "set " + Sign + "MiMa2 12345",
+               "click " + Sign + "ButtonRegister");
+            Assert.Contains("密码不匹配", Messages());
+            Do("click " + Sign + "ButtonBack");
+            Assert.False(Shown("Canvas/Panel_Register"));
+            Assert.True(Shown("Canvas/Panel_Body/RegisterLogonBtn"));
+        }
+
+        [Fact]
+        public void TitleBackLeavesForTheLoginAndTheVipModuleNeedsALevel()
+        {
+            Home();
+            Do("click Canvas/Panel_VIP");
+            Assert.Contains("您还不是Vip会员！", Messages());
+            Do("click MessageBox/OK");
+            // On the home page with no module before, the title's back leaves for the login.
+            Do("click TitleUI/backButton");
+            Assert.True(Until(() => SceneManager.GetActiveScene().name == "Logon", 5));
+
+            // From a module, home and then back reopen it.
+            SceneManager.Load("Home");
+            Player.Settle(1f);
+            Do("click Canvas/Button_Order", "click TitleUI/homeButton");
+            Assert.True(Shown("Canvas/Panel_Main"));
+            Assert.False(Shown(Child + "Panel_OrderManage(Clone)"));
+            Do("click TitleUI/backButton");
+            Assert.True(Until(() => Shown(Child + "Panel_OrderManage(Clone)"), 3));
         }
     }
 }
