@@ -101,6 +101,11 @@ namespace Game.Tests
             Assert.Equal(new[] { "王先生", "陈先生" }, rows.Select(r => r.transform.Find("customerNameText").GetComponent<UnityEngine.UI.Text>().text));
             Do("click " + List + "Panel_Main/ClientMsgView/Content/Item_0/clientMsgBtn");
             Assert.Equal("李女士", Text(List + "Panel_ClientMsg/BrideNameText"));
+            // A search asks for the matches; its cancel button then brings back the whole list.
+            Do("click " + List + "Panel_ClientMsg/ClientMsgBackBtn", "set " + List + "Panel_Main/SearchInput 陈", "click " + List + "Panel_Main/SearchBtn");
+            Assert.True(Shown(List + "Panel_Main/CancelBtn"));
+            Do("click " + List + "Panel_Main/CancelBtn");
+            Assert.False(Shown(List + "Panel_Main/CancelBtn"));
         }
 
         [Fact]
@@ -186,6 +191,9 @@ namespace Game.Tests
         public void LoginChecksTheFieldsAndRefusesAWrongPassword()
         {
             Start("Logon");
+            // The sign-in stand-in answers cancelled: nobody is logged in.
+            Do("click Canvas/Panel_Body/RegisterLogonBtn/btnQQ");
+            Assert.Equal("", WwwUpload.Token);
             Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "click " + Logon + "LogonBtn");
             Assert.Contains("账号不能为空", Messages());
             Do("set " + Logon + "Account 13800000000", "set " + Logon + "Password 654321", "click " + Logon + "LogonBtn");
@@ -231,6 +239,9 @@ namespace Game.Tests
             Do("click " + Sign + "ButtonBack");
             Assert.False(Shown("Canvas/Panel_Register"));
             Assert.True(Shown("Canvas/Panel_Body/RegisterLogonBtn"));
+            // The prototype's log-on button goes to the children's app hall.
+            Do("click Canvas/Panel_Body/RegisterLogonBtn/RegisterBtn", "click " + Sign + "ButtonLogon");
+            Assert.True(Until(() => SceneManager.GetActiveScene().name == "Home2", 5));
         }
 
         [Fact]
