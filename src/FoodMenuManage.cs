@@ -42,6 +42,8 @@ public class FoodMenuManage : MonoBehaviour
             HotelSourcePageAnalysis model_lgIn = JsonAnalysis.FromJson<HotelSourcePageAnalysis>(wt.TextContent);
             if (model_lgIn.Code == "200")
             {
+                // The page is fetched again each time it is shown; the last fetch is replaced.
+                m_hsInfoList.Clear();
                 for(int i=0; i < model_lgIn.Data.Data.Count; i++)
                 {
                     HotelSourceInfo hotelSourceInfo = new HotelSourceInfo();
@@ -54,8 +56,6 @@ public class FoodMenuManage : MonoBehaviour
                     hotelSourceInfo.Pictures = model_lgIn.Data.Data[i].Pictures;
                     hotelSourceInfo.UserName = model_lgIn.Data.Data[i].UserName;
                     hotelSourceInfo.Video = model_lgIn.Data.Data[i].Video;
-                    // Added to m_hsInfoList without clearing, so each OnEnable refetch appends
-                    // duplicates of the earlier results.
                     m_hsInfoList.Add(hotelSourceInfo);
                     
                 }

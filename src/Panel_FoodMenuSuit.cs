@@ -68,6 +68,8 @@ public class Panel_FoodMenuSuit : MonoBehaviour {
             HotelSourcePageAnalysis model_lgIn = JsonAnalysis.FromJson<HotelSourcePageAnalysis>(my_wt.TextContent);
             if ((model_lgIn.Success()))
             {
+                // The page is fetched again each time it is shown; the last fetch is replaced.
+                m_hotelsourceInfoList.Clear();
                 for (int i = 0; i < model_lgIn.Data.Data.Count; i++)
                 {
                     HotelSourceInfo hotelSourceInfo = new HotelSourceInfo();
@@ -80,7 +82,6 @@ public class Panel_FoodMenuSuit : MonoBehaviour {
                     hotelSourceInfo.Pictures = model_lgIn.Data.Data[i].Pictures;
                     hotelSourceInfo.UserName = model_lgIn.Data.Data[i].UserName;
                     hotelSourceInfo.Video = model_lgIn.Data.Data[i].Video;
-                    // Appended without clearing, so every enable adds the items again.
                     m_hotelsourceInfoList.Add(hotelSourceInfo);
                 }
                 // Page count is worked out with 3 per page while PageTurn shows 4; 10 items gives

@@ -155,6 +155,12 @@ namespace Game.Tests
             Assert.True(Shown(Food + "Panel_FoodMenu"));
             var dishes = Get(Food + "Panel_FoodMenu/Content").GetComponentsInChildren<FoodItem>();
             Assert.Equal(new[] { "清蒸鲈鱼", "红烧肘子" }, dishes.Select(d => d.transform.Find("Text_food").GetComponent<UnityEngine.UI.Text>().text));
+            // Back to the set meals and again to the dishes: the same two.
+            Do("click " + Food + "Menu/Toggles/Toggle_Suit");
+            Assert.False(Shown(Food + "Panel_FoodMenu"));
+            Do("click " + Food + "Menu/Toggles/Toggle_Dish");
+            Player.Settle(1f);
+            Assert.Equal(2, Get(Food + "Panel_FoodMenu/Content").GetComponentsInChildren<FoodItem>().Length);
 
             Do("click Canvas/Panel_HotelInfo");
             Assert.Equal("青宝婚礼酒店", AppConfig.HotelInfo.Name);
