@@ -25,6 +25,8 @@ namespace Game.Tests
         {
             FreshHall();
             Player.InstallBundles();
+            // Other tests change the seeded members' passwords.
+            Server.Store.MemberByPhone("13800000000").Password = Server.Store.MemberByPhone("13700000000").Password = "123456";
             SceneManager.Load(scene);
             Player.Settle(1f);
         }
