@@ -108,6 +108,8 @@ namespace Game.Tests
             Assert.Equal("M_M01_M0101_31_2_007", (string)Server.Store.Stage(id)["code"]);
             Assert.Equal(stages + 1, Server.Store.Stages.Count);
             SceneLogicData.Instance.EditorLevelID = null;
+            // The other tests play the seeded courses.
+            Server.Store.Stages.Remove(Server.Store.Stage(id));
         }
 
         [Fact]

@@ -21,7 +21,8 @@ namespace Game.Tests
             Fresh();
             SceneLogicData.Instance.EditorLevelID = null;
             SceneManager.Load("TDEditor_Marry");
-            Player.Settle(1f);
+            // The editor's boot ends with the data dictionary.
+            Until(() => SceneLogicData.Instance.DataDictAllList != null, 10f);
             ThemeData.ClearResourcesList();
             EventSystem.current.SetSelectedGameObject(null);
         }
@@ -65,13 +66,6 @@ namespace Game.Tests
             EventSystem.current.SetSelectedGameObject(Get(Panel));
             Mouse(0, true);
             return placed;
-        }
-
-        static bool Until(System.Func<bool> done, float seconds)
-        {
-            var end = System.DateTime.UtcNow.AddSeconds(seconds);
-            while (!done() && System.DateTime.UtcNow < end) { Engine.Frame(); System.Threading.Thread.Sleep(16); }
-            return done();
         }
 
         static Vector3 At(EObject e) => e.Position.ToVector3();

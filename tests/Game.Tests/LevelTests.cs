@@ -72,6 +72,7 @@ namespace Game.Tests
             AnswerLevel();
             Assert.Empty(ThemeData.Instance.LevelData.ResultDrawLineData.Result);
             Until(() => Shown("Canvas/GameManager/gameOverPage"), 20f);
+            UnityEngine.Engine.Run(0.5f);
             Assert.True(Shown("Canvas/GameManager/gameOverPage"));
             Assert.Contains("记忆力", Text("Canvas/GameManager/gameOverPage/text_Title"));
             // The end page's rank is the course target's.

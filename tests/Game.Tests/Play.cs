@@ -40,9 +40,12 @@ namespace Game.Tests
             BaseStage.EventAnimTrigger.RemoveAllListeners();
             Time.timeScale = 1f;
             TimeManager.BStart = false;
+            Input.mousePosition = Vector3.zero;
             SceneLogicData.Instance.BIsPreview = false;
             SceneLogicData.Instance.EditorResult = false;
             SceneLogicData.Instance.EditorLevelID = null;
+            SceneLogicData.Instance.DataDictAllList = null;
+            SceneLogicData.Instance.CanScaleDistance = true;
             ThemeData.Instance = null;
             StageRuntimeData.StageActiveInfo = null;
         }
@@ -99,15 +102,19 @@ namespace Game.Tests
         }
 
         /// <summary>Runs frames until the condition holds, or the seconds given are over.</summary>
-        public static void Until(System.Func<bool> done, float seconds)
+        public static bool Until(System.Func<bool> done, float seconds)
         {
             var end = System.DateTime.UtcNow.AddSeconds(seconds);
             while (!done() && System.DateTime.UtcNow < end) Engine.Run(0.1f);
+            return done();
         }
 
-        /// <summary>Waits until a level of the kind given is on screen and its clock runs.</summary>
-        public static void UntilLevel(string channel = "choice") =>
+        /// <summary>Waits until a level of the kind given is on screen and its clock runs, then for its pieces to come in.</summary>
+        public static void UntilLevel(string channel = "choice")
+        {
             Until(() => TimeManager.BStart && ThemeData.Instance.EduMenuData?.Channel == channel && Get(Panel + "Edu_1") != null, 60f);
+            Engine.Run(1f);
+        }
 
         public static GameObject Get(string path) => Engine.FindPath(path);
 
