@@ -56,6 +56,8 @@ public class WebFlashInteraction : MonoBehaviour
     {
         LogModel.Log(" ReceiveTokenMessageFromhtml:" + message);
         WwwUpload.Token = message;
+        // The member's token, as a login keeps it: the planner's home reads it from there.
+        UserModel.Instance.LoginUserInfo.Token = message;
         Messenger.Broadcast(EditorEvent.GetTokenLoadUI);
     }
 

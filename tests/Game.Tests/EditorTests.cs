@@ -37,6 +37,7 @@ namespace Game.Tests
 
             Do("send WebFlashInteraction ReceiveTokenMessageFromhtml page-token", "send WebFlashInteraction ReceivestageIdMessageFromhtml 1002");
             Assert.Equal("page-token", WwwUpload.Token);
+            Assert.Equal("page-token", UserModel.Instance.LoginUserInfo.Token);
             // The stage the page names is opened when the editor's scene starts again.
             SceneManager.Load("TDEditor_Marry");
             Engine.Run(1.5f);
