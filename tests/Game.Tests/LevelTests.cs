@@ -129,9 +129,7 @@ namespace Game.Tests
         {
             FreshHall();
             LogIn("13900000000", "123456");
-            // The login's background download of the courses first ends (three quiet seconds).
-            var quiet = System.DateTime.UtcNow;
-            Until(() => { if (UnityEngine.Engine.PendingRequests > 0) quiet = System.DateTime.UtcNow; return (System.DateTime.UtcNow - quiet).TotalSeconds > 3; }, 60f);
+            UntilDownloadsEnd();
             SceneManager.Load("LevelScene");
             Get("Canvas/GameManager/go_Stage/LoadStage/text_LoadStage").GetComponent<UnityEngine.UI.Text>().text = "1001";
             UntilLevel();

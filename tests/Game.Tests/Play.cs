@@ -101,12 +101,23 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Runs frames until the condition holds, or the seconds given are over.</summary>
+        /// <summary>Runs frames until the condition holds, or the seconds given are over; then two more, so that
+        /// what has just been shown has started (as before a user could touch it).</summary>
         public static bool Until(System.Func<bool> done, float seconds)
         {
             var end = System.DateTime.UtcNow.AddSeconds(seconds);
             while (!done() && System.DateTime.UtcNow < end) Engine.Run(0.1f);
-            return done();
+            bool held = done();
+            if (held) { Engine.Frame(); Engine.Frame(); }
+            return held;
+        }
+
+        /// <summary>Waits for the login's background download of the courses to end (three quiet seconds):
+        /// it shares the loader's data with a level started meanwhile.</summary>
+        public static void UntilDownloadsEnd()
+        {
+            var quiet = System.DateTime.UtcNow;
+            Until(() => { if (Engine.PendingRequests > 0) quiet = System.DateTime.UtcNow; return (System.DateTime.UtcNow - quiet).TotalSeconds > 3; }, 60f);
         }
 
         /// <summary>Waits until a level of the kind given is on screen and its clock runs, then for its pieces to come in.</summary>

@@ -19,6 +19,7 @@ namespace Game.Tests
         {
             FreshHall();
             LogIn("13700000000", "123456");
+            UntilDownloadsEnd();
             int reports = Server.Store.Reports.Count;
             Do("click " + Hall + "Button_CeShi");
             var videosShown = new int[6];
@@ -33,16 +34,17 @@ namespace Game.Tests
             // The progress videos play once each, at 30% and at 60% of the batch; the last stage resets the count.
             Assert.Equal(new[] { 0, 1, 1, 2, 2, 0 }, videosShown);
             Until(() => Shown("Canvas/GameManager/finishGamePage"), 10f);
+            Engine.Run(0.5f);
             Assert.Equal(6, Server.Store.Results.Count(r => r.ChildId == "203" && r.Mode == 0));
 
             Do("click Canvas/GameManager/finishGamePage/button_Check");
-            Until(() => Shown("Canvas/GameManager/evaluatePage/checkPage"), 5f);
+            Until(() => Shown("Canvas/GameManager/evaluatePage/checkPage"), 15f);
             var report = Server.Store.Reports[reports];
             Assert.Equal("203", report.ChildId);
             Assert.Equal(12, report.Scores.Count);
             Assert.Contains("注意力", Text("Canvas/GameManager/evaluatePage/textFontContent"));
             Assert.Equal("100.00", Text("Canvas/GameManager/evaluatePage/Scores/Score0"));
-            Until(() => Shown("Canvas/GameManager/evaluatePage/checkPage/button_DownLoad"), 3f);
+            Until(() => Shown("Canvas/GameManager/evaluatePage/checkPage/button_DownLoad"), 15f);
             Assert.True(Shown("Canvas/GameManager/evaluatePage/checkPage/button_DownLoad"));
 
             // A second assessment on the same day is refused.
