@@ -13,13 +13,6 @@ namespace Game.Tests
         const string R = "Canvas/ResultPanel/";
         const string Rows = R + "scrollViewResult/Content/";
 
-        static void Until(Func<bool> done, float seconds)
-        {
-            var end = DateTime.UtcNow.AddSeconds(seconds);
-            while (!done() && DateTime.UtcNow < end) Engine.Run(0.1f);
-            Assert.True(done());
-        }
-
         /// <summary>The editor as its web page opens it on a stage, once the stage's answers are in the panel.</summary>
         static void Open(string stageId)
         {
@@ -28,7 +21,7 @@ namespace Game.Tests
             SceneLogicData.Instance.EditorResult = false;
             ResultPanel.Instance = null;
             SceneManager.Load("TDEditor_Marry");
-            Until(() => ThemeData.Instance.LevelData.Id == stageId && Get(Panel + "Edu_3") != null, 10);
+            Assert.True(Until(() => ThemeData.Instance.LevelData.Id == stageId && Get(Panel + "Edu_3") != null, 10));
             // The panel takes the stage's answers a moment after the stage is built.
             Engine.Run(2f);
             SceneLogicData.Instance.EditorLevelID = null;
@@ -60,7 +53,7 @@ namespace Game.Tests
             SceneController.JumpToScene("LevelScene");
             try
             {
-                Until(() => SceneManager.GetActiveScene().name == "LevelScene" && TimeManager.BStart, 15);
+                Assert.True(Until(() => SceneManager.GetActiveScene().name == "LevelScene" && TimeManager.BStart, 15));
                 Do("drag " + Panel + "Edu_4/RawImage_Content " + Panel + "Edu_1/RawImage_Content");
                 Assert.Equal(0, BaseStage.GameResultData.ErrorClick);
                 Assert.Equal(new[] { "3" }, ThemeData.Instance.LevelData.ResultData.Result[0].OptionIdList);

@@ -17,11 +17,6 @@ namespace Game.Tests
         const string Themes = Tool + "ThemePanel/ThemeView/Content/";
         const string Panel = "Canvas_Editor/EditorArea/EditorMask/EditorPanel";
 
-        static void Until(System.Func<bool> done, float seconds)
-        {
-            for (float t = 0; t < seconds && !done(); t += 0.1f) Engine.Run(0.1f);
-        }
-
         /// <summary>The editor as its web page opens it, with the token of 13800000000 (no VIP).</summary>
         static void OpenEditor()
         {
@@ -29,8 +24,6 @@ namespace Game.Tests
             SceneLogicData.Instance.EditorLevelID = null;
             SceneManager.Load("TDEditor_Marry");
             Player.Settle(1f);
-            // Placement (CreateEObject) is the scene's; it is added here while the scene lacks it.
-            if (Object.FindObjectOfType<CreateEObject>() == null) new GameObject("CreateEObject").AddComponent<CreateEObject>();
             Server.Store.Tokens["browser-token"] = "101";
             Do("send WebFlashInteraction ReceiveTokenMessageFromhtml browser-token");
             Until(() => Shown(Tool + "classifyOne/Content/Item_4"), 5);
