@@ -415,6 +415,10 @@ public class GameManager : MonoBehaviour
         // A stage loaded by id only shows its own summary and then clears the flag.
         if (!SceneLogicData.Instance.BAppointStage)
         {
+            currentStage.GameOver(0);
+            // The score is stored so SummaryAndLoadNext, possibly called after a video, can
+            // still show it.
+            currentScore = score;
             // The last stage of the list shows the final summary and then the mode's end page.
             if (Index + 1 >= StageLoader.StageLoaderData.CurrentStageInfoList.Count)
             {       
@@ -434,10 +438,6 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                currentStage.GameOver(0);
-                // The score is stored so SummaryAndLoadNext, possibly called after a video, can
-                // still show it.
-                currentScore = score;
                 //检查播放游戏过程动态
                 ShowGameProcess();
             }

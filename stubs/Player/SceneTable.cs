@@ -11,7 +11,7 @@ public static class SceneTable
         ("Jump", new[] { "Scenes/Jump/Canvas" }),
         ("Home2", new[] { "Scenes/Home2/Canvas", "Scenes/Home2/SDKManager", "Scenes/Home2/PaySDK", "type:AudioManager", "type:SceneMain" }),
         ("UpdateResourceScene", new string[0]),
-        ("LevelScene", new[] { "Scenes/LevelScene/MainCamera", "Scenes/LevelScene/Canvas", "Scenes/LevelScene/Canvas_Editor", "Scenes/LevelScene/Video", "type:TimeManager" }),
+        ("LevelScene", new[] { "Scenes/LevelScene/MainCamera", "Scenes/LevelScene/Canvas", "Scenes/LevelScene/Canvas_Editor", "Scenes/LevelScene/Video", "type:TimeManager", "Scenes/Home2/SDKManager" }),
         ("TDEditor_Marry", new[] { "type:App", "Scenes/TDEditor_Marry/Canvas", "Scenes/TDEditor_Marry/Canvas_Editor", "type:SelectObjectSingleton", "Scenes/TDEditor_Marry/EditorWork", "Scenes/TDEditor_Marry/WorldGround", "type:DrawPathManager", "type:Init3DStage", "type:WebFlashInteraction", "type:AudioManager", "type:TitleUI" }),
         ("tdview", new[] { "type:App", "Scenes/tdview/Canvas", "Scenes/tdview/Sun", "Scenes/tdview/CharacterControl", "Scenes/Home/TitleUI" }),
         ("Home", new[] { "type:App", "Scenes/Home/Canvas", "Scenes/Home/TitleUI" }),

@@ -71,6 +71,9 @@ namespace Game.Tests
             Assert.Equal("line", ThemeData.Instance.EduMenuData.Channel);
             AnswerLevel();
             Assert.Empty(ThemeData.Instance.LevelData.ResultDrawLineData.Result);
+            // The last level's summary shows its own score.
+            Until(() => Shown("Canvas/GameManager/summaryPage"), 20f);
+            Assert.Equal(Server.Store.Results.FindLast(r => r.StageId == "1003").Score.ToString(), Text("Canvas/GameManager/summaryPage/text_Score"));
             Until(() => Shown("Canvas/GameManager/gameOverPage"), 20f);
             UnityEngine.Engine.Run(0.5f);
             Assert.True(Shown("Canvas/GameManager/gameOverPage"));
@@ -79,6 +82,22 @@ namespace Game.Tests
             Do("click Canvas/GameManager/gameOverPage/button_Rank");
             Assert.Equal("昵称：小红", Text("Canvas/GameManager/gameOverPage/rankPage/First/textName"));
             Assert.Equal("昵称：小刚", Text("Canvas/GameManager/gameOverPage/rankPage/Second/textName"));
+        }
+
+        [Fact]
+        public void AReplayOfACourseCountsEachMistakeOnce()
+        {
+            FreshHall();
+            LogIn("13900000000", "123456");
+            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_C");
+            UntilLevel();
+            AnswerLevel();
+            Until(() => Shown("Canvas/GameManager/gameOverPage"), 20f);
+            Do("click Canvas/GameManager/gameOverPage/button_Continue");
+            Until(() => !Shown("Canvas/GameManager/gameOverPage"), 20f);
+            UntilLevel();
+            Do("click " + Panel + "Edu_2/RawImage_Content");
+            Assert.Equal(1, BaseStage.GameResultData.ErrorClick);
         }
 
         [Fact]

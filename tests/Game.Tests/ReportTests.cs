@@ -109,14 +109,16 @@ namespace Game.Tests
         {
             OpenSeededReport();
             var report = Server.Store.Reports.First(r => r.Code == "EVA202511200001");
-            Do("click " + Check + "button_DownLoad", "click " + Download + "PayWay4");
-            Assert.True(Shown(Download + "sharePage"));
-            Do("click " + Download + "sharePage/button_WeChat");
+            Do("click " + Check + "button_DownLoad");
+            Assert.False(Shown(Download + "sharePage"));
+            Do("click " + Download + "PayWay4");
+            Assert.True(Shown(Download + "phonePage"));
+            Do("click " + Download + "phonePage/button_WeChat");
             Assert.Equal(0, report.ShareStatus);
             try
             {
                 cn.sharesdk.unity3d.ShareSDK.Answer = cn.sharesdk.unity3d.ResponseState.Success;
-                Do("click " + Download + "sharePage/button_WeChat");
+                Do("click " + Download + "phonePage/button_WeChat");
                 Player.Settle(2f);
             }
             finally { cn.sharesdk.unity3d.ShareSDK.Answer = cn.sharesdk.unity3d.ResponseState.Cancel; }
