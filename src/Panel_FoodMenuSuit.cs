@@ -130,10 +130,8 @@ public class Panel_FoodMenuSuit : MonoBehaviour {
             {
                 tempHotelSourceInfoList0.Add(m_hotelsourceInfoList[(pageindex - 1) * pagerSize + i]);
             }
-            // Called inside the loop, so the tiles are rebuilt once for each slot, each time with
-            // the list built so far.
-            ShowPagedata(tempHotelSourceInfoList0);
         }
+        ShowPagedata(tempHotelSourceInfoList0);
     }
     private void ShowPagedata(List<HotelSourceInfo> hotelInfolist)
     {

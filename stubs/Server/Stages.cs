@@ -185,7 +185,6 @@ public static class Stages
 
     static object RankItem(Child c, float score, int rank) => new
     {
-        index = rank - 1, id = c.Id, name = c.NickName, description = "",
         childId = c.Id, nickName = c.NickName, score = score.ToString("0.##", Inv), ranking = rank.ToString(), headPortrait = Store.Abs(c.HeadPortrait),
     };
 
@@ -208,7 +207,7 @@ public static class Stages
         var all = Ranking(target);
         int i = all.FindIndex(x => x.child.Id == childId);
         return i < 0
-            ? Api.Ok(new { index = -1, id = child.Id, name = child.NickName, description = "", childId, nickName = child.NickName, score = "0", ranking = "", headPortrait = Store.Abs(child.HeadPortrait) })
+            ? Api.Ok(new { childId, nickName = child.NickName, score = "0", ranking = "", headPortrait = Store.Abs(child.HeadPortrait) })
             : Api.Ok(RankItem(child, all[i].score, i + 1));
     }
 
