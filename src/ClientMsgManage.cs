@@ -103,8 +103,7 @@ public class ClientMsgManage: MonoBehaviour{
                     // Search results are shown as a single page, so paging is reset to 1 of 1.
                     pa.PageSize = 1;
                     pageView.InitPagingView(pa);
-                    // Rows are rebuilt from clientMsgList, the list kept from the last page reply;
-                    // cma.Data itself is not read here.
+                    clientMsgList = cma.Data.Data;
                     for (int i = 0; i < clientMsgList.Count; i++)
                     {
                         ClientInfo clientInfo = new ClientInfo();

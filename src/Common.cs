@@ -9,6 +9,7 @@ using UnityEngine;
     {
         SceneController.JumpToScene("Home2");
         HallLogicData.Instance.IsEnterLogin = true;
+        ParentOperateData.Instance.CurrentOpeType = ParentOperateType.Normal;
     }
    
     public static string sAudioTextureUrl= "QingBao/Textures/yinPin";

@@ -102,6 +102,12 @@ public class HomePage : Page
             PageManagement.DisplayPage(PageIdentify.TrainCenter, true, this);
         }
 
+        if (HallLogicData.Instance.IsEnterLogin)
+        {
+            Display(false);
+            PageManagement.DisplayPage(PageIdentify.Logon, true, this);
+        }
+
         if (WebPath.DefaultPath.Contains("203.0.113.10"))//测试站
         {
             if (text_BanBenTip)

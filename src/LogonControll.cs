@@ -36,6 +36,9 @@ public class LogonControll : MonoBehaviour
         ExtendTools.GetChildComponent<Button>(transform, "LogonBtn").onClick.AddListener(OnClickLogonUI);
         ExtendTools.GetChildComponent<Button>(transform, "btnWeiXin").onClick.AddListener(OnClickWeiXin);
         ExtendTools.GetChildComponent<Button>(transform, "btnQQ").onClick.AddListener(OnClickQQ);
+        ExtendTools.GetChildComponent<Button>(m_LogonTrans, "ForgetPWBtn").onClick.AddListener(OnClickForgetPW);
+        ExtendTools.GetChildComponent<Button>(m_LogonTrans, "LogonBtn").onClick.AddListener(OnClickLogon);
+        m_LogonTrans.Find("RememberMe").GetComponent<Toggle>().onValueChanged.AddListener(OnClickRememberMe);
         InitFPPanel();
         InitTitleEvent();
         m_currentPage = m_WindList[0];
@@ -288,9 +291,6 @@ public class LogonControll : MonoBehaviour
     void OnClickLogonUI()
     {
         m_LogonTrans.gameObject.SetActive(true);
-        ExtendTools.GetChildComponent<Button>(m_LogonTrans, "ForgetPWBtn").onClick.AddListener(OnClickForgetPW);
-        ExtendTools.GetChildComponent<Button>(m_LogonTrans, "LogonBtn").onClick.AddListener(OnClickLogon);
-        m_LogonTrans.Find("RememberMe").GetComponent<Toggle>().onValueChanged.AddListener(OnClickRememberMe);
         m_rememberAccount = m_LogonTrans.Find("RememberMe").GetComponent<Toggle>().isOn;
         InitLogonText();
         if (!string.IsNullOrEmpty(PlayerPrefs.GetString("account")) && !string.IsNullOrEmpty(PlayerPrefs.GetString("password")))
@@ -383,6 +383,11 @@ public class LogonControll : MonoBehaviour
             AccountInfoAnalysis analysis = JsonAnalysis.FromJson<AccountInfoAnalysis>(wt.TextContent);
             if (analysis != null && analysis.Success())
             {
+                UserModel.Instance.LoginUserInfo.Account = analysis.Data.Account;
+                UserModel.Instance.LoginUserInfo.Name = analysis.Data.NickName;
+                UserModel.Instance.LoginUserInfo.VipRemainingDate = analysis.Data.VipRemainingDate;
+                macAdd = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()[0].GetPhysicalAddress().ToString();
+                BindMacEvents(MessageResult.OK);
             }
         }
         else

@@ -84,14 +84,14 @@ public static class Members
             return Api.Ok(null, "修改成功");
         });
         r["/marry/sysUser/changePassword"] = q => With(q, m => ChangePassword(m, q));
+        // The planner's account change: the code is texted to the member's own account, then the new number is sent with it.
         r["/marry/sysUser/sendSMSToChangeAccount"] = q => With(q, m =>
         {
-            if (!IsPhone(q["mobileNumber"])) return Api.Err(Codes.BadField, "手机号格式不正确");
-            if (Store.MemberByPhone(q["mobileNumber"]) != null) return Api.Err(Codes.AccountExists, "该手机号已被使用");
-            Store.SendVerifyCode(q["mobileNumber"], "change account");
+            if (q["mobileNumber"] != m.Account) return Api.Err(Codes.BadField, "手机号不是本账号");
+            Store.SendVerifyCode(m.Account, "change account");
             return Api.Ok(null, "验证码已发送");
         });
-        r["/marry/sysUser/changeAccount"] = q => With(q, m => ChangeAccount(m, q["mobileNumber"], q["verifyCode"]));
+        r["/marry/sysUser/changeAccount"] = q => With(q, m => ChangeAccount(m, q["mobileNumber"], q["verifyCode"], m.Account));
     }
 
     // Runs f with the member the request's token names, or answers "token expired".
@@ -194,11 +194,12 @@ public static class Members
         return Api.Ok(new { }, "密码修改成功");
     }
 
-    static Reply ChangeAccount(Member m, string phone, string code)
+    // The code is the one texted to codePhone (the new number unless given).
+    static Reply ChangeAccount(Member m, string phone, string code, string codePhone = null)
     {
         if (!IsPhone(phone)) return Api.Err(Codes.BadField, "手机号格式不正确");
         if (Store.MemberByPhone(phone) != null) return Api.Err(Codes.AccountExists, "该手机号已被使用");
-        if (!Store.UseVerifyCode(phone, code)) return Api.Err(Codes.BadVerifyCode, "验证码错误或已过期");
+        if (!Store.UseVerifyCode(codePhone ?? phone, code)) return Api.Err(Codes.BadVerifyCode, "验证码错误或已过期");
         m.Account = m.MobileNumber = phone;
         return Api.Ok(null, "修改成功");
     }

@@ -178,9 +178,12 @@ namespace Game.Tests
             Do("click " + Hall + "Button_Shop");
             Assert.Contains("token失效,请重新登录", Messages());
             Do("click MessageBox/OK");
-            Engine.Run(1.5f);
-            Assert.Equal("Home2", SceneManager.GetActiveScene().name);
-            Assert.True(HallLogicData.Instance.IsEnterLogin);
+            // The hall comes back with the login page, and a login gets a new token.
+            Assert.True(Until(() => SceneManager.GetActiveScene().name == "Home2" && Shown(Login + "PanelLoginContent"), 10f));
+            Do("set " + Login + "PanelLoginContent/InputPhone 13900000000", "set " + Login + "PanelLoginContent/InputPassword 123456",
+               "click " + Login + "PanelLoginContent/ButtonLogin");
+            Assert.True(Until(() => Server.Store.Tokens.ContainsKey(WwwUpload.Token), 10f));
+            Assert.False(Shown(Login + "PanelLoginContent"));
         }
     }
 }

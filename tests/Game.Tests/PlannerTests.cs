@@ -24,24 +24,39 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LogsInWithTheAccountAndPassword()
+        public void LogsInToHomeWhichShowsTheMemberAndTextsTheMobileChangeCode()
         {
-            Start("Logon");
-            Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "set " + Logon + "Account 13800000000", "set " + Logon + "Password 123456",
-               "click " + Logon + "LogonBtn");
-            Assert.True(Until(() => WwwUpload.Token != "", 5));
+            Home("13700000000");
             Assert.Equal(WwwUpload.Token, UserModel.Instance.LoginUserInfo.Token);
+            Do("click Canvas/m_UserInfoUI/HeadBtn");
+            Assert.Equal("小刚家长", Text("Canvas/m_UserInfoUI/UserDetailInfo/Name"));
+            // The mobile change texts its code to the account, and the new number is bound with it.
+            const string Account = Child + "Panel_AccountSetting(Clone)/";
+            Do("click Canvas/m_UserInfoUI/UserDetailInfo/Button_SetUserInfo", "click " + Account + "BindMobileModifyToggle",
+               "click " + Account + "BindMobileModify/SendSMSBtn");
+            Assert.True(Shown(Account + "BindMobileModify/ResendText"));
+            Do("set " + Account + "BindMobileModify/BindMobileInput 13611115555",
+               "set " + Account + "BindMobileModify/SMSInput " + VerifyCode("13700000000"), "click " + Account + "SureBtn");
+            Assert.Contains("绑定手机修改成功！", Messages());
+            var member = Server.Store.Members.Single(m => m.Id == "103");
+            Assert.Equal("13611115555", member.Account);
+            member.Account = member.MobileNumber = "13700000000";
+        }
+
+        /// <summary>Logs in on the login scene showing now and waits for the planner's home.</summary>
+        static void LogInToHome(string phone = "13800000000")
+        {
+            Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "set " + Logon + "Account " + phone, "set " + Logon + "Password 123456",
+               "click " + Logon + "LogonBtn");
+            Assert.True(Until(() => SceneManager.GetActiveScene().name == "Home", 10));
+            Player.Settle(1f);
         }
 
         /// <summary>The planner's home, entered after a login in its login scene.</summary>
         internal static void Home(string phone = "13800000000")
         {
             Start("Logon");
-            Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "set " + Logon + "Account " + phone, "set " + Logon + "Password 123456",
-               "click " + Logon + "LogonBtn");
-            Until(() => WwwUpload.Token != "", 5);
-            SceneManager.Load("Home");
-            Player.Settle(1f);
+            LogInToHome(phone);
         }
 
         [Fact]
@@ -91,15 +106,18 @@ namespace Game.Tests
             // The list shows the member's two clients; a row's button opens the details.
             Do("click Canvas/Button_MemberManage");
             const string List = Child + "Panel_ClientMsgManage(Clone)/";
-            var rows = Get(List + "Panel_Main/ClientMsgView/Content").GetComponentsInChildren<ClientMsgItem>();
-            Assert.Equal(new[] { "王先生", "陈先生" }, rows.Select(r => r.transform.Find("customerNameText").GetComponent<UnityEngine.UI.Text>().text));
+            string[] Rows() => Get(List + "Panel_Main/ClientMsgView/Content").GetComponentsInChildren<ClientMsgItem>()
+                .Select(r => r.transform.Find("customerNameText").GetComponent<UnityEngine.UI.Text>().text).ToArray();
+            Assert.Equal(new[] { "王先生", "陈先生" }, Rows());
             Do("click " + List + "Panel_Main/ClientMsgView/Content/Item_0/clientMsgBtn");
             Assert.Equal("李女士", Text(List + "Panel_ClientMsg/BrideNameText"));
             // A search asks for the matches; its cancel button then brings back the whole list.
             Do("click " + List + "Panel_ClientMsg/ClientMsgBackBtn", "set " + List + "Panel_Main/SearchInput 陈", "click " + List + "Panel_Main/SearchBtn");
             Assert.True(Shown(List + "Panel_Main/CancelBtn"));
+            Assert.Equal(new[] { "陈先生" }, Rows());
             Do("click " + List + "Panel_Main/CancelBtn");
             Assert.False(Shown(List + "Panel_Main/CancelBtn"));
+            Assert.Equal(new[] { "王先生", "陈先生" }, Rows());
         }
 
         [Fact]
@@ -223,6 +241,10 @@ namespace Game.Tests
             Do("set " + Forget + "StepPassword/Confirm 222222", "click " + Forget + "StepPassword/FinishBtn");
             Assert.Contains("修改成功！", Messages());
             Assert.Equal("222222", Server.Store.Members.Single(m => m.Id == "103").Password);
+            // The login opened again: one click sends one login.
+            Do("click Canvas/Panel_Body/RegisterLogonBtn/LogonBtn", "set " + Logon + "Account 13700000000", "set " + Logon + "Password 654321",
+               "click " + Logon + "LogonBtn");
+            Assert.Single(Messages(), m => m == "账号或密码错误");
             Server.Store.Members.Single(m => m.Id == "103").Password = "123456";
         }
 
@@ -256,8 +278,7 @@ namespace Game.Tests
             Assert.True(Until(() => SceneManager.GetActiveScene().name == "Logon", 5));
 
             // From a module, home and then back reopen it.
-            SceneManager.Load("Home");
-            Player.Settle(1f);
+            LogInToHome();
             Do("click Canvas/Button_Order", "click TitleUI/homeButton");
             Assert.True(Shown("Canvas/Panel_Main"));
             Assert.False(Shown(Child + "Panel_OrderManage(Clone)"));
