@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Editor page that uploads a theme thumbnail, then the scene file, then creates or modifies the
+/// Editor page that uploads a theme thumbnail and the scene file, then creates or modifies the
 /// theme record once both uploads have succeeded.
 /// </summary>
 public class SaveThemePage : Page
@@ -124,6 +124,7 @@ public class SaveThemePage : Page
         }
         //发送图片数据
         StartCoroutine(RequestIcon(WebPath.UpLoadTexturePath()));
+        StartCoroutine(Request(WebPath.UpLoadTexturePath()));
     }
     /// <summary>
     ///场景数据
@@ -146,9 +147,10 @@ public class SaveThemePage : Page
           
                 UploadFileResultInfoAnalysis result = new UploadFileResultInfoAnalysis();
                 result = JsonAnalysis.FromJson<UploadFileResultInfoAnalysis>(json);
+                StageRuntimeData.ThemeActiveInfo.Path = result.Data.ConfigUrl;
                 Debug.Log("Path:" + StageRuntimeData.ThemeActiveInfo.Path);
-                // The parsed result is not read here; only the flag is set, and the final form
-                // sends ThemeActiveInfo.Path as it stands.
+                // The file's address from the reply is kept in ThemeActiveInfo.Path, which the
+                // final form sends.
                 bSumbitFileEnd = true;
                 CheckCanCreateTheme();
         }

@@ -1,6 +1,6 @@
 // Part of the stand-in for the game's server: the level editor's calls (data dictionary, resource
-// categories and pages, themes, thumbnails) and the hotel planner's (/marry/hotel/...), from the seed
-// in data/editor.json and data/hotel.json and what the client adds.
+// categories and pages, themes, thumbnails and theme files) and the hotel planner's (/marry/hotel/...),
+// from the seed in data/editor.json and data/hotel.json and what the client adds.
 using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -37,6 +37,9 @@ public static class Planner
         });
         r["/marry/resource/material/uploadThumbnail"] = q =>
         {
+            // SaveThemePage's scene file comes here too: kept and served back at its configUrl, as a level's file is.
+            if (q.Files.TryGetValue("themeFile", out var theme))
+                return Api.Uploaded(theme, Store.Keep($"/files/uploads/theme_{Store.NewId()}.json", theme));
             if (!q.Files.TryGetValue("thumbnailFile", out var file) || file.Data.Length == 0) return Api.Err(Codes.BadField, "缺少缩略图thumbnailFile");
             return Api.Uploaded(file, Store.Keep($"/files/uploads/thumb_{Store.NewId()}.png", file));
         };

@@ -11,8 +11,8 @@ using static Game.Tests.Play;
 
 namespace Game.Tests
 {
-    /// <summary>The level editor's menus: the level's metadata, its preview, its publishing, and the project
-    /// files, export, backups, settings and quitting.</summary>
+    /// <summary>The level editor's menus: the level's metadata, its preview, its publishing, its theme's save, and
+    /// the project files, export, backups, settings and quitting.</summary>
     public class EditorMenuTests
     {
         const string Menu = "Canvas/WorkMenu/";
@@ -124,6 +124,51 @@ namespace Game.Tests
             Assert.Equal(stages, Server.Store.Stages.Count);
             Assert.Equal(files, Server.Store.Uploads.Count);
             Assert.Empty(SceneLogicData.Instance.EditorLevelID);
+        }
+
+        [Fact]
+        public void ASavedThemeShowsUnderMyThemesOpensAndIsModifiedByTheNextSave()
+        {
+            const string Save = Menu + "SaveTheme/";
+            const string Themes = "Canvas/ToolPanel/ThemePanel/ThemeView/Content/";
+            Editor("1002", MemberToken());
+            StageRuntimeData.ThemeActiveInfo = null;
+            Assert.NotEmpty(ThemeData.Instance.ThemeResources.TotalObjectList);
+
+            // The page uploads the thumbnail and the scene file, then adds the theme with the file's address.
+            int themes = Server.Store.Themes.Count;
+            Do("click " + Menu + "toggle_SaveTheme", "set " + Save + "inputName 春天", "set " + Save + "inputDes 一号厅", "click " + Save + "SumbitOrder");
+            Until(() => Messages().Contains("添加成功"), 5f);
+            Assert.Equal(themes + 1, Server.Store.Themes.Count);
+            var theme = Server.Store.Themes[^1];
+            string id = (string)theme["id"], path = (string)theme["path"];
+            Assert.Equal(("春天", "一号厅", "102"), ((string)theme["name"], (string)theme["description"], (string)theme["owner"]));
+            Assert.StartsWith(EngineSetup.ServerUrl + "/files/uploads/theme_", path);
+            Assert.Equal("drag", (string)JsonNode.Parse(Server.Store.Uploads[path[EngineSetup.ServerUrl.Length..]].Data)["eduMenuData"]["channel"]);
+
+            // 我的主题 lists it; opening it downloads its file and clears the scene for its objects (the theme
+            // loader rebuilds no level pieces).
+            Do("click MessageBox/OK", "click Canvas/ToolPanel/classifyOne/Content/Item_4", "click Canvas/ToolPanel/classifyTwo/Content/Item_1");
+            Until(() => Shown(Themes + "Item_0"), 5f);
+            Assert.Equal("春天", Text(Themes + "Item_0/Text_Name"));
+            Assert.False(Shown(Themes + "Item_1"));
+            Do("click " + Themes + "Item_0");
+            Assert.Contains("即将加载当前主题[春天]所有内容，此场景将会被清空，是否加载？", Messages());
+            Do("click MessageBox/OK");
+            Until(() => ThemeData.Instance.ThemeResources.TotalObjectList.Count == 0, 5f);
+            Assert.Empty(ThemeData.Instance.ThemeResources.TotalObjectList);
+            Assert.Empty(Messages());
+            Assert.Equal((id, path), (StageRuntimeData.ThemeActiveInfo.ID, StageRuntimeData.ThemeActiveInfo.Path));
+
+            // The opened theme is saved again under its id: modified, with a new file.
+            Do("set " + Save + "inputName 夏天", "click " + Save + "SumbitOrder");
+            Until(() => Messages().Contains("修改成功"), 5f);
+            Assert.Equal(themes + 1, Server.Store.Themes.Count);
+            Assert.Equal("夏天", (string)theme["name"]);
+            Assert.NotEqual(path, (string)theme["path"]);
+            Do("click MessageBox/OK");
+            Server.Store.Themes.Remove(theme);
+            SceneLogicData.Instance.EditorLevelID = null;
         }
 
         [Fact]
