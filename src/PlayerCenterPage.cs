@@ -190,7 +190,7 @@ public class PlayerCenterPage : Page
     {
         var request = new UnityEngine.Networking.UnityWebRequest(WebPath.GetReportToken(), "POST");
         TestInfo data = new TestInfo();
-        data.Password = "YOUR_REPORT_PASSWORD";
+        data.Password = "PASSWORD_PLACEHOLDER";
         data.Phone = "10000000000";
         string jsonData = UnityEngine.JsonUtility.ToJson(data); //将登录数据转换成json格式数据
         byte[] postBytes = System.Text.Encoding.UTF8.GetBytes(jsonData);

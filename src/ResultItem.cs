@@ -85,7 +85,7 @@ public class ResultItem : ScrollItem<ResultItemInfo>
         this.scrollDetailView.ClearContent();
         // Detail rows get 1-based indexes, which ReusltDetailItem.OnClick undoes with Index - 1.
         scrollDetailView.ResetIndex = true;
-        // Numbered by their places now: removing a thumbnail or an answer moves up the ones after it.
+        // Each row is numbered by its place, and carries its answer's place.
         for (int i = 0; i < ItemInfo.ReusltDetailInfoList.Count; i++)
         {
             ItemInfo.ReusltDetailInfoList[i].Index = i + 1;

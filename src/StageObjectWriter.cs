@@ -132,8 +132,8 @@ public class StageObjectWriter
                 wwwText.SourceUrl = stageData.ThemeResources.VideoObjectList[i].RefPrefabPath;
                 wwwText.Name = datas[datas.Length - 1];
                 audioList.Add(wwwText);
-                // Audio is queued with the Image queue type but as a WwwText, so the raw Data
-                // bytes are written unchanged instead of being re-encoded.
+                // Audio is downloaded as a WwwText, so the raw Data bytes are written unchanged
+                // instead of being re-encoded.
                 WwwQueue.AddMission(WwwQueue.WwwQueueType.DownLoad, wwwText, null, null, videoCallback);
             }
            

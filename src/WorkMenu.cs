@@ -352,7 +352,7 @@ public class WorkMenu : Page
     {
         if (panel_SaveTheme)
         {
-            panel_SaveTheme.Display(true);
+            panel_SaveTheme.Display(arg0);
         }
     }
 

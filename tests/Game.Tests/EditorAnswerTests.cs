@@ -12,6 +12,7 @@ namespace Game.Tests
     {
         const string R = "Canvas/ResultPanel/";
         const string Rows = R + "scrollViewResult/Content/";
+        const string Point = "Canvas/AttributePanel/pointPage/";
 
         /// <summary>The editor as its web page opens it on a stage, once the stage's answers are in the panel.</summary>
         static void Open(string stageId)
@@ -115,15 +116,20 @@ namespace Game.Tests
             Assert.Equal(new[] { "(-300.0, -100.0)", "(0.0, 150.0)", "(300.0, -100.0)" }, line.pointList.Select(p => ((Vector2)p.Position.ToVector3()).ToString()));
 
             // The point's page sets the line's flags; a tolerance that is not a number is left out.
-            var page = new GameObject("pointPage").AddComponent<PointPage>();
-            page.Init(line.pointList[1]);
-            Do("set pointPage/toggleResult on", "set pointPage/inputFieldCal 1.5", "set pointPage/inputFieldCal wide", "set pointPage/toggleUIDisplay on");
+            SelectObjectSingleton.CurrentSelectedController = line.pointList[1].ETransform.GetComponent<PathPointController>();
+            Do("set " + Point + "Toggle_Result on", "set " + Point + "inputFieldCal 1.5", "set " + Point + "inputFieldCal wide", "set " + Point + "Toggle_Display on");
             var answer = ThemeData.Instance.LevelData.ResultDrawLineData.Result.Last();
             Assert.Equal(2, ThemeData.Instance.LevelData.ResultDrawLineData.Result.Count);
             Assert.Equal(line.pointList.Select(p => p.Position), answer.PointPos);
             Assert.Equal(1.5f, answer.FCal);
             Assert.True(answer.BYiBiHua);
             Assert.Equal(1, answer.Sort);
+
+            // Taken out of the answers, the line leaves the open answers tab.
+            Do("click " + R + "Toggle_Result");
+            Assert.True(Shown(R + "scrollDrawLineViewResult/Content/Line_2"));
+            Do("set " + Point + "Toggle_Result off");
+            Assert.False(Shown(R + "scrollDrawLineViewResult/Content/Line_2"));
         }
 
         [Fact]
@@ -149,9 +155,8 @@ namespace Game.Tests
             Assert.Same(line.pointList[2].ETransform.GetComponent<PathPointController>(), middle.lineBackPoint.EndPathPointBehaviour);
             Assert.Equal("(300.0, 100.0)", ((Vector2)middle.lineBackPoint.endPos).ToString());
 
-            var page = new GameObject("pointPage").AddComponent<PointPage>();
-            page.Init(line.pointList[0]);
-            Do("set pointPage/toggleResult on");
+            SelectObjectSingleton.CurrentSelectedController = line.pointList[0].ETransform.GetComponent<PathPointController>();
+            Do("set " + Point + "Toggle_Result on");
             var answer = ThemeData.Instance.LevelData.ResultDrawLineData.Result.Last();
             Assert.Equal(new[] { -300.0, 0, 300 }, answer.PointPos.Select(p => Math.Round(p.X)));
             // The move gizmo drags the points after the first by its offset.

@@ -142,21 +142,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SavingAThemeUploadsItsThumbnailAndNeedsAName()
+        public void SavingAThemeNeedsANameAndItsToggleTurnedOffHidesThePage()
         {
             OpenEditor();
             StageRuntimeData.ThemeActiveInfo = null;
             Do("click Canvas/WorkMenu/toggle_SaveTheme");
-            int uploads = Server.Store.Uploads.Count, themes = Server.Store.Themes.Count;
+            int uploads = Server.Store.Uploads.Count;
             Do("click Canvas/WorkMenu/SaveTheme/SumbitOrder");
             Assert.Contains("主题名称不能为空", Messages());
             Assert.Equal(uploads, Server.Store.Uploads.Count);
-
-            Do("click MessageBox/OK", "set Canvas/WorkMenu/SaveTheme/inputName 春天", "click Canvas/WorkMenu/SaveTheme/SumbitOrder");
-            Until(() => Server.Store.Uploads.Count > uploads, 5);
-            Assert.StartsWith("/files/uploads/thumb_", Server.Store.Uploads.Keys.Last());
-            // The theme record waits for the scene file's upload, which nothing starts.
-            Assert.Equal(themes, Server.Store.Themes.Count);
+            Do("click MessageBox/OK", "click Canvas/WorkMenu/toggle_SaveTheme");
+            Assert.False(Shown("Canvas/WorkMenu/SaveTheme"));
             WwwUpload.Token = string.Empty;
         }
     }

@@ -14,10 +14,11 @@ namespace Game.Tests
             LogIn("13700000000", "123456");
             Do("click " + Hall + "Button_PaiHang");
             const string rank = "Canvas/PageGroup/RankPage(Clone)/";
-            // The two children with results, best first; the one logged in is 小刚.
-            string first = Text(rank + "First/textName"), second = Text(rank + "Second/textName");
-            Assert.Equal(new[] { "昵称：小刚", "昵称：小红" }, new[] { first, second }.OrderBy(n => n));
-            Assert.Equal(first == "昵称：小刚" ? "1" : "2", Text(rank + "textSelfRankNum"));
+            // The two children with results, best first (the seed's 小红 leads, and tests only add to her results);
+            // the one logged in is 小刚.
+            Assert.Equal("昵称：小红", Text(rank + "First/textName"));
+            Assert.Equal("昵称：小刚", Text(rank + "Second/textName"));
+            Assert.Equal("2", Text(rank + "textSelfRankNum"));
             Assert.False(Shown(rank + "Third"));
         }
 
