@@ -186,9 +186,8 @@ public class SaveThemePage : Page
             string json = request.downloadHandler.text;
                 UploadFileResultInfoAnalysis result = new UploadFileResultInfoAnalysis();
                 result = JsonAnalysis.FromJson<UploadFileResultInfoAnalysis>(json);
+                StageRuntimeData.ThemeActiveInfo.Thumbnail = result.Data.ConfigUrl;
                 Debug.Log("Thumbnail:" + StageRuntimeData.ThemeActiveInfo.Thumbnail);
-                // Success sets the flag but keeps ThemeActiveInfo.Thumbnail unchanged; the later
-                // form sends whatever value it already had.
                 bSumbitTexEnd = true;
                 CheckCanCreateTheme();
         }

@@ -144,6 +144,7 @@ namespace Game.Tests
             string id = (string)theme["id"], path = (string)theme["path"];
             Assert.Equal(("春天", "一号厅", "102"), ((string)theme["name"], (string)theme["description"], (string)theme["owner"]));
             Assert.StartsWith(EngineSetup.ServerUrl + "/files/uploads/theme_", path);
+            Assert.StartsWith(EngineSetup.ServerUrl + "/files/uploads/thumb_", (string)theme["thumbnail"]);
             Assert.Equal("drag", (string)JsonNode.Parse(Server.Store.Uploads[path[EngineSetup.ServerUrl.Length..]].Data)["eduMenuData"]["channel"]);
 
             // 我的主题 lists it; opening it downloads its file and clears the scene for its objects (the theme

@@ -26,6 +26,8 @@ namespace Game.Tests
         {
             EngineSetup.Init();
             SceneTable.Install();
+            // What the last test left in flight is answered first, in that test's scene.
+            Until(() => Engine.PendingRequests == 0, 10f);
             WwwQueue.RemoveAllMission();
             App.Instance.StopAllCoroutines();
             PlayerPrefs.DeleteAll();
