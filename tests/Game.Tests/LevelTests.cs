@@ -26,13 +26,19 @@ namespace Game.Tests
             Assert.Equal(3, StageLoader.StageLoaderData.CurrentStageInfoList.Count);
         }
 
-        [Fact]
-        public void ChoiceLevelCountsWrongAndRightTapsAndShowsTheServersScore()
+        /// <summary>The seeded VIP member, logged in, through the training centre into a course's first level.</summary>
+        static void StartCourse(string course)
         {
             FreshHall();
             LogIn("13900000000", "123456");
-            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
+            Do("click " + Hall + "Button_XunLian", "click " + Train + course);
             UntilLevel();
+        }
+
+        [Fact]
+        public void ChoiceLevelCountsWrongAndRightTapsAndShowsTheServersScore()
+        {
+            StartCourse("Course_M");
             Assert.True(TimeManager.BStart);
             float before = TimeManager.CurrentTime;
             Do("click " + Panel + "Edu_2/RawImage_Content");
@@ -48,10 +54,7 @@ namespace Game.Tests
         [Fact]
         public void CourseRunsItsDragAndLineLevelsToTheEndOfCoursePage()
         {
-            FreshHall();
-            LogIn("13900000000", "123456");
-            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
-            UntilLevel();
+            StartCourse("Course_M");
             AnswerLevel();
             Until(() => Shown("Canvas/GameManager/summaryPage"), 20f);
             Do("click Canvas/GameManager/summaryPage/button_Continue");
@@ -87,10 +90,7 @@ namespace Game.Tests
         [Fact]
         public void AReplayOfACourseCountsEachMistakeOnce()
         {
-            FreshHall();
-            LogIn("13900000000", "123456");
-            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_C");
-            UntilLevel();
+            StartCourse("Course_C");
             AnswerLevel();
             Until(() => Shown("Canvas/GameManager/gameOverPage"), 20f);
             Do("click Canvas/GameManager/gameOverPage/button_Continue");
@@ -103,10 +103,7 @@ namespace Game.Tests
         [Fact]
         public void PauseStopsTheClockUntilTheChildGoesOn()
         {
-            FreshHall();
-            LogIn("13900000000", "123456");
-            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
-            UntilLevel();
+            StartCourse("Course_M");
             Do("click Canvas/GameManager/go_Stage/Button_Pause");
             float paused = TimeManager.CurrentTime;
             UnityEngine.Engine.Run(1f);
@@ -134,10 +131,7 @@ namespace Game.Tests
         [Fact]
         public void BackLeavesTheLevelForTheHall()
         {
-            FreshHall();
-            LogIn("13900000000", "123456");
-            Do("click " + Hall + "Button_XunLian", "click " + Train + "Course_M");
-            UntilLevel();
+            StartCourse("Course_M");
             Do("click Canvas/GameManager/go_Stage/Button_Back");
             Until(() => SceneManager.GetActiveScene().name == "Home2", 20f);
             Assert.Equal("Home2", SceneManager.GetActiveScene().name);
