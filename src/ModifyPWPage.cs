@@ -47,11 +47,11 @@ public class ModifyPWPage : Page
     }
     private void EventModifyChange(int i)
     {
+        modifyPageState = (ModifyPageState)i;
         if (i == 0)
         {
             return;
         }
-        modifyPageState = (ModifyPageState)i;
         if (modifyPageState == ModifyPageState.LogonMoify)
         {
             parentProvePage.Display(false);

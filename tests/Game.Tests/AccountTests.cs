@@ -158,7 +158,9 @@ namespace Game.Tests
         {
             EnterAsVip("Button_JiaZhuang");
             string pw = Parent + "ParentSettingPage/ModifyPWPage/";
+            // The PIN option chosen and left first: the drop-down is back at the login password.
             Do("click " + Parent + "Panel_left/Setting", "click " + Parent + "ParentSettingPage/Tabs/ModifyPW",
+               "set " + pw + "dropdown_Change 1", "click " + Parent + "ParentProvePage/button_Quit",
                "set " + pw + "inputField_InitialPW 000000", "set " + pw + "inputField_ModifyPW 888888",
                "set " + pw + "inputField_SurePW 888888", "click " + pw + "button_Keep");
             Assert.Equal("123456", Server.Store.MemberByPhone("13900000000").Password);
@@ -166,6 +168,11 @@ namespace Game.Tests
             Assert.Contains("修改成功", Messages());
             Assert.Equal("888888", Server.Store.MemberByPhone("13900000000").Password);
             Assert.Equal("888888", PlayerPrefs.GetString("password"));
+            FreshHall();
+            LogIn("13900000000", "123456");
+            Assert.Contains("账号或密码错误", Messages());
+            Do("set " + Login + "PanelLoginContent/InputPassword 888888", "click " + Login + "PanelLoginContent/ButtonLogin");
+            Assert.True(Until(() => Server.Store.Tokens.ContainsKey(WwwUpload.Token), 10f));
             Server.Store.MemberByPhone("13900000000").Password = "123456";
         }
 
