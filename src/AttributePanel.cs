@@ -199,8 +199,8 @@ public class AttributePanel : Page
     }
 
     /// <summary>
-    /// Re-selecting the model tab rebuilds the pages the same way as a new selection, but it does
-    /// not call EnableEditor. The controls therefore stay read-only until the next selection.
+    /// Re-selecting the model tab rebuilds the pages the same way as a new selection, and then
+    /// calls EnableEditor so the controls are editable again.
     /// </summary>
     private void OnModelValueChanged(bool arg0)
     {
@@ -278,6 +278,7 @@ public class AttributePanel : Page
 
 
                 }
+                EnableEditor(true);
             }
             else
             {
