@@ -224,7 +224,7 @@ public class BaseStage : MonoBehaviour, IBaseStage {
         {
             button_Relisten.gameObject.SetActive(true);//将音乐出发按键设置为可用
         }
-        // Listeners stay attached until Reset removes them all. Calling Init again without a Reset
+        // Listeners stay attached until Reset or OnDestroy removes them. Calling Init again without a Reset
         // would add the handlers a second time.
         eventAnimTrigger.AddListener(GameClickAudio);
         eventAnimTrigger.AddListener(ResortCard);
@@ -432,6 +432,14 @@ public class BaseStage : MonoBehaviour, IBaseStage {
         optionList.Clear();
         eventOnChoice.RemoveAllListeners();
         eventAnimTrigger.RemoveAllListeners();
+    }
+
+    protected virtual void OnDestroy()
+    {
+        eventAnimTrigger.RemoveListener(GameClickAudio);
+        eventAnimTrigger.RemoveListener(ResortCard);
+        eventOnChoice.RemoveListener(Action);
+        eventAnimTrigger.RemoveListener(ClickRight);
     }
 
     public virtual void Update()
