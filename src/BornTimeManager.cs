@@ -46,7 +46,7 @@ public class BornTimeManager : MonoBehaviour
         {
             // In both branches the year wheel spans the fourteen years before the current year, up
             // to and including it.
-            yearView.SetTime(System.DateTime.Now.Year - 14, System.DateTime.Now.Year, int.Parse(tBirStr[0]) - (System.DateTime.Now.Year - 14));
+            yearView.SetTime(System.DateTime.Now.Year - 14, System.DateTime.Now.Year, Mathf.Max(0, int.Parse(tBirStr[0]) - (System.DateTime.Now.Year - 14)));
             monthView.SetTime(1, 12, int.Parse(tBirStr[1]) - 1);
             dayView.SetTime(1, 31, int.Parse(tBirStr[2]) - 1);
         }
@@ -75,7 +75,8 @@ public class BornTimeManager : MonoBehaviour
         monthView.GetTime();
         dayView.GetTime();
 
-        text_Time.text = yearView.GetTime()+"-"+monthView.GetTime()+"-"+dayView.GetTime();
+        int tDay = Mathf.Min(System.Convert.ToInt32(dayView.GetTime()), System.DateTime.DaysInMonth(System.Convert.ToInt32(yearView.GetTime()), System.Convert.ToInt32(monthView.GetTime())));
+        text_Time.text = yearView.GetTime()+"-"+monthView.GetTime()+"-"+tDay;
 
         gameObject.SetActive(false);
     }
