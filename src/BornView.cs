@@ -75,7 +75,7 @@ public class BornView : ScrollView<TimeItemInfo>, IEndDragHandler
         // Snaps to the nearest multiple of the item height. An offset more than 1000 from every
         // slot keeps the previous index, and ties go to the later slot.
         float distance = 1000;
-        for (int i = 0; i < endIndex - startIndex + 2; i++)
+        for (int i = 0; i < endIndex - startIndex + 1; i++)
         {
             if (distance >= System.Math.Abs((i) * average - rectTrans.localPosition.y))
             {
