@@ -157,8 +157,9 @@ public class CalendarPanel : Page
         }
         calendarView.InitScrollView();
 
-        // day is not reset here, so the text can show a day past the new month's end, e.g.
-        // 2023-2-31.
+        // day is kept, but clamped to the new month's last day, e.g. 31 becomes 28 for
+        // 2023-2.
+        if (day > dayCount) day = dayCount;
         currentText.text = (this.year.ToString() + "-" + this.mouth.ToString() + "-" + day.ToString());
     }
 }
