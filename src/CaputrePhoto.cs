@@ -32,7 +32,7 @@ public class CaputrePhoto
         // Waits until this frame has finished rendering before the camera is re-rendered into the
         // texture.
         yield return new WaitForEndOfFrame();
-        var rt = new RenderTexture(width, height, 2);
+        var rt = new RenderTexture(width, height, 24);
         target.targetTexture = rt;
         target.Render();
 
