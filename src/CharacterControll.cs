@@ -53,13 +53,16 @@ public class CharacterControll : MonoBehaviour
             {
                 WwwImage imagw = new WwwImage();
                 imagw.SourceUrl = uiObject.CharacterImageList[i].Path;
+                if (string.IsNullOrEmpty(imagw.SourceUrl))
+                {
+                    continue;
+                }
                 // Paths without "http" are read as local data.
                 if (!imagw.SourceUrl.Contains("http"))
                 {
                     imagw.LocalData = true;
                 }
-                // Downloads finish in any order and each one fills the next free slot, so slot
-                // order follows completion order, not list order.
+                // Downloads finish in any order; each one fills the slot whose path it was loaded from.
                 WwwQueue.AddMission(WwwQueue.WwwQueueType.DownLoad, imagw, null, null, OnLoadEnd, false);
             }
         }
@@ -72,8 +75,14 @@ public class CharacterControll : MonoBehaviour
             WwwImage wi = (WwwImage)arg0;
             if (wi.ImageContent != null)
             {
-                // A failed or empty download fills no slot, so later images shift down one.
-                characterObject.CharacterImageList[index].Tex = wi.ImageContent;
+                // A failed or empty download fills no slot; other images keep their own slots.
+                for (int i = 0; i < characterObject.CharacterImageList.Length; i++)
+                {
+                    if (characterObject.CharacterImageList[i].Path == wi.SourceUrl)
+                    {
+                        characterObject.CharacterImageList[i].Tex = wi.ImageContent;
+                    }
+                }
                 index++;
             }
         }
@@ -91,6 +100,11 @@ public class CharacterControll : MonoBehaviour
         // Moves to the target in exactly one second at constant speed.
         var move = rectTrans.DOAnchorPos(vEndPos, 1, false).SetEase(Ease.Linear);
               
+    }
+
+    private void OnDestroy()
+    {
+        BaseStage.EventCharacterAnim.RemoveListener(CharacterMove);
     }
 
     private void AnimationFinsh()
