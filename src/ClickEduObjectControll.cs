@@ -31,9 +31,13 @@ public class ClickEduObjectControll : EduObjectControll
 
         if (ThemeData.Instance.LevelData.AnimationClass.AnimSpecialType == AnimSpecialType.FanZhuan)
         {
-            // In flip mode this assumes a Button exists, which only the BOptionResult branch
-            // guarantees.
-            transform.Find("RawImage_Content").gameObject.GetComponent<Button>().enabled = false;
+            // In flip mode a Button exists only when the BOptionResult branch
+            // added one.
+            Button contentButton = transform.Find("RawImage_Content").gameObject.GetComponent<Button>();
+            if (contentButton != null)
+            {
+                contentButton.enabled = false;
+            }
 
             TimeManager.SetOverAnimTime(1);
 
@@ -104,7 +108,11 @@ public class ClickEduObjectControll : EduObjectControll
         // The front's scale is restored after the flip; the back face stays on top and does not
         // catch raycasts.
         imageTrans.localScale = Vector3.one;
-        transform.Find("RawImage_Content").gameObject.GetComponent<Button>().enabled = true;
+        Button contentButton = transform.Find("RawImage_Content").gameObject.GetComponent<Button>();
+        if (contentButton != null)
+        {
+            contentButton.enabled = true;
+        }
     }
 
     void EventOnClick()
