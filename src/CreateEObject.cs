@@ -261,7 +261,7 @@ public class CreateEObject : MonoBehaviour
                         createObject.EnableCollider(true);
                         ThemeData.AddToResourcesList(createObject);
                         //向关卡中多加一个资源工具
-                        if (toolElementInfo != null)
+                        if (!creatingOrCopy && toolElementInfo != null)
                         {
                            
                             StageRuntimeData.SceneRuntimeData.AddToolToList(toolElementInfo);
