@@ -144,6 +144,7 @@ public class DownLoadResourceState : PreLoadBaseState
                     {
                         continue;
                     }
+                    bAllLoad = false;
                     string[] characterName = stageData.ThemeResources.CharacterObjectList[n].CharacterImageList[m].Path
                         .Split('/');
                     WwwImage wwwCharacter = new WwwImage();
@@ -313,9 +314,15 @@ public class DownLoadResourceState : PreLoadBaseState
                         audioList[0].Data);
                 audioList[0].Dispose();
             }
+            else
+            {
+                bAllLoadSuccess = false;
+                CheckErrorType(audioList[0].LoadError, audioList[0].SourceUrl, audioList[0].Name);
+            }
         }
         catch (System.Exception)
         {
+            bAllLoadSuccess = false;
             CheckErrorType(audioList[0].LoadError, audioList[0].SourceUrl, audioList[0].Name);
         }
 
@@ -332,12 +339,11 @@ public class DownLoadResourceState : PreLoadBaseState
     }
 
     /// <summary>
-    /// Finishes only when edu, frame and audio queues are all empty; the character queue is not
-    /// checked, so its downloads may still be running.
+    /// Finishes only when edu, frame, character and audio queues are all empty.
     /// </summary>
     private void DownLoadNextStage()
     {
-        if (eduList.Count <= 0 && audioList.Count <= 0 && eduFrameList.Count <= 0)
+        if (eduList.Count <= 0 && audioList.Count <= 0 && eduFrameList.Count <= 0 && characterList.Count <= 0)
         {
             bAllLoad = true;
             Transition(PreLoadState.DownLoadFinish, bAllLoadSuccess, strLoadFail);
