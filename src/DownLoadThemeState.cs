@@ -103,7 +103,10 @@ public class DownLoadThemeState : PreLoadBaseState
                     FileHelper.WriteIntoFile(
                         Application.persistentDataPath + "/StageAsset" + "/" + StageLoader.CHANNELQB +"/" +"ThemeDatas/" +
                         StageLoaderData.CurrentStageInfo.StageId + "/" + "ThemeData", stagestr);
-                    StageLoaderData.CurrentStageInfo.ConfigoldUrl = StageLoaderData.CurrentStageInfo.ConfigUrl;
+                    if (!StageLoaderData.CurrentStageInfo.ConfigUrl.Contains("StageAsset" + "/" + StageLoader.CHANNELQB))
+                    {
+                        StageLoaderData.CurrentStageInfo.ConfigoldUrl = StageLoaderData.CurrentStageInfo.ConfigUrl;
+                    }
                     StageLoaderData.CurrentStageInfo.ConfigUrl = Application.persistentDataPath + "/StageAsset" + "/" + StageLoader.CHANNELQB + "/" + "ThemeDatas/" + StageLoaderData.CurrentStageInfo.StageId + "/" + "ThemeData";
                 }
             }
