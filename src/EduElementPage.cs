@@ -423,6 +423,7 @@ public class EduElementPage : Page
         switch (type)
         {
             case UIAnimationType.AnimNormol:
+                isPreview = false;
                 break;
             case UIAnimationType.AnimMove:
                 {
@@ -467,6 +468,7 @@ public class EduElementPage : Page
                     // local position so it lines up without being a child of the element.
                     var go = GameObject.Instantiate<GameObject>(Resources.Load<GameObject>(path), CurrentSelectObject.ETransform.parent);
                     go.GetComponent<RectTransform>().localPosition = CurrentSelectObject.ETransform.localPosition;
+                    isPreview = false;
                 }
                 break;
             case UIAnimationType.AnimFrameEditor:
