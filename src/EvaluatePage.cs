@@ -91,8 +91,7 @@ public class EvaluatePage : Page
 
 	private void UpdateDisplay()
 	{
-		// When there are no targets the scores are zeroed, but the code below still reads
-		// Targets.Count, so a null Targets throws.
+		// When there are no targets the scores are zeroed and nothing further is shown.
 		if (reportResult.Targets == null || reportResult.Targets.Count == 0)
 		{
 			for (int i = 0; i < textScoreList.Count; i++)
@@ -102,6 +101,7 @@ public class EvaluatePage : Page
 				tranPosList[i].localPosition = new Vector3(0f, 0f, 0f);
 			}
 
+			return;
 		}
 
 		float mScore = 0f;
@@ -385,7 +385,13 @@ public class EvaluatePage : Page
 			var model = new UserTokenInfo();
 			model = JsonAnalysis.FromJson<UserTokenInfo>(mStr);
 
-			// A 200 response with no Info throws here, and the report is then never created.
+			// A 200 response with no Info shows a message and the report is not created.
+			if (model == null || model.Info == null)
+			{
+				MessageBox.DisplayBox("网络异常,请稍后再试");
+				yield break;
+			}
+
 			UserModel.Instance.reportToken = model.Info.Token;
 
 			App.Instance.StartCoroutine(RequestCreateReport());
@@ -413,6 +419,12 @@ public class EvaluatePage : Page
 		// The score list is built before the child fields are filled in; those fields overwrite
 		// nothing inside the list.
 		CreateReportInfo data = CreateReportSendData();
+
+		if (data == null)
+		{
+			MessageBox.DisplayBox("网络异常, 请稍后再试");
+			yield break;
+		}
 
 		data.Type = "test";
 		data.UserId = UserModel.Instance.LoginUserInfo.Id;
@@ -590,7 +602,7 @@ public class EvaluatePage : Page
 		}
 		catch (Exception)
 		{
-
+			return null;
 		}
 		return model;
 
