@@ -184,9 +184,9 @@ public class GameManager : MonoBehaviour
                 catch (Exception)
                 {
                     MessageBox.DisplaySimpleMessage("载入关卡失败", 1f);
-                    // A failure here starts the next stage but this coroutine still continues with
-                    // the code below.
+                    // A failure here starts the next stage and ends this coroutine.
                     TryLoadStage();
+                    yield break;
                 }
                 ThemeData themeDataTemp = new ThemeData();
                 themeDataTemp = ThemeData.Instance;
@@ -545,10 +545,7 @@ public class GameManager : MonoBehaviour
             {
                 Debug.Log("游戏得分：" + _stageScoreAnalysis.Data.Score + ",孩子id:" + UserModel.Instance.UserChildInfo.Id);
                 //在loader预览模式下
-                if (!SceneLogicData.Instance.BAppointStage)
-                {
-                    GameSummary(_stageScoreAnalysis.Data.Score);
-                }
+                GameSummary(_stageScoreAnalysis.Data.Score);
             }
             else
             {

@@ -151,6 +151,8 @@ namespace Game.Tests
             AnswerLevel();
             Until(() => Server.Store.Results.Count > results, 20f);
             Assert.Equal("1001", Server.Store.Results[results].StageId);
+            Until(() => Shown("Canvas/GameManager/summaryPage"), 5f);
+            Assert.False(SceneLogicData.Instance.BAppointStage);
         }
 
         [Fact]
