@@ -126,7 +126,7 @@ public class GetSimpleInfoState : PreLoadBaseState
                 {
                     // An empty successful list in background preload skips to the next target;
                     // errors stop the chain.
-                    if (siLisr.Success() && siLisr.Data.Count == 0)
+                    if (siLisr.Success() && (siLisr.Data == null || siLisr.Data.Count == 0))
                     {
                         //当前不在游戏内加载 当前数量为0 加载下一组数据
                         Transition(PreLoadState.LoadNexTarget, false, string.Empty);
@@ -168,6 +168,7 @@ public class GetSimpleInfoState : PreLoadBaseState
                 if (list.Count == size)
                 {
                     MessageBox.DisplayBoxDelay("您已测试完所有关卡，尽请期待！", 3f, null);
+                    StageLoaderData.BClick = false;
                 }
                 else if (list.Count > 0 && list.Count < size)
                 {
@@ -189,7 +190,7 @@ public class GetSimpleInfoState : PreLoadBaseState
             {
                 if (StageLoaderData.TrainingMode == 0)  //测试训练
                 {
-                    if (siLisr.Success() && siLisr.Data.Count <= 0)
+                    if (siLisr.Success() && (siLisr.Data == null || siLisr.Data.Count <= 0))
                     {
                         MessageBox.DisplayBoxDelay("测试关卡正在开发中\n敬请期待", 3f, null);
                     }
