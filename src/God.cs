@@ -94,7 +94,7 @@ public class God : MonoBehaviour, ICharacter
         maxCamera.canControl = false;
         Vector3 dPos = maxCamera.Target.TransformPoint(new Vector3(0, 0, - 0.2f));
         maxCamera.transform.position = dPos;
-        maxCamera.blindCamera.transform.LookAt(maxCamera.Target);
+        maxCamera.blindCamera.transform.LookAt(tga);
         maxCamera.Init();
         maxCamera.canControl = true;
     }
