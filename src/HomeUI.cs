@@ -577,6 +577,7 @@ public class HomeUI : Page
     }
 
     private int staffHeaderIndex = 0;
+    private int picResultIndex = 0;
     private int queryIndex = 0;
     /// <summary>
     /// Responses are matched to requests by counting (queryIndex), which assumes the queue answers
@@ -599,9 +600,6 @@ public class HomeUI : Page
                         if (!string.IsNullOrEmpty(pics[0]))
                         {
                             OnSendPicRequest(pics[0]);
-                            // The counter only advances when a picture request is sent, so a reply
-                            // with no pictures leaves it on the same entry.
-                            queryIndex++;
                         }
                     }
                 }
@@ -623,6 +621,7 @@ public class HomeUI : Page
         {
             Debug.Log("婚庆人员页面请求失败");
         }
+        queryIndex++;
     }
 
     private void OnSendPicRequest(string imagePath)
@@ -638,10 +637,11 @@ public class HomeUI : Page
 
         // The nth successful image fills the nth cell of Image_Grid; a failed download does not
         // take up a cell.
-        if (wiList[staffHeaderIndex].NoneError)
+        WwwImage current = wiList[picResultIndex++];
+        if (current.NoneError)
         {
             m_MainPaneConent.Find("Panel_Waiter").Find("Image_Grid").
-                GetChild(staffHeaderIndex).GetComponent<RawImage>().texture = wiList[staffHeaderIndex].ImageContent;
+                GetChild(staffHeaderIndex).GetComponent<RawImage>().texture = current.ImageContent;
             staffHeaderIndex++;
         }
         else
