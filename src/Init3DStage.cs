@@ -171,7 +171,7 @@ public class Init3DStage : MonoBehaviour
             MessageBox.DisplayBox("关卡为空，加载失败!");
             return;
         }
-        wt = new WwwText();
+        WwwText wt = new WwwText();
         wt.SourceUrl = stage.ConfigUrl;
         LogModel.Log("下载关卡信息文件SourceUrl:" + wt.SourceUrl);
         WwwUpload.Get(wt, null, (arg0) =>
