@@ -27,7 +27,7 @@ public class InputTouch : MonoBehaviour
     {
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         int currentTouchCount = Input.touchCount;
         if (currentTouchCount != touchCount)
