@@ -12,7 +12,7 @@ public class LineManager : MonoBehaviour
     {
         get
         {
-            if (instance == null)
+            if ((object)instance == null)
             {
                 instance = new LineManager();
             }
