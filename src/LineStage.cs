@@ -119,11 +119,12 @@ public class LineStage : BaseStage
                         // After RemoveAt the loop must break, because the indexes of the later
                         // answers have shifted.
                         ThemeData.Instance.LevelData.ResultDrawLineData.Result.RemoveAt(i);
+                        if (lineIndex > i) lineIndex--;
                         this.resultLineIndex++;
                         BSuccessLine(true);
                         break;
                     }
-                    else
+                    else if (i == ThemeData.Instance.LevelData.ResultDrawLineData.Result.Count - 1)
                     {
                         GameResultData.ErrorClick += 1;
                     }
@@ -172,7 +173,7 @@ public class LineStage : BaseStage
                         this.resultLineIndex++;
                         break;
                     }
-                    else if (index < ThemeData.Instance.LevelData.ResultDrawLineData.Result[i].PointPos.Count && index > 0)
+                    else if (index < ThemeData.Instance.LevelData.ResultDrawLineData.Result[i].PointPos.Count && index > Mathf.Max(posListIndex, 0))
                     {
                         bRight = true;
                         LineManager.Instance.PosList[index1] = ThemeData.Instance.LevelData.ResultDrawLineData.Result[i].PointPos[index - 1].ToVector3();
@@ -196,6 +197,10 @@ public class LineStage : BaseStage
                         }
                         break;
 
+                    }
+                    else if (lineIndex != -1)
+                    {
+                        break;
                     }
                 }
             }
@@ -234,7 +239,10 @@ public class LineStage : BaseStage
                     BSuccessLine(true);
                     this.resultLineIndex++;
                 }
-                GameResultData.ErrorClick += 1;
+                else
+                {
+                    GameResultData.ErrorClick += 1;
+                }
             }
             else
             {
@@ -277,12 +285,13 @@ public class LineStage : BaseStage
                     {
                         bRight = true;
                         ThemeData.Instance.LevelData.ResultDrawLineData.Result.RemoveAt(0);
+                        lineIndex = -1;
                         posListIndex = -1;
                         endPos = new Vector3(5000, 5000);
                         BSuccessLine(true);
                         this.resultLineIndex++;
                     }
-                    else if (index < ThemeData.Instance.LevelData.ResultDrawLineData.Result[0].PointPos.Count && index > 0)
+                    else if (index < ThemeData.Instance.LevelData.ResultDrawLineData.Result[0].PointPos.Count && index > Mathf.Max(posListIndex, 0))
                     {
                         bRight = true;
                         LineManager.Instance.PosList[index1] = ThemeData.Instance.LevelData.ResultDrawLineData.Result[0].PointPos[index - 1].ToVector3();
@@ -295,6 +304,7 @@ public class LineStage : BaseStage
                         LineManager.Instance.CutWrongSegment(index1);
                         if (bRight)
                         {
+                            lineIndex = 0;
                             posListIndex = index;
                             BSuccessLine(true, true);
                         }
