@@ -246,7 +246,7 @@ public class LoginPage : Page
         button_DesClose.onClick.AddListener(() => OnClickDes(false));
 
 
-        buttonNext.onClick.AddListener(OnClickXieyiSureBtn);
+        buttonNext.onClick.AddListener(() => { if (bXieYiReaded) OnClickXieyiSureBtn(); else OnClickAccountRegister(); });
         buttonHuoQuMa.onClick.AddListener(OnClickAchieveCode);
         buttonRegister.onClick.AddListener(OnClickAccountRegister);
 
@@ -507,7 +507,7 @@ public class LoginPage : Page
 
         //初始化出生年
         dropdownYear.options.Clear();
-        for (int i = 2001; i < 2021; i++)
+        for (int i = 2001; i <= date.Year; i++)
         {
             Dropdown.OptionData op1 = new Dropdown.OptionData();
             op1.text = i.ToString();
@@ -526,6 +526,7 @@ public class LoginPage : Page
             dropdownMonth.options.Add(op2);
         }
         dropdownMonth.captionText.text = date.Month.ToString();
+        dropdownYear.value = dropdownYear.options.Count - 1;
         int year = int.Parse(dropdownYear.captionText.text);
         int month = int.Parse(dropdownMonth.captionText.text);
 
@@ -1022,6 +1023,13 @@ public class LoginPage : Page
                     buttonForgetPassHuoQuMa.interactable = true;
                     textForgetPassMacount.gameObject.SetActive(false);
                 }
+            }
+            if (CountDownR <= 0)
+            {
+                CountDownR = 60;
+                bHaveSendMa = false;
+                buttonHuoQuMa.interactable = true;
+                buttonForgetPassHuoQuMa.interactable = true;
             }
         }
     }

@@ -39,6 +39,10 @@ namespace Game.Tests
                "set " + reg + "Inputpassword 654321", "set " + reg + "Inpusurepassword 654321",
                "click " + reg + "ButtonNext");
             Player.Settle(1f);
+            Assert.True(Shown(Login + "ImageXieYi"));
+            Assert.Empty(WwwUpload.Token);
+            Do("click " + Login + "ImageXieYi/SureButton");
+            Player.Settle(1f);
             Assert.True(Shown(Login + "ChildMessagePage"));
             Assert.NotEmpty(WwwUpload.Token);
         }
@@ -100,7 +104,7 @@ namespace Game.Tests
             Do("click " + Hall + "Button_DefaultPlane", "click " + Login + "AccountRegister",
                "set " + reg + "InputPhone 13855550003", "click " + reg + "HuoquoMa");
             Do("set " + reg + "Inputyanzhengma " + VerifyCode("13855550003"),
-               "set " + reg + "Inputpassword 654321", "set " + reg + "Inpusurepassword 654321", "click " + reg + "ButtonNext");
+               "set " + reg + "Inputpassword 654321", "set " + reg + "Inpusurepassword 654321", "click " + reg + "xieyiToggle", "click " + reg + "ButtonNext");
             Do("click " + child + "button_Sure");
             Assert.Contains("姓名不能为空", Messages());
             Do("set " + child + "inputField_Name 小美", "click " + child + "toggle_Girl", "click " + child + "button_ClickTime",
