@@ -142,10 +142,10 @@ public class MaxCamera : MonoBehaviour
         currentRotation = transform.rotation;
         desiredRotation = transform.rotation;
 
-        // Vector3.Angle gives an unsigned 0–180 value. A yaw of 270 reads as 90, and pitching down
-        // by 30 reads the same as pitching up by 30.
-        xDeg = Vector3.Angle(Vector3.right, transform.right);
-        yDeg = Vector3.Angle(Vector3.up, transform.up);
+        // Signed Euler angles keep yaw beyond 180 and pitch direction, so rotation input continues
+        // from the current view.
+        xDeg = transform.eulerAngles.y;
+        yDeg = Mathf.DeltaAngle(0f, transform.eulerAngles.x);
 
 
     }
@@ -381,6 +381,11 @@ public class MaxCamera : MonoBehaviour
             }
             // Re-enabling runs OnEnable and Init before listeners hear of the new type.
             this.enabled = true;
+            if (cameratype == MaxCameraType.TwoTop)
+            {
+                // Set after re-enabling, so this size survives the Init that OnEnable runs.
+                currentSize = desiredSize = blindCamera.orthographicSize = 30f;
+            }
             cameraTypeChanged.Invoke(cameraType);
         }
     }
