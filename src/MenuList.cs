@@ -134,9 +134,21 @@ public class MenuList : Page
         {
             if (FileHelper.ExitFile(savePath))
             {
-                // The overwrite prompt does not block, so the write below happens right away
-                // whatever the user later answers.
-                MessageBox.DisplayBox("是否覆盖文件？", OnSaveEnd);
+                // The overwrite prompt does not block, so the write and any reload wait for the answer.
+                MessageBox.DisplayBox("是否覆盖文件？", mr =>
+                {
+                    OnSaveEnd(mr);
+                    if (mr == MessageResult.OK && saveNew)
+                    {
+                        SceneController.JumpToScene(SceneManager.GetActiveScene().name);
+                    }
+                    else
+                    {
+                        saveNew = false;
+                        isNewClick = false;
+                    }
+                });
+                return;
             }
 
             OnSaveEnd(MessageResult.OK);

@@ -204,6 +204,10 @@ namespace Game.Tests
             Do("click Canvas/MenuPanel/button_Menu", "click " + List + "button_Save");
             Assert.Equal("choice", (string)JsonNode.Parse(File.ReadAllText(file))["eduMenuData"]["channel"]);
             Assert.False(Shown(List));
+            // Saving over it again, answered no, leaves the file as it was.
+            File.WriteAllText(file, "old");
+            Do("click Canvas/MenuPanel/button_Menu", "click " + List + "button_Save", "click MessageBox/Cancel");
+            Assert.Equal("old", File.ReadAllText(file));
 
             // New, without saving: the editor starts again.
             Do("click Canvas/MenuPanel/button_Menu", "click " + List + "button_New", "click MessageBox/Cancel");
