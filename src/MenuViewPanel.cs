@@ -68,7 +68,7 @@ public class MenuViewPanel : Page
     {
         // Camera.current is only set while a camera is rendering, so from a click handler it may
         // be null.
-        CaputrePhoto.CaputrePhotoAnysc(Camera.current, OnCaputerEnd, 828, 512);
+        CaputrePhoto.CaputrePhotoAnysc(Camera.main, OnCaputerEnd, 828, 512);
     }
 
     private void OnCaputerEnd(Texture2D obj)
