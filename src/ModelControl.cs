@@ -527,7 +527,7 @@ public class ModelControl : MonoBehaviour
                                 normalMouseOrgin *= Vector3.Dot(normalMouseOrgin, NormalMouseCurrent) >= 0.0f ? 1 : -1;
                                 RotateAngle = Vector3.Angle(normalMouseOrgin, NormalMouseCurrent);
                                 float rate = Mathf.Cos(RotateAngle * Mathf.Deg2Rad);
-                                CurrentControlTarget.ETransform.position = targetDownSelfPos + (rate * dis) * normalMouseOrgin;
+                                CurrentControlTarget.ETransform.position = targetDownWorldPos + (rate * dis) * normalMouseOrgin;
                                 if (isLineFirstPoint)
                                 {
                                     DrawPathManager.Instance.UpdateLineData(rate * dis * normalMouseOrgin);
@@ -554,7 +554,7 @@ public class ModelControl : MonoBehaviour
                                 normalMouseOrgin *= Vector3.Dot(normalMouseOrgin, NormalMouseCurrent) >= 0.0f ? 1 : -1;
                                 RotateAngle = Vector3.Angle(normalMouseOrgin, NormalMouseCurrent);
                                 float rate = Mathf.Cos(RotateAngle * Mathf.Deg2Rad);
-                                CurrentControlTarget.ETransform.position = targetDownSelfPos + (rate * dis) * normalMouseOrgin;
+                                CurrentControlTarget.ETransform.position = targetDownWorldPos + (rate * dis) * normalMouseOrgin;
                                 if (isLineFirstPoint)
                                 {
                                     DrawPathManager.Instance.UpdateLineData(rate * dis * normalMouseOrgin);
@@ -581,7 +581,7 @@ public class ModelControl : MonoBehaviour
                                 normalMouseOrgin *= Vector3.Dot(normalMouseOrgin, NormalMouseCurrent) >= 0.0f ? 1 : -1;
                                 RotateAngle = Vector3.Angle(normalMouseOrgin, NormalMouseCurrent);
                                 float rate = Mathf.Cos(RotateAngle * Mathf.Deg2Rad);
-                                CurrentControlTarget.ETransform.position = targetDownSelfPos + (rate * dis) * normalMouseOrgin;
+                                CurrentControlTarget.ETransform.position = targetDownWorldPos + (rate * dis) * normalMouseOrgin;
                                 if (isLineFirstPoint)
                                 {
                                     DrawPathManager.Instance.UpdateLineData(rate * dis * normalMouseOrgin);
@@ -607,7 +607,7 @@ public class ModelControl : MonoBehaviour
                                 // The drag collider's surface already limits the hit point to the
                                 // chosen plane.
                                 NormalMouseCurrent = (mouseCurrentPos - mouseDownPos);
-                                CurrentControlTarget.ETransform.position = targetDownSelfPos + NormalMouseCurrent;
+                                CurrentControlTarget.ETransform.position = targetDownWorldPos + NormalMouseCurrent;
                                 if (isLineFirstPoint)
                                 {
                                     DrawPathManager.Instance.UpdateLineData(NormalMouseCurrent);
@@ -630,7 +630,7 @@ public class ModelControl : MonoBehaviour
                                 break;
                             case Space.Self:
                                 NormalMouseCurrent = (mouseCurrentPos - mouseDownPos);
-                                CurrentControlTarget.ETransform.position = targetDownSelfPos + NormalMouseCurrent;
+                                CurrentControlTarget.ETransform.position = targetDownWorldPos + NormalMouseCurrent;
                                 if (isLineFirstPoint)
                                 {
                                     DrawPathManager.Instance.UpdateLineData(NormalMouseCurrent);
@@ -653,7 +653,7 @@ public class ModelControl : MonoBehaviour
                                 break;
                             case Space.Self:
                                 NormalMouseCurrent = (mouseCurrentPos - mouseDownPos);
-                                CurrentControlTarget.ETransform.position = targetDownSelfPos + NormalMouseCurrent;
+                                CurrentControlTarget.ETransform.position = targetDownWorldPos + NormalMouseCurrent;
                                 if (isLineFirstPoint)
                                 {
                                     DrawPathManager.Instance.UpdateLineData(NormalMouseCurrent);
@@ -677,7 +677,7 @@ public class ModelControl : MonoBehaviour
                                 break;
                             case Space.Self:
                                 NormalMouseCurrent = (mouseCurrentPos - mouseDownPos);
-                                CurrentControlTarget.ETransform.position = targetDownSelfPos + NormalMouseCurrent;
+                                CurrentControlTarget.ETransform.position = targetDownWorldPos + NormalMouseCurrent;
                                 if (isLineFirstPoint)
                                 {
                                     DrawPathManager.Instance.UpdateLineData(NormalMouseCurrent);
@@ -1323,7 +1323,7 @@ public class ModelControl : MonoBehaviour
         {
             ChangeType(ControlType.Scale);
         }
-        if (e.control && e.keyCode == KeyCode.X)
+        if (e.type == EventType.KeyDown && e.control && e.keyCode == KeyCode.X)
         {
             SwitchSapce();
         }
