@@ -106,6 +106,7 @@ public class ModelPage : Page
     /// 设置背景图按钮点击
     /// </summary>
     void OnClickSetBeiJingBtn() {
+        if (CurrentSelectObject == null) return;
         // Moves the object to layer 0 of the resources list and puts it at the origin.
         ThemeData.ChangeLayerEduToResourcesList(CurrentSelectObject, 0, true);
         //设置背景图坐标为0,0 ,0
