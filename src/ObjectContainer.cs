@@ -152,7 +152,7 @@ public class ObjectContainer : MonoBehaviour
                 {
                     CombineMesh(tranCollider);
                 }
-                else
+                else if (tranCollider)
                 {
                     BoxCollider selfCollider = transform.GetComponent<BoxCollider>();
                     selfCollider.size = tranCollider.localScale;
@@ -161,7 +161,10 @@ public class ObjectContainer : MonoBehaviour
 
                 // The collider helper object is removed at once, so it cannot take part in later
                 // hit tests.
-                DestroyImmediate(tranCollider.gameObject);
+                if (tranCollider)
+                {
+                    DestroyImmediate(tranCollider.gameObject);
+                }
             }
         }
     }
