@@ -47,13 +47,13 @@ public class ObjectShowPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Matches the selected object by ID against the full object list. When a search has filtered
-    /// the list, this index can differ from the row shown.
+    /// Matches the selected object by ID against the rows currently shown, so the index follows
+    /// any search filter.
     /// </summary>
     private void OnSelectedObject(SelectType arg0, SelectedEventArgs arg1) {
         if (arg1 != null && arg1.SelectedObject != null) {
-            for (int i = 0; i < ThemeData.Instance.ThemeResources.TotalObjectList.Count; i++) {
-                if (arg1.SelectedObject.ID == ThemeData.Instance.ThemeResources.TotalObjectList[i].ID) {
+            for (int i = 0; i < m_ObjectShowView.ViewContent.Count; i++) {
+                if (arg1.SelectedObject.ID == m_ObjectShowView.ViewContent[i].Eobject.ID) {
                     m_ObjectShowView.Value = i;
                     return;
                 }
