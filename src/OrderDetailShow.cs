@@ -47,6 +47,7 @@ public class OrderDetailShow : MonoBehaviour
     List<GameObject> modelObjList;
 
     WwwText wt = new WwwText();
+    WwwText submitWt = new WwwText();
 
     /// <summary>
     /// Caches child texts by name. Each panel is optional, and a null panel leaves its fields null.
@@ -191,7 +192,7 @@ public class OrderDetailShow : MonoBehaviour
                 GameObject item = GameObject.Instantiate(ModelPrefabItem);
                 // SetParent keeps world position and scale by default, which can distort rows
                 // under a scaled canvas.
-                item.transform.SetParent(ModelItemParent.transform);
+                item.transform.SetParent(ModelItemParent.transform, false);
                 item.GetComponent<OrderDetailModelShow>().Display(modelList[i]);
                 modelObjList.Add(item);
             }
@@ -380,17 +381,17 @@ public class OrderDetailShow : MonoBehaviour
     {
         WWWForm wf = new WWWForm();
         wf.AddField("OrderNum", m_OrderInfo.OrderNumber);
-        wt.Dispose();
-        wt.SourceUrl = WebPath.GetAddOrderInfoPath();
-        WwwUpload.Post(wt, wf, null, OnSumbitEnd, true, true);
+        submitWt.Dispose();
+        submitWt.SourceUrl = WebPath.GetAddOrderInfoPath();
+        WwwUpload.Post(submitWt, wf, null, OnSumbitEnd, true, true);
     }
 
     void OnSumbitEnd(WwwObject arg0)
     {
-        if (wt.NoneError)
+        if (submitWt.NoneError)
         {
             DefaultAnalysis defaultAnalysis = new DefaultAnalysis();
-            defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
+            defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(submitWt.TextContent);
             if (defaultAnalysis.Code == "200")
             {
                 MessageBox.DisplayBox(defaultAnalysis.Message);
