@@ -192,6 +192,7 @@ public class OrderManager : MonoBehaviour
     /// </summary>
     void OnDeleteMessBoxSure()
     {
+        m_ShowMessBox.gameObject.SetActive(false);
         WWWForm form = new WWWForm();
         // The order number is read at confirm time from the current page, so a page change between
         // opening the box and confirming changes which order is sent.
@@ -244,8 +245,9 @@ public class OrderManager : MonoBehaviour
             analysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
             if (analysis.Code == "200")
             {
-                // On success only the server message is shown; the list is not reloaded here.
+                // On success the server message is shown and the list is reloaded from the first page.
                 MessageBox.DisplayBox(analysis.Message);
+                UpdatePageViewData(1);
             }
             else if (WwwCode.IsTokenLose(analysis.Code))
             {
