@@ -178,8 +178,13 @@ public class PageGroup : MonoBehaviour
                 pageControl.Ab = AssetBundle.LoadFromFile(pageControl.Path);
             }
 
-            // If LoadFromFile failed, Ab is null and this line throws before anything is
+            // If LoadFromFile failed, Ab is null and this page is skipped without being
             // instantiated.
+            if (pageControl.Ab == null)
+            {
+                Debug.LogError("加载地址:" + pageControl.Path + " 页面未找到，注册失败!");
+                return;
+            }
             LogModel.Log("加载地址:" + pageControl.Path + "加载名称:" + pageControl.Ab.name);
 
             // The asset inside the bundle must share the bundle's name.
