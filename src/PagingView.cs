@@ -253,7 +253,7 @@ public class PagingView : Page
 	{
 		for (int i = 0; i < toggleList.Length; i++)
 		{
-			if (toggleList[i].isOn)
+			if (toggleList[i].isOn && i != iSelectCurrentIndex)
 			{
 				PageAttribute pageAttribute = PageAttribute;
 				pageAttribute.PageNo += i - iSelectCurrentIndex;
@@ -279,9 +279,19 @@ public class PagingView : Page
 		}
 		else if (result >= 1 && result <= PageAttribute.PageCount)
 		{
-			// Sets the page and raises the event, but leaves the toggle labels, slot and index
-			// text unchanged.
+			// Sets the page, relabels the toggle window and index text from it, and raises the
+			// event.
 			PageAttribute.PageNo = result;
+			if ((bool)text_Index)
+			{
+				text_Index.text = PageAttribute.PageNo.ToString();
+			}
+			iSelectCurrentIndex = 0;
+			ShowCurrentNum(PageAttribute.PageNo, iSelectCurrentIndex);
+			if (toggleList != null && toggleList.Length > iSelectCurrentIndex)
+			{
+				toggleList[iSelectCurrentIndex].isOn = true;
+			}
 			onValueChanged.Invoke(PageAttribute.PageNo);
 		}
 		else
