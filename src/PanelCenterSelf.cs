@@ -48,8 +48,9 @@ public class PanelCenterSelf : Page
 
     void initCenterInf()
     {
-        // Chained assignment sets every control to non-interactable in one statement.
+        // Chained assignment sets every editable control to non-interactable in one statement.
         girl.interactable = boy.interactable=btnSave.interactable=dayInput.interactable= monthInput.interactable=yearInput.interactable=nameInput.interactable=false;
+        btnBianji.interactable = true;
         nameInput.text = "123456";
         yearInput.text = "2016";
         monthInput.text = "5";
