@@ -87,8 +87,7 @@ public class PlayerCenterPage : Page
         else
         {
             go_Mask.SetActive(true);
-            // The mask stays up until OnHandleVerifyAntiAddic answers without error; on a request
-            // error it is never cleared.
+            // The mask stays up until OnHandleVerifyAntiAddic answers; on an error the page closes.
             RequestVerifyAntiAddic();
         }
     }
@@ -173,7 +172,9 @@ public class PlayerCenterPage : Page
         }
         else
         {
+            go_Mask.SetActive(false);
             Debug.Log("操作失败");
+            Display(false);
         }
 
     }
@@ -205,7 +206,10 @@ public class PlayerCenterPage : Page
             //拿到测评token
             UserTokenInfo info = new UserTokenInfo();
             info = JsonAnalysis.FromJson<UserTokenInfo>(text);
-            // Throws if the response has no info object.
+            if (info == null || info.Info == null)
+            {
+                yield break;
+            }
             UserModel.Instance.reportToken = info.Info.Token;
             Debug.Log(info.Info.Token);
 
