@@ -88,10 +88,10 @@ public class PointPage :Page {
         // The hard cast throws if the selection is not a PathPoint. The caller only routes
         // LinePoint objects here.
         CurrentSelectObject = (PathPoint)eobject;
-        // This reads LineSegmentID before the null check below, so a null eobject throws here. If
+        // LineSegmentID is only read when a point is selected; otherwise the segment is cleared. If
         // no segment matches, the result is null and the handlers below fail when they dereference
         // it.
-        CurrentSelectLineSegmentObject = ThemeData.Instance.LineSegmentData.FindLineSegmentFromList(CurrentSelectObject.LineSegmentID);
+        CurrentSelectLineSegmentObject = CurrentSelectObject != null ? ThemeData.Instance.LineSegmentData.FindLineSegmentFromList(CurrentSelectObject.LineSegmentID) : null;
 
         if (CurrentSelectObject != null)
         {
