@@ -6,6 +6,7 @@ using DG.Tweening;
 public class QiDongYe : MonoBehaviour
 {
     private int index;
+    private int loadIndex;
     private List<string> PicturesUrl = new List<string>();
     private List<UnityEngine.UI.Toggle> toggles = new List<Toggle>();
     private List<RawImage> QiDongImages = new List<RawImage>();
@@ -148,6 +149,7 @@ public class QiDongYe : MonoBehaviour
     void InitPictureShow()//满屏显示
     {
         index = 0;
+        loadIndex = 0;
         firstPageInfoList.Sort((left, right) =>
         {
             return int.Parse(left.Sort) <= int.Parse(right.Sort) ? left.Sort == right.Sort ? 0 : -1 : 1;
@@ -194,29 +196,29 @@ public class QiDongYe : MonoBehaviour
 
     void GetImages()
     {
-        wi[index].SourceUrl = PicturesUrl[index];
+        wi[loadIndex].SourceUrl = PicturesUrl[loadIndex];
 
-        WwwLoad.LoadImage(wi[index], null, OnHandleImagesRes, false);
+        WwwLoad.LoadImage(wi[loadIndex], null, OnHandleImagesRes, false);
     }
 
     private void OnHandleImagesRes(WwwObject obj)
     {
-        if (wi[index].ImageContent != null)
+        itemTex.Add(wi[loadIndex].ImageContent);
+        if (wi[loadIndex].ImageContent != null)
         {
-            itemTex.Add(wi[index].ImageContent);
-            QiDongImages[index].texture = itemTex[index];
-            if (index < PicturesUrl.Count - 1)
+            QiDongImages[loadIndex].texture = itemTex[loadIndex];
+        }
+        if (loadIndex < PicturesUrl.Count - 1)
+        {
+            loadIndex++;
+            GetImages();
+        }
+        else
+        {
+            index = 0;
+            if (toggles.Count > 0)
             {
-                index++;
-                GetImages();
-            }
-            else
-            {
-                index = 0;
-                if (toggles.Count > 0)
-                {
-                    toggles[0].isOn = true;
-                }
+                toggles[0].isOn = true;
             }
         }
     }
