@@ -78,6 +78,7 @@ public class RenderTextureShare : MonoBehaviour
 
     public void Show(Texture2D shareimage, UnityAction<Texture2D> onCaptureCameraEnd)
     {
+        OnCaptureCameraEnd.RemoveAllListeners();
         if (onCaptureCameraEnd != null)
         {
             OnCaptureCameraEnd.AddListener(onCaptureCameraEnd);
