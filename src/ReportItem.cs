@@ -15,6 +15,7 @@ public class ReportItem : ScrollItem<ReportItemInfo>
 
     public static string startTime;
     public static bool isAge;
+    private string itemStartTime;
 
     public override void Start()
     {
@@ -31,11 +32,13 @@ public class ReportItem : ScrollItem<ReportItemInfo>
 
         text_Time.text = "时间："+ scrolliteminfo.InsertTime.Substring(0,scrolliteminfo.InsertTime.Length-8);
         startTime = scrolliteminfo.InsertTime.Substring(0, scrolliteminfo.InsertTime.Length - 8);
+        itemStartTime = startTime;
     }
 
     private void EventCheck()
     {
         ActiveSelect();
+        startTime = itemStartTime;
         isSchoolAge();
     }
 
@@ -180,6 +183,7 @@ public class ReportView : ScrollView<ReportItemInfo>
             ViewContent = list;
             ResetIndex = true;
             InitScrollView();
+            OnScrollValueChanged.RemoveListener(RequestCheckReport);
             OnScrollValueChanged.AddListener(RequestCheckReport);    //item点击回调
             if(ParentOperateData.Instance.CurrentOpeType == ParentOperateType.Report)
 			{
