@@ -209,9 +209,9 @@ public class ResultPanel : MonoBehaviour
                             // 获取控制器
                             UIElementObjectController uiObjController = ExtendTools.GetController<UIElementObjectController>(uiObj);
                             if (uiObjController == null) {
-                                // This returns from the whole method, so ShowResultObjUI is not
-                                // called for this load.
-                                return;
+                                // This skips only this option; the remaining ones are still
+                                // attached and ShowResultObjUI is still called.
+                                continue;
                             }
 
                             ReusltDetailItemInfo tempInfo = new ReusltDetailItemInfo();
