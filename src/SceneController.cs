@@ -114,9 +114,9 @@ public class SceneController : MonoBehaviour
     {
         if (loadingOperation != null)
         {
-            // progress runs from 0 to 0.9, so this gives 1000 to 1090, above 100; the slider then
-            // moves toward full from the first frame.
-            progressValue = (int)((loadingOperation.progress + 10F) * 100);
+            // progress runs from 0 to 0.9, so this gives 10 to 100, matching the percentage the
+            // slider expects.
+            progressValue = (int)((loadingOperation.progress + 0.1F) * 100);
             Debug.Log("loadingOperation.progress:" + loadingOperation.progress);
         }
 
