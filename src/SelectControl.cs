@@ -164,6 +164,7 @@ public class SelectControl
     {
         // For the first point of a path segment, the segment ID is read before the object is
         // destroyed. The whole segment is deleted after Exit.
+        activeEvent = false;
         if (selectedEventArgs.SelectedObject is PathPoint && ((PathPoint)selectedEventArgs.SelectedObject).SequenceID == 1)
         {
             int lineSegmentID = ((PathPoint)selectedEventArgs.SelectedObject).LineSegmentID;
@@ -200,6 +201,7 @@ public class SelectControl
         {
             selectedEventArgs.Hit = new RaycastHit();
             SelectedEvent.Invoke(SelectType.Exit, selectedEventArgs);
+            activeEvent = false;
         }
       
     }
