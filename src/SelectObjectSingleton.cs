@@ -158,8 +158,8 @@ public class SelectObjectSingleton : MonoBehaviour
                         SceneLogicData.Instance.SceneCharacterEditorData.IsEditorPlaying = false;
                     }
 
-                    // WorldGround never becomes LastSelect. Picking it only takes the previous UI
-                    // element out of edit state.
+                    // WorldGround never becomes LastSelect. Picking it takes the previous UI
+                    // element out of edit state and clears LastSelect.
                     if (arg1.SelectedObject.Type != EObjectType.WorldGround)
                     {
                         if (LastSelect !=null)
@@ -198,6 +198,7 @@ public class SelectObjectSingleton : MonoBehaviour
                                 }
                             }
                         }
+                        LastSelect = null;
                     }
                 }
                 // A drag starts only on the press frame of an Over event, and only if the hit has
@@ -220,7 +221,7 @@ public class SelectObjectSingleton : MonoBehaviour
                     dragObject = true;
                 }
 
-                if (Input.GetMouseButtonUp(0))
+                if (!Input.GetMouseButton(0))
                 {
                     dragObject = false;
                 }
