@@ -129,15 +129,14 @@ public class SelectedMenuPanel : Page {
     }
 
     /// <summary>
-    /// OnGUI can run several times per frame, so one key press may trigger delete or copy more than
-    /// once.
+    /// OnGUI can run several times per frame, so only key-down events trigger delete or copy.
     /// </summary>
     private void OnGUI() {
         Event e = Event.current;
-        if (e.keyCode == (KeyCode)KeyCode.Delete) {
+        if (e.type == EventType.KeyDown && e.keyCode == (KeyCode)KeyCode.Delete) {
             OnDeleteClick();
         }
-        if(e.control && e.keyCode==KeyCode.C) {
+        if(e.type == EventType.KeyDown && e.control && e.keyCode==KeyCode.C && button_Copy.interactable && currentSelectedObject != null) {
             OnCopyClick();
         }
     }
