@@ -131,6 +131,11 @@ public class ShopPayPage : Page
     }
     void ResquestGetOrderInfo()
     {
+        if (currentIndex < 0 || currentIndex >= sellingGoodsInfoList.Count)
+        {
+            tranPayTip.SetGameObjectActive(false);
+            return;
+        }
         WWWForm Worm = new WWWForm();
         WwwRequest.SourceUrl = WebPath.GetGoodOrder();
         Worm.AddField("ip", Network.player.ipAddress);
@@ -157,7 +162,7 @@ public class ShopPayPage : Page
         if (wwwText.NoneError)
         {
             RegisterAnalysis respondObject = JsonAnalysis.FromJson<RegisterAnalysis>(wwwText.TextContent);
-            if (respondObject.Success() && respondObject != null)
+            if (respondObject != null && respondObject.Success())
             {
                 LogModel.Log("支付成功");
                 PayShopSuccess(true);
@@ -181,7 +186,7 @@ public class ShopPayPage : Page
         if (WwwRequest.NoneError)
         {
             GoodOrderInfoAnalysis goodOrderInfoAnalysis = JsonAnalysis.FromJson<GoodOrderInfoAnalysis>(WwwRequest.TextContent);
-            if (goodOrderInfoAnalysis.Success() && goodOrderInfoAnalysis != null && goodOrderInfoAnalysis.Data != null)
+            if (goodOrderInfoAnalysis != null && goodOrderInfoAnalysis.Success() && goodOrderInfoAnalysis.Data != null)
             {
                 LogModel.Log("创建微信支付: " + UserModel.Instance.LoginUserInfo.Name);
                 string memId = string.Empty;
@@ -218,7 +223,9 @@ public class ShopPayPage : Page
             else
             {
                 tranPayTip.SetGameObjectActive(false);
-                if (WwwCode.IsTokenLose(goodOrderInfoAnalysis.Code))
+                if (goodOrderInfoAnalysis == null)
+                    MessageBox.DisplayBoxDelay("网络异常，请稍后再试", 1.5f);
+                else if (WwwCode.IsTokenLose(goodOrderInfoAnalysis.Code))
                 {
                     string text = "token失效,请重新登录";
                     MessageBox.DisplayBox(text, Common.EnterLogon);
@@ -235,6 +242,8 @@ public class ShopPayPage : Page
         else
         {
             Debug.Log("操作失败");
+            tranPayTip.SetGameObjectActive(false);
+            MessageBox.DisplayBoxDelay("网络异常，请稍后再试", 1.5f);
         }
     }
     void OnHandleGetSellingGoods(WwwObject arg0)
@@ -243,7 +252,7 @@ public class ShopPayPage : Page
         if (WwwRequest.NoneError)
         {
             SellingGoodsInfoAnalysis sellingGoodsInfoAnalysis = JsonAnalysis.FromJson<SellingGoodsInfoAnalysis>(WwwRequest.TextContent);
-            if (sellingGoodsInfoAnalysis.Success() && sellingGoodsInfoAnalysis != null && sellingGoodsInfoAnalysis.Data != null)
+            if (sellingGoodsInfoAnalysis != null && sellingGoodsInfoAnalysis.Success() && sellingGoodsInfoAnalysis.Data != null)
             {
                 sellingGoodsInfoList = sellingGoodsInfoAnalysis.Data;
                 sellingGoodsInfoList.Sort((left, right) =>
@@ -269,7 +278,9 @@ public class ShopPayPage : Page
             }
             else
             {
-                if (WwwCode.IsTokenLose(sellingGoodsInfoAnalysis.Code))
+                if (sellingGoodsInfoAnalysis == null)
+                    MessageBox.DisplayBoxDelay("网络异常，请稍后再试", 1.5f);
+                else if (WwwCode.IsTokenLose(sellingGoodsInfoAnalysis.Code))
                 {
                     string text = "token失效,请重新登录";
                     MessageBox.DisplayBox(text, Common.EnterLogon);
@@ -369,7 +380,9 @@ public class ShopPayPage : Page
                     value = sellingGoodsInfoList[currentIndex].TimeLength * 365;
                 }
 
-                int day = int.Parse(UserModel.Instance.LoginUserInfo.VipRemainingDate) + value;
+                int remain;
+                int.TryParse(UserModel.Instance.LoginUserInfo.VipRemainingDate, out remain);
+                int day = remain + value;
 
                 UserModel.Instance.LoginUserInfo.VipRemainingDate = day.ToString();
                 text_Time.text = "会员到期时间：" + UserModel.Instance.LoginUserInfo.VipRemainingDate + "天";
