@@ -40,6 +40,10 @@ public class StaffManageControll : MonoBehaviour
 
     void OnPageViewChangeClick(int pageNo)
     {
+        WwwQueue.RemoveAllMission();
+        wiList.Clear();
+        index = 0;
+        showImageLoadOver = false;
         OnQueryHotelStaff(currentPageName, pageNo, 8);
     }
 
