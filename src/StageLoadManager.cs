@@ -536,8 +536,8 @@ public class StageLoader
             }
             catch(Exception er)
             {
-                // StageDownloadErr runs LoadStageFinish, which may already start the next stage
-                // before progress 1 is reported here.
+                // StageDownloadErr may already start the next stage before progress 1 is reported
+                // here.
                 Debug.Log(er);
                 //删除下载失败的
                 StageDownloadErr();
@@ -564,7 +564,10 @@ public class StageLoader
             //删除下载失败
             StageLoaderData.CurrentStageInfoList.RemoveAt(StageLoaderData.Index);
         }
-        LoadStageFinish();
+        if (StageLoaderData.Index < StageLoaderData.CurrentStageInfoList.Count)
+        {
+            LoadStageObject();
+        }
     }
 
     static IEnumerator WriteStageObjectAsyn(ThemeData stageData)
