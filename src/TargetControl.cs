@@ -33,8 +33,8 @@ public class TargetControl : Page
     private void OnGUI()
     {
         Event e = Event.current;
-        // OnGUI runs several times per frame, so Ctrl+F can focus more than once per keypress.
-        if (e.control&&e.keyCode == KeyCode.F)
+        // OnGUI runs several times per frame, so only the key-down event focuses.
+        if (e.type == EventType.KeyDown && e.control&&e.keyCode == KeyCode.F)
         {
             OnFindSelectedClick();
         }
@@ -43,9 +43,9 @@ public class TargetControl : Page
     {
         if (Input.GetAxis("Mouse ScrollWheel") != 0)
         {
-            // After a scroll, the slider shows desiredSize, while the slider itself writes
-            // desiredDistance.
-            slider_View.value = CameraWork.Instance.MaxCamera.desiredSize;
+            // After a scroll, the slider shows the value it writes: the size in a 2-D view, the
+            // distance in a 3-D one.
+            slider_View.value = CameraWork.Instance.MaxCamera.blindCamera.orthographic ? CameraWork.Instance.MaxCamera.desiredSize : CameraWork.Instance.MaxCamera.desiredDistance;
         }
     }
 }
