@@ -269,10 +269,14 @@ public class ThemeLoader
 
     static void OnLoadEnd(WwwObject arg0)
     {
-        // If the download fails, nothing is reported and the current theme stays.
+        // If the download fails, the failure box is shown and the current theme stays.
         if (wt.NoneError)
         {
             App.Instance.StartCoroutine(LoadThemeObjectsAnysc(wt.TextContent));
+        }
+        else
+        {
+            MessageBox.DisplayBox("主题加载失败，已取消！");
         }
     }
 
