@@ -661,6 +661,8 @@ public class ThemeResources
 		LightObjectList.Clear();
 		eduObjectList.Clear();
 		characterObjectList.Clear();
+		resultList.Clear();
+		OptionResultList.Clear();
 		
 		// Called once for all objects, instead of once per object as in RemoveEObjectFromList.
 		ThemeData.Instance.ReferencePrefab.RemoveReference();
