@@ -216,13 +216,16 @@ public class TimeManager : MonoBehaviour
     //执行定时事件
     void ExcuteEvent()
     {
-        // LineTime is truncated, so an event set for 4 fires on every frame while LineTime is
-        // between 4 and just under 5, not once.
+        // LineTime is truncated, so an event set for 4 fires once, on the first frame LineTime is
+        // between 4 and just under 5, and is then removed from the list.
         for (int i = 0; i < TimeEventList.Count; i++)
         {
             if ((int)LineTime == TimeEventList[i].CountDownTime)
             {
-                TimeEventList[i].CurrentTimeEvent.Invoke(CurrentTime);
+                TimeEvent timeEvent = TimeEventList[i];
+                TimeEventList.RemoveAt(i);
+                i--;
+                timeEvent.CurrentTimeEvent.Invoke(CurrentTime);
             }
         }
     }
