@@ -379,7 +379,7 @@ namespace UnityEngine.UI
 
 		public string GetCurrentContent()
 		{
-			if (options.Count > 0)
+			if (value >= 0 && value < options.Count)
 			{
 				return options[value].text;
 			}
