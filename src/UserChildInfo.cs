@@ -84,8 +84,9 @@ public class UserChildInfo
     }
 
     /// <summary>
-    /// Recomputed on every read as the current year minus the first dash-separated part of
-    /// Birthday, so a value assigned through the setter is overwritten on the next read. Month and
+    /// Recomputed on every read, when Birthday starts with a numeric year, as the current year minus
+    /// the first dash-separated part of Birthday, so a value assigned through the setter is then
+    /// overwritten on the next read. Month and
     /// day play no part.
     /// </summary>
     public int Age
@@ -96,9 +97,10 @@ public class UserChildInfo
         }
         get
         {
-            string[] birthDayPart = Birthday.Split('-');
-            if(birthDayPart.Length>0)
-                age = DateTime.Now.Year -int.Parse(birthDayPart[0]);
+            string[] birthDayPart = (Birthday ?? string.Empty).Split('-');
+            int year;
+            if(birthDayPart.Length>0 && int.TryParse(birthDayPart[0], out year))
+                age = DateTime.Now.Year - year;
             return age;
         }
     }
