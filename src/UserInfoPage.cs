@@ -27,8 +27,9 @@ public class UserInfoPage : Page
     void OnEnable()
     {
         SetInfo();
-        // OnEnable runs on every activation, so this adds another logout listener each time the
-        // page is enabled.
+        // OnEnable runs on every activation, so any earlier logout listener is removed before it
+        // is added again.
+        Button_LogOff.onClick.RemoveListener(EventLogOff);
         Button_LogOff.onClick.AddListener(EventLogOff);
     }
 
