@@ -34,11 +34,14 @@ public class VideoPage : Page
     }
 
     /// <summary>
-    /// The loop toggle is not refreshed from the object. It keeps whatever state it had from the
-    /// previous video.
+    /// The loop toggle, preview toggle and source address are refreshed from the object.
     /// </summary>
     private void OnEObjectValueChanged()
     {
+        if (toggle_Loop)
+        {
+            toggle_Loop.isOn = CurrentSelectObject.Loop;
+        }
         if (toggle_Preview)
         {
 
