@@ -645,7 +645,7 @@ public class WorkMenu : Page
     {
         categoryTwo.options.Clear();
         categroyTwoStringList.Clear();
-        categroyTwoList = SceneLogicData.Instance.GetDataDictListByType(Const.DataDictType.Abilitygrade, categroyOneList[index].Id);
+        categroyTwoList = index < categroyOneList.Count ? SceneLogicData.Instance.GetDataDictListByType(Const.DataDictType.Abilitygrade, categroyOneList[index].Id) : new List<DataDict>();
         int categroyTwoindex = 0;
 
         if (categroyTwoList.Count > 0)
