@@ -214,7 +214,7 @@ public class WwwQueue
 
         /// <summary>
         /// Removes only the first entry holding this object; removing index 0 while it is loading
-        /// makes the later RemoveAt(0) drop the next entry instead.
+        /// leaves the next entry queued.
         /// </summary>
         public void RemoveMissionFromQueue(WwwObject wo)
         {
@@ -316,7 +316,7 @@ public class WwwQueue
 
             if (this.wwwQueueObjectList.Count > 0)
             {
-                this.wwwQueueObjectList.RemoveAt(0);
+                this.wwwQueueObjectList.Remove(currentTarget);
             }
 
             // handling must be cleared before DoCurrentAction, or the early return would stall the
