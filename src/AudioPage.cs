@@ -77,11 +77,14 @@ public class AudioPage : Page
     }
 
     /// <summary>
-    /// Loop is not read back, so toggle_Loop keeps its previous state when another object is
-    /// selected.
+    /// The loop toggle, preview toggle and source address are refreshed from the object.
     /// </summary>
     private void OnEObjectValueChanged()
     {
+        if (toggle_Loop)
+        {
+            toggle_Loop.isOn = CurrentSelectObject.Loop;
+        }
         if (toggle_Preview)
         {
             toggle_Preview.isOn = CurrentSelectObject.IsPreview;
