@@ -98,8 +98,7 @@ public class CharacterPage : Page
         {
             input_AnimSpeed.text = CurrentSelectObject.Speed;
         }
-        // Images are applied in completion order through a shared counter; this matches slot order
-        // only because the download queue runs one request at a time in FIFO order.
+        // Each image is applied to the slot whose path it was loaded from.
         index = 0;
         // Needs CharacterImageList to have at least as many entries as RawImageList, or indexing
         // throws.
@@ -107,6 +106,10 @@ public class CharacterPage : Page
         {
             WwwImage wwwI = new WwwImage();
             wwwI.SourceUrl = CurrentSelectObject.CharacterImageList[i].Path;
+            if (string.IsNullOrEmpty(wwwI.SourceUrl))
+            {
+                continue;
+            }
             // Any path containing "http" is treated as remote; everything else loads from local
             // data.
             if (!wwwI.SourceUrl.Contains("http"))
@@ -123,20 +126,19 @@ public class CharacterPage : Page
 
     void OnLoadEnd(WwwObject arg0)
     {
-        // A failed or empty load does not advance index, so later images shift into earlier slots.
+        // A failed or empty load fills no slot; other images keep their own slots.
         if (arg0.NoneError)
         {
             WwwImage result = arg0 as WwwImage;
             if (result.ImageContent != null)
             {
-                // Guards against extra callbacks, such as a reselection before earlier loads
-                // finish, writing past the five slots.
-                if (index >= RawImageList.Count)
+                for (int i = 0; i < RawImageList.Count; i++)
                 {
-                    return;
+                    if (CurrentSelectObject != null && CurrentSelectObject.CharacterImageList[i].Path == result.SourceUrl)
+                    {
+                        RawImageList[i].texture = result.ImageContent;
+                    }
                 }
-                RawImageList[index].texture = result.ImageContent;
-                index++;
             }
         }
     }
