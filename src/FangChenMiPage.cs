@@ -95,13 +95,13 @@ public class FangChenMiPage : Page
 
             // The model is only updated after a successful reply with data. Otherwise only the
             // server message is shown.
-            if (data.Success() && data != null && data.Data != null)
+            if (data != null && data.Success() && data.Data != null)
             {
                 UserModel.Instance.UserAntiAddictionInfo.GameTime = gameTimeStrs[iGameTime];
                 UserModel.Instance.UserAntiAddictionInfo.UnlockTime = unLockTimeStrs[iUnLockTime];
                 MessageBox.DisplaySimpleMessage(data.Message, 1.5f);
             }
-            else
+            else if (data != null)
             {
                 MessageBox.DisplaySimpleMessage(data.Message, 1.5f);
             }

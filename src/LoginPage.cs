@@ -396,13 +396,13 @@ public class LoginPage : Page
         if (wt.NoneError)
         {
             RegisterAnalysis analysis = JsonAnalysis.FromJson<RegisterAnalysis>(wt.TextContent);
-            if (analysis.Success() && analysis != null)
+            if (analysis != null && analysis.Success())
             {
 
                 MessageBox.DisplaySimpleMessage("密码修改成功", 1.5f);
                 OnClickCloseForgetPassBtn();
             }
-            else
+            else if (analysis != null)
             {
                 MessageBox.DisplaySimpleMessage(analysis.Message, 1.5f);
             }
@@ -428,14 +428,14 @@ public class LoginPage : Page
         {
             RegisterArgeementAnalysis analysis = JsonAnalysis.FromJson<RegisterArgeementAnalysis>(wt.TextContent);
 
-            if (analysis.Success() && analysis != null)
+            if (analysis != null && analysis.Success())
             {
                 string content = analysis.Data.Content;
                 content = content.Replace("\\n", "\n");
                 content = content.Replace("\\r", "\r");
                 textXieYi.text = content;
             }
-            else
+            else if (analysis != null)
             {
                 MessageBox.DisplaySimpleMessage(analysis.Message, 1.5f);
             }
@@ -620,14 +620,14 @@ public class LoginPage : Page
         if (wt.NoneError)
         {
             RegisterAnalysis analysis = JsonAnalysis.FromJson<RegisterAnalysis>(wt.TextContent);
-            if (analysis.Success() && analysis != null)
+            if (analysis != null && analysis.Success())
             {
 
                 MessageBox.DisplaySimpleMessage("注册成功！", 1.5f);
                 OnAccountLogin(inputRegisterAccount.text, inputRegisterPassword.text);
 
             }
-            else
+            else if (analysis != null)
             {
                 MessageBox.DisplaySimpleMessage(analysis.Message, 1.5f);
             }
@@ -708,7 +708,7 @@ public class LoginPage : Page
         if (wt.NoneError)
         {
             RegisterAnalysis analysis = JsonAnalysis.FromJson<RegisterAnalysis>(wt.TextContent);
-            if (analysis.Success() && analysis != null)
+            if (analysis != null && analysis.Success())
             {
                 if (analysis.Data != null)
                 {
@@ -725,7 +725,7 @@ public class LoginPage : Page
             }
             else
             {
-                MessageBox.DisplaySimpleMessage(analysis.Message, 1.5f);
+                if (analysis != null) MessageBox.DisplaySimpleMessage(analysis.Message, 1.5f);
 
                 go_LogonBG.SetActive(false);
             }
@@ -794,7 +794,7 @@ public class LoginPage : Page
             WwwRequest.TextContent = WwwRequest.TextContent.Replace("[", string.Empty);
             WwwRequest.TextContent = WwwRequest.TextContent.Replace("]", string.Empty);
             GetChildrenInfoAnalysis analysis = JsonAnalysis.FromJson<GetChildrenInfoAnalysis>(WwwRequest.TextContent);
-            if (analysis.Success() && analysis != null && analysis.Data != null && !string.IsNullOrEmpty(analysis.Data.Id))
+            if (analysis != null && analysis.Success() && analysis.Data != null && !string.IsNullOrEmpty(analysis.Data.Id))
             {
                 LogModel.Log("获取儿童ID:" + analysis.Data.Id);
                 UserModel.Instance.UserChildInfo = analysis.Data;
@@ -850,7 +850,7 @@ public class LoginPage : Page
         {
             GetAntiAddictionAnalysis analysis = JsonAnalysis.FromJson<GetAntiAddictionAnalysis>(WwwRequest.TextContent);
 
-            if (analysis.Success() && analysis != null && analysis.Data != null)
+            if (analysis != null && analysis.Success() && analysis.Data != null)
             {
                 UserModel.Instance.UserAntiAddictionInfo = analysis.Data;
                 go_LogonBG.SetActive(false);
@@ -895,7 +895,7 @@ public class LoginPage : Page
             }
             else
             {
-                MessageBox.DisplaySimpleMessage(analysis.Message, 1.5f);
+                if (analysis != null) MessageBox.DisplaySimpleMessage(analysis.Message, 1.5f);
 
                 go_LogonBG.SetActive(false);
             }

@@ -271,12 +271,12 @@ public class LogonControll : MonoBehaviour
         if (wt.NoneError)
         {
             RegisterAnalysis analysis = JsonAnalysis.FromJson<RegisterAnalysis>(wt.TextContent);
-            if (analysis.Success() && analysis != null)
+            if (analysis != null && analysis.Success())
             {
                 MessageBox.DisplayBoxDelay("注册成功！", 1.5f);
                 OnClickLogonUI();
             }
-            else
+            else if (analysis != null)
             {
                 MessageBox.DisplayBoxDelay(analysis.Message, 1.5f);
             }
@@ -353,7 +353,7 @@ public class LogonControll : MonoBehaviour
         if (wt.NoneError)
         {
             RegisterAnalysis analysis = JsonAnalysis.FromJson<RegisterAnalysis>(wt.TextContent);
-            if (analysis.Success() && analysis != null)
+            if (analysis != null && analysis.Success())
             {
                 if (analysis.Data != null)
                 {
@@ -365,7 +365,7 @@ public class LogonControll : MonoBehaviour
                 wt.SourceUrl = WebPath.GetByToken();
                 WwwUpload.Post(wt, data, null, OnHandleGetByToken);
             }
-            else
+            else if (analysis != null)
             {
                 MessageBox.DisplayBoxDelay(analysis.Message, 1.5f);
             }
@@ -415,7 +415,7 @@ public class LogonControll : MonoBehaviour
         if (wt.NoneError)
         {
             RegisterAnalysis analysis = JsonAnalysis.FromJson<RegisterAnalysis>(wt.TextContent);
-            if (analysis.Success() && analysis != null)
+            if (analysis != null && analysis.Success())
             {
                 UserModel.Instance.LoginUserInfo.Password = m_LogonTextList[1].text;
                 UserModel.Instance.LoginUserInfo.BindMac = macAdd;
@@ -432,7 +432,7 @@ public class LogonControll : MonoBehaviour
                     PlayerPrefs.SetString("password", string.Empty);
                 }
             }
-            else
+            else if (analysis != null)
             {
                 Debug.Log(analysis.Code);
                 MessageBox.DisplayBoxDelay(analysis.Message, 1.5f);
@@ -520,12 +520,12 @@ public class LogonControll : MonoBehaviour
         if (wt.NoneError)
         {
             RegisterAnalysis analysis = JsonAnalysis.FromJson<RegisterAnalysis>(wt.TextContent);
-            if (analysis.Success() && analysis != null)
+            if (analysis != null && analysis.Success())
             {
                 MessageBox.DisplayBoxDelay("修改成功！", 1.5f);
                 BackHome();
             }
-            else
+            else if (analysis != null)
             {
                 MessageBox.DisplayBoxDelay(analysis.Message, 1.5f);
             }

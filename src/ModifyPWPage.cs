@@ -89,7 +89,7 @@ public class ModifyPWPage : Page
         if (WwwRequest.NoneError)
         {
             DefaultAnalysis respondObject = JsonAnalysis.FromJson<DefaultAnalysis>(WwwRequest.TextContent);
-            if (respondObject.Success() && respondObject != null)
+            if (respondObject != null && respondObject.Success())
             {
                 PlayerPrefs.SetString("password", inputField_ModifyPW.text);
                 MessageBox.DisplaySimpleMessage("修改成功", 1.5f);

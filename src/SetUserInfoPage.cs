@@ -155,7 +155,7 @@ public class SetUserInfoPage : Page
         {
             Debug.Log(WwwRequest.TextContent);
             DefaultAnalysis defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(WwwRequest.TextContent);
-            if (defaultAnalysis.Success() && defaultAnalysis != null)
+            if (defaultAnalysis != null && defaultAnalysis.Success())
             {
                 RequestGetChildInfo();
                 UserModel.Instance.HeadTexture = (Texture2D)image_Header.texture;
@@ -185,11 +185,11 @@ public class SetUserInfoPage : Page
             WwwRequest.TextContent = WwwRequest.TextContent.Replace("[", string.Empty);
             WwwRequest.TextContent = WwwRequest.TextContent.Replace("]", string.Empty);
             GetChildrenInfoAnalysis defaultAnalysis = JsonAnalysis.FromJson<GetChildrenInfoAnalysis>(WwwRequest.TextContent);
-            if (defaultAnalysis.Success() && defaultAnalysis != null && defaultAnalysis.Data != null)
+            if (defaultAnalysis != null && defaultAnalysis.Success() && defaultAnalysis.Data != null)
             {
                 UserModel.Instance.UserChildInfo = defaultAnalysis.Data;
             }
-            else
+            else if (defaultAnalysis != null)
             {
                 MessageBox.DisplaySimpleMessage(defaultAnalysis.Message, 1.5f);
             }

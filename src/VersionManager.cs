@@ -72,7 +72,7 @@ public class VersionManager
         if (wt.NoneError)
         {
             APPVersionAnalysis AppVersionData = JsonAnalysis.FromJson<APPVersionAnalysis>(wt.TextContent);
-            if (AppVersionData.Success() && AppVersionData != null)
+            if (AppVersionData != null && AppVersionData.Success())
             {
                 m_AppVersion = AppVersionData.Data;
                 string[] LocalVersionInfo = WebPath.AppLocalVersion.Split('.');
@@ -115,7 +115,7 @@ public class VersionManager
 
                 }
             }
-            else //请求错误提示
+            else if (AppVersionData != null) //请求错误提示
                 MessageBox.DisplayBoxDelay(AppVersionData.Message, 1.5f);
         }
         else
