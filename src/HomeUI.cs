@@ -455,7 +455,7 @@ public class HomeUI : Page
         }
         for (int i = 0; i < clientMsgList.Count; ++i)
         {  
-            GameObject go =  GameObject.Instantiate(i0,all) as GameObject;
+            GameObject go =  GameObject.Instantiate(i0,all);
             go.SetActive(true);
             go.transform.Find("Text").GetComponent<Text>().text =
                 clientMsgList[i].BrideName + "和" + clientMsgList[i].BridegroomName + "的婚礼"; ;

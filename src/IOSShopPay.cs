@@ -211,7 +211,7 @@ public class IOSShopPay : MonoBehaviour,IStoreListener
         foreach (Product p in products)
         {
             // Instantiate a prefab representation of the product
-            GameObject productUIGo = Instantiate(productUITemplate.gameObject) as GameObject;
+            GameObject productUIGo = Instantiate(productUITemplate.gameObject);
             productUIGo.transform.SetParent(productUITemplate.transform.parent, false);
 
             RectTransform rectTransform = productUIGo.GetComponent<RectTransform>();

@@ -1090,7 +1090,7 @@ public class ModelControl : MonoBehaviour
     {
         if (controlCollider != null)
             DestroyImmediate(controlCollider);
-        controlCollider = Instantiate(controlColliderPrefab) as GameObject;
+        controlCollider = Instantiate(controlColliderPrefab);
         controlCollider.transform.SetParent(transform);
         controlCollider.transform.localPosition = Vector3.zero;
         controlCollider.gameObject.SetActive(true);

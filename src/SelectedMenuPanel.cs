@@ -133,7 +133,7 @@ public class SelectedMenuPanel : Page {
     /// </summary>
     private void OnGUI() {
         Event e = Event.current;
-        if (e.type == EventType.KeyDown && e.keyCode == (KeyCode)KeyCode.Delete) {
+        if (e.type == EventType.KeyDown && e.keyCode == KeyCode.Delete) {
             OnDeleteClick();
         }
         if(e.type == EventType.KeyDown && e.control && e.keyCode==KeyCode.C && button_Copy.interactable && currentSelectedObject != null) {

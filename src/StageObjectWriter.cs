@@ -156,7 +156,7 @@ public class StageObjectWriter
             WwwImage image = wo as WwwImage;
             // The downloaded texture is re-encoded as PNG, so the saved file is PNG whatever
             // format the source used.
-            Texture2D texture = (image).ImageContent as Texture2D;
+            Texture2D texture = (image).ImageContent;
             //将图片进行存储
             byte[] bodydata = texture.EncodeToPNG();
             bool isDownLoad = FileHelper.WriteByteIntoFile((Application.persistentDataPath + "/StageAsset/QingBao/ThemeDatas/" + StageLoader.StageLoaderData.CurrentStageInfo.StageId + "/" + eduList[0].Name)
@@ -180,7 +180,7 @@ public class StageObjectWriter
         if (wo.NoneError)
         {
             WwwImage image = wo as WwwImage;
-            Texture2D texture = (image).ImageContent as Texture2D;
+            Texture2D texture = (image).ImageContent;
             //将图片进行存储
             byte[] bodydata = texture.EncodeToPNG();
             // The folder is created again here because the frame files are written into a
@@ -206,7 +206,7 @@ public class StageObjectWriter
         if (wo.NoneError)
         {
             WwwImage image = wo as WwwImage;
-            Texture2D texture = (image).ImageContent as Texture2D;
+            Texture2D texture = (image).ImageContent;
             //将图片进行存储
             byte[] bodydata = texture.EncodeToPNG();
             bool isDownLoad = FileHelper.WriteByteIntoFile((Application.persistentDataPath + "/StageAsset/QingBao/ThemeDatas/" + StageLoader.StageLoaderData.CurrentStageInfo.StageId + "/CharacterList/" + characterList[0].Name), bodydata);

@@ -85,7 +85,7 @@ public class ToolClassifyManagement : Page {
 
     ToolClassifyView CreateNewClassify(int index) {
         ToolClassifyView ct;
-        GameObject tempitem = Instantiate(itemPrefab.gameObject, viewPort) as GameObject;
+        GameObject tempitem = Instantiate(itemPrefab.gameObject, viewPort);
         tempitem.SetActive(true);
         ct = tempitem.GetComponent<ToolClassifyView>();
         // The column index is its position in classifyViewList, which OnClassifyEvent uses to trim

@@ -112,7 +112,7 @@ public class WwwMemeryPool
             mb.Name = wo.Name;
             mb.Size = wo.Size;
             mb.AddTime = DateTime.Now;
-            mb.Content = (UnityEngine.Object)target;
+            mb.Content = target;
             modelNameList.Add(wo.Name);
             modelBlockList.Add(wo.Name, mb);
         }
@@ -136,7 +136,7 @@ public class WwwMemeryPool
                     imbd.Name = wo.Name;
                     imbd.Size = wo.Size;
                     imbd.AddTime = DateTime.Now;
-                    imbd.Content = (UnityEngine.Object)target;
+                    imbd.Content = target;
                 }
                 Debug.Log("资源已加载");
                 return;
@@ -151,7 +151,7 @@ public class WwwMemeryPool
             mb.Name = wo.Name;
             mb.Size = wo.Size;
             mb.AddTime = DateTime.Now;
-            mb.Content = (UnityEngine.Object)target;
+            mb.Content = target;
             imageNameList.Add(wo.Name);
             imageBlockList.Add(wo.Name, mb);
         }
