@@ -181,8 +181,7 @@ public class CreateEObject : MonoBehaviour
         }
         StartCoroutine(UpdateCreatePosition());
         //拖拽物品（添加跟随鼠标继续移动的过程）
-        Vector3 nmp = mousePos;
-            createObject.ETransform.position = new Vector3(nmp.x, createObject.ETransform.position.y, nmp.z);
+            createObject.ETransform.position = new Vector3(mousePos.x, createObject.ETransform.position.y, mousePos.z);
         dragObject = true;
     }
 

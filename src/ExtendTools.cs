@@ -306,9 +306,8 @@ public static class ExtendTools {
     /// <returns>中文字符串</returns>  
     public static string StringUncodeToChinaese(string str)
     {
-        string outStr = "";
         Regex reg = new Regex(@"(?i)\\u([0-9a-f]{4})");
-        outStr = reg.Replace(str, delegate (Match m1)
+        string outStr = reg.Replace(str, delegate (Match m1)
         {
             return ((char)Convert.ToInt32(m1.Groups[1].Value, 16)).ToString();
         });
@@ -329,8 +328,7 @@ public static class ExtendTools {
             str = str.Replace("203.0.113.10:8082/oss_ali", "assets-storage.example");
         }
         str = str.Replace(" ", string.Empty);
-        string outStr = str;
-        return outStr;  
+        return str;  
     }
 
     /// <summary>

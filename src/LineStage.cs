@@ -179,8 +179,7 @@ public class LineStage : BaseStage
                         LineManager.Instance.PosList[index1] = ThemeData.Instance.LevelData.ResultDrawLineData.Result[i].PointPos[index - 1].ToVector3();
                         if (endPos != new Vector3(5000, 5000))
                         {
-                            Vector3 temFistPoint = endPos;
-                            LineManager.Instance.PosList[0] = temFistPoint;
+                            LineManager.Instance.PosList[0] = endPos;
                         }
                         else
                         {
@@ -297,8 +296,7 @@ public class LineStage : BaseStage
                         LineManager.Instance.PosList[index1] = ThemeData.Instance.LevelData.ResultDrawLineData.Result[0].PointPos[index - 1].ToVector3();
                         if (endPos != new Vector3(5000, 5000))
                         {
-                            Vector3 temFistPoint = endPos;
-                            LineManager.Instance.PosList[0] = temFistPoint;
+                            LineManager.Instance.PosList[0] = endPos;
                         }
                         endPos = LineManager.Instance.PosList[index1];
                         LineManager.Instance.CutWrongSegment(index1);

@@ -127,8 +127,7 @@ public class PlayerCenterPage : Page
 
     public void OnClickToggle(int index, bool value)
     {
-        int textIndex = index;
-        Debug.Log("toggle:" + textIndex);
+        Debug.Log("toggle:" + index);
         // pageList has to line up with the toggle order; it shows or hides the page for this
         // index.
         pageList[index].Display(value);

@@ -503,7 +503,6 @@ public class WorkMenu : Page
         star.options.Clear();
         starstringList.Clear();
         starDataDictList = SceneLogicData.Instance.GetDataDictListByType(Const.DataDictType.Gamedifficulty,string.Empty);
-        var starfaList = starDataDictList;
         int index = 0;
         if (starDataDictList.Count > 0)
         {
