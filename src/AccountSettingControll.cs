@@ -20,7 +20,7 @@ public class AccountSettingControll : MonoBehaviour
     /// WwwObject passed to it.
     /// </summary>
     private WwwText wt = new WwwText();
-    private static UnityEngine.Events.UnityAction<MessageResult> kk;
+    private static UnityEngine.Events.UnityAction<MessageResult> enterLogonAction;
     // Use this for initialization
     void Start()
     {
@@ -276,11 +276,11 @@ public class AccountSettingControll : MonoBehaviour
                 string s = rAnalysis.Message;
                 // The delegate is created once and kept in a static field, so all instances share
                 // it.
-                if(kk == null)
+                if(enterLogonAction == null)
                 {
-                    kk = new UnityEngine.Events.UnityAction<MessageResult>(Common.EnterLogon);
+                    enterLogonAction = new UnityEngine.Events.UnityAction<MessageResult>(Common.EnterLogon);
                 }
-                MessageBox.DisplayBox(s, kk);
+                MessageBox.DisplayBox(s, enterLogonAction);
             }
             else
             {

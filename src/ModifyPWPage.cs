@@ -73,16 +73,16 @@ public class ModifyPWPage : Page
     private void RequsetModifyPassword()
     {
 
-        WWWForm Worm = new WWWForm();
+        WWWForm form = new WWWForm();
         if (modifyPageState == ModifyPageState.LogonMoify)
         {
-            Worm.AddField("oldPassword", inputField_InitialPW.text);
-            Worm.AddField("newPassword", inputField_ModifyPW.text);
-            Worm.AddField("confirmPassword", inputField_SurePW.text);
+            form.AddField("oldPassword", inputField_InitialPW.text);
+            form.AddField("newPassword", inputField_ModifyPW.text);
+            form.AddField("confirmPassword", inputField_SurePW.text);
 
             WwwRequest.SourceUrl = WebPath.SetUserLogonPassword();
         }
-        WwwUpload.Post(WwwRequest, Worm, null, OnHandlePasswordModify);
+        WwwUpload.Post(WwwRequest, form, null, OnHandlePasswordModify);
     }
     private void OnHandlePasswordModify(WwwObject arg0)
     {

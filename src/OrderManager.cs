@@ -152,11 +152,11 @@ public class OrderManager : MonoBehaviour
                 string strContent = "token失效,请重新登录";
                 // The login callback is cached in a static field and created only once for all
                 // instances.
-                if (lc == null)
+                if (enterLogonOnListError == null)
                 {
-                    lc = Common.EnterLogon;
+                    enterLogonOnListError = Common.EnterLogon;
                 }
-                MessageBox.DisplayBox(strContent, lc);
+                MessageBox.DisplayBox(strContent, enterLogonOnListError);
             }
             else
             {
@@ -253,11 +253,11 @@ public class OrderManager : MonoBehaviour
             {
                 string strContent = "token失效,请重新登录";
                 // Same cached login callback as in OnEnd, kept in a separate static field.
-                if (ld == null)
+                if (enterLogonOnDeleteError == null)
                 {
-                    ld = Common.EnterLogon;
+                    enterLogonOnDeleteError = Common.EnterLogon;
                 }
-                MessageBox.DisplayBox(strContent, ld);
+                MessageBox.DisplayBox(strContent, enterLogonOnDeleteError);
             }
             else
             {
@@ -266,9 +266,9 @@ public class OrderManager : MonoBehaviour
         }
     }
 
-    static UnityAction<MessageResult> lc;
+    static UnityAction<MessageResult> enterLogonOnListError;
 
-    static UnityAction<MessageResult> ld;
+    static UnityAction<MessageResult> enterLogonOnDeleteError;
 }
 
 [System.Serializable]

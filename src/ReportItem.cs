@@ -132,7 +132,7 @@ public class ReportView : ScrollView<ReportItemInfo>
 {
     [SerializeField] private CheckPage checkPage;
 
-    private static UnityAction<MessageResult> hu;
+    private static UnityAction<MessageResult> enterLogonAction;
     private WwwText wt = new WwwText();
     private AssessmentReport da = new AssessmentReport();
     private string reportCode = string.Empty;
@@ -196,11 +196,11 @@ public class ReportView : ScrollView<ReportItemInfo>
             if (WwwCode.IsTokenLose(request.responseCode.ToString()))
             {
                 string errTip = "token失效,请重新登录";
-                if (hu == null)
+                if (enterLogonAction == null)
                 {
-                    hu = Common.EnterLogon;
+                    enterLogonAction = Common.EnterLogon;
                 }
-                MessageBox.DisplayBox(errTip, hu);
+                MessageBox.DisplayBox(errTip, enterLogonAction);
                 yield break;
             }
 

@@ -121,11 +121,11 @@ public class SetUserInfoPage : Page
     }
     private void RequestSetGetChildInfo()
     {
-        WWWForm Worm = new WWWForm();
+        WWWForm form = new WWWForm();
         if (inputField_NickName && text_BornTime)
         {
-            Worm.AddField("nickName", inputField_NickName.text);
-            Worm.AddField("birthday", text_BornTime.text);
+            form.AddField("nickName", inputField_NickName.text);
+            form.AddField("birthday", text_BornTime.text);
         }
         else
         {
@@ -135,7 +135,7 @@ public class SetUserInfoPage : Page
         t = (Texture2D)image_Header.texture;
 
         byte[] bytes = t.EncodeToPNG();
-        Worm.AddBinaryData("headPortrait", bytes, UserModel.Instance.LoginUserInfo.Id + ".png");
+        form.AddBinaryData("headPortrait", bytes, UserModel.Instance.LoginUserInfo.Id + ".png");
         string sex;
         if (toggle_Boy.isOn)
         {
@@ -145,9 +145,9 @@ public class SetUserInfoPage : Page
         {
             sex = "1";
         }
-        Worm.AddField("sex", sex);
+        form.AddField("sex", sex);
         WwwRequest.SourceUrl = WebPath.SetChildrenInfo();
-        WwwUpload.Post(WwwRequest, Worm, null, OnHandleSetChildInfo);
+        WwwUpload.Post(WwwRequest, form, null, OnHandleSetChildInfo);
     }
     private void OnHandleSetChildInfo(WwwObject arg0)
     {
@@ -174,9 +174,9 @@ public class SetUserInfoPage : Page
 
     private void RequestGetChildInfo()
     {
-        WWWForm Worm = new WWWForm();
+        WWWForm form = new WWWForm();
         WwwRequest.SourceUrl = WebPath.GetChildrenInfo();
-        WwwUpload.Post(WwwRequest, Worm, null, OnHandleGetChildInfo);
+        WwwUpload.Post(WwwRequest, form, null, OnHandleGetChildInfo);
     }
     private void OnHandleGetChildInfo(WwwObject arg0)
     {

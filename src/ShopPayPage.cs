@@ -113,9 +113,9 @@ public class ShopPayPage : Page
     }
     void ResquestGetSellingGoods()
     {
-        WWWForm Worm = new WWWForm();
+        WWWForm form = new WWWForm();
         WwwRequest.SourceUrl = WebPath.GetSellingGoods();
-        WwwUpload.Post(WwwRequest, Worm, null, OnHandleGetSellingGoods);
+        WwwUpload.Post(WwwRequest, form, null, OnHandleGetSellingGoods);
     }
 
     void ResquestIOSPay()
@@ -136,23 +136,23 @@ public class ShopPayPage : Page
             tranPayTip.SetGameObjectActive(false);
             return;
         }
-        WWWForm Worm = new WWWForm();
+        WWWForm form = new WWWForm();
         WwwRequest.SourceUrl = WebPath.GetGoodOrder();
-        Worm.AddField("ip", Network.player.ipAddress);
-        Worm.AddField("goodsId", sellingGoodsInfoList[currentIndex].ID);
-        WwwUpload.Post(WwwRequest, Worm, null, OnHandleGetOrder);
+        form.AddField("ip", Network.player.ipAddress);
+        form.AddField("goodsId", sellingGoodsInfoList[currentIndex].ID);
+        WwwUpload.Post(WwwRequest, form, null, OnHandleGetOrder);
     }
 
     void IOSPayResultToServer(bool result, string orderid)
     {
-        WWWForm Worm = new WWWForm();
+        WWWForm form = new WWWForm();
         WwwRequest.SourceUrl = WebPath.GetIOSPayResult();
-        Worm.AddField("orderId", orderid);
-        Worm.AddField("goodsId", sellingGoodsInfoList[currentIndex].ID);
-        Worm.AddField("memberId", UserModel.Instance.LoginUserInfo.Id);
-        Worm.AddField("payResult", result == false ? "3" : "2");
-        Worm.AddField("amount", Convert.ToString(sellingGoodsInfoList[currentIndex].Price * 100));  //金额，单位分
-        WwwUpload.Post(WwwRequest, Worm, null, OnHandleIOSPayResult);
+        form.AddField("orderId", orderid);
+        form.AddField("goodsId", sellingGoodsInfoList[currentIndex].ID);
+        form.AddField("memberId", UserModel.Instance.LoginUserInfo.Id);
+        form.AddField("payResult", result == false ? "3" : "2");
+        form.AddField("amount", Convert.ToString(sellingGoodsInfoList[currentIndex].Price * 100));  //金额，单位分
+        WwwUpload.Post(WwwRequest, form, null, OnHandleIOSPayResult);
     }
 
     void OnHandleIOSPayResult(WwwObject arg0)

@@ -488,11 +488,11 @@ public class StageLoader
         WwwText wt = new WwwText();
         wt.SourceUrl = stage.ConfigUrl;
         // The delegate is built once and reused, so every download ends in the same OnLoadEnd.
-        if (jn == null)
+        if (onLoadEndAction == null)
         {
-            jn = new UnityAction<WwwObject>(OnLoadEnd);
+            onLoadEndAction = new UnityAction<WwwObject>(OnLoadEnd);
         }
-        WwwUpload.Get(wt, null, jn, true, true);
+        WwwUpload.Get(wt, null, onLoadEndAction, true, true);
     }
     private static void OnLoadEnd(WwwObject arg0)
     {
@@ -575,7 +575,7 @@ public class StageLoader
         StageObjectWriter.WriteStageObject(stageData);
         yield return null;
     }
-    static UnityAction<WwwObject> jn;
+    static UnityAction<WwwObject> onLoadEndAction;
     public static void LoadStageObjects(ThemeData stage,bool modelPreview=false)
     {
         // The previous stage's resource list is cleared before this stage's objects are added.

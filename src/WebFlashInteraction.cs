@@ -27,10 +27,10 @@ public class WebFlashInteraction : MonoBehaviour
                 Debug.Log("请求token:" + wt.TextContent);
                 if (!string.IsNullOrEmpty(wt.TextContent))
                 {
-                    string[] hehe = wt.TextContent.Split('#');
-                    ReceiveTokenMessageFromhtml(hehe[0]);
-                    if (hehe.Length > 1)
-                        ReceivestageIdMessageFromhtml(hehe[1]);
+                    string[] tokenAndStageId = wt.TextContent.Split('#');
+                    ReceiveTokenMessageFromhtml(tokenAndStageId[0]);
+                    if (tokenAndStageId.Length > 1)
+                        ReceivestageIdMessageFromhtml(tokenAndStageId[1]);
                     FileHelper.WriteIntoFile(Application.streamingAssetsPath + "/AssetBundles/Texts/config.txt", string.Empty);
                 }
             }
