@@ -483,8 +483,8 @@ public class EvaluatePage : Page
 
 		try
 		{
-			float mFloar = 0;
-			float mMugeFloat = 0;
+			float mAttentionSum = 0;
+			float mAbilitySum = 0;
 
 			int mCount = 0;
 
@@ -521,7 +521,7 @@ public class EvaluatePage : Page
 					scoreInfo.Score = float.Parse(reportResult.Targets[i].StageAvg);
 					scoreInfo.Score = Mathf.Round(scoreInfo.Score * 100) / 100;
 
-					mMugeFloat += scoreInfo.Score;
+					mAbilitySum += scoreInfo.Score;
 
 					mCount = 6;
 
@@ -534,7 +534,7 @@ public class EvaluatePage : Page
 					scoreInfo.Score = float.Parse(reportResult.Targets[i].StageAvg);
 					scoreInfo.Score = Mathf.Round(scoreInfo.Score * 100) / 100;
 
-					mMugeFloat += scoreInfo.Score;
+					mAbilitySum += scoreInfo.Score;
 
 					mCount = 4;
 
@@ -559,7 +559,7 @@ public class EvaluatePage : Page
 
 					if (i <= 3)
 					{
-						mFloar += scoreInfo2.Score;
+						mAttentionSum += scoreInfo2.Score;
 					}
 				}
 			}
@@ -578,14 +578,14 @@ public class EvaluatePage : Page
 
 					if (i <= 3)
 					{
-						mFloar += scoreInfo2.Score;
+						mAttentionSum += scoreInfo2.Score;
 					}
 				}
 			}
 
 			var scoreInfo3 = new ScoreInfo();
 			scoreInfo3.DimensionOne = "注意力综合特征";
-			scoreInfo3.Score = mFloar / 4;
+			scoreInfo3.Score = mAttentionSum / 4;
 			scoreInfo3.Score = Mathf.Round(scoreInfo3.Score * 100) / 100;
 
 			model.List.Add(scoreInfo3);
@@ -593,7 +593,7 @@ public class EvaluatePage : Page
 			var scoreInfo4 = new ScoreInfo();
 			scoreInfo4.DimensionOne = "认知活动综合特征";
 			// With no target selected mCount stays 0, so the average becomes NaN or infinity.
-			scoreInfo4.Score = mMugeFloat / mCount;
+			scoreInfo4.Score = mAbilitySum / mCount;
 			scoreInfo4.Score = Mathf.Round(scoreInfo4.Score * 100) / 100;
 
 			model.List.Add(scoreInfo4);

@@ -60,33 +60,33 @@ public class HomeData : MonoBehaviour
         UserInfoEditorInfo.ElementPrefab.SourceUrl = ResourcesPath.GetGameObjectPath(UserInfoEditorInfo.ElementPrefab.Name, "UI");
         m_ElementList.Add(UserInfoEditorInfo);
 
-        HomeModelInfo controlModel = new HomeModelInfo();
-        controlModel.Index = 7;
-        controlModel.Name = "Panel_OrderManage";
-        controlModel.ElementPrefab.Name = "Panel_OrderManage";
-        controlModel.ElementPrefab.SourceUrl = ResourcesPath.GetGameObjectPath(controlModel.ElementPrefab.Name, "UI");
-        m_ElementList.Add(controlModel);
+        HomeModelInfo orderManageInfo = new HomeModelInfo();
+        orderManageInfo.Index = 7;
+        orderManageInfo.Name = "Panel_OrderManage";
+        orderManageInfo.ElementPrefab.Name = "Panel_OrderManage";
+        orderManageInfo.ElementPrefab.SourceUrl = ResourcesPath.GetGameObjectPath(orderManageInfo.ElementPrefab.Name, "UI");
+        m_ElementList.Add(orderManageInfo);
 
-        HomeModelInfo uiModel = new HomeModelInfo();
-        uiModel.Index = 3;
-        uiModel.Name = "Panel_StaffManage";
-        uiModel.ElementPrefab.Name = "Panel_StaffManage";
-        uiModel.ElementPrefab.SourceUrl = ResourcesPath.GetGameObjectPath(uiModel.ElementPrefab.Name, "UI");
-        m_ElementList.Add(uiModel);
+        HomeModelInfo staffManageInfo = new HomeModelInfo();
+        staffManageInfo.Index = 3;
+        staffManageInfo.Name = "Panel_StaffManage";
+        staffManageInfo.ElementPrefab.Name = "Panel_StaffManage";
+        staffManageInfo.ElementPrefab.SourceUrl = ResourcesPath.GetGameObjectPath(staffManageInfo.ElementPrefab.Name, "UI");
+        m_ElementList.Add(staffManageInfo);
 
-        HomeModelInfo sMode2 = new HomeModelInfo();
-        sMode2.Index = 4;
-        sMode2.Name = "PanelFoodControl";
-        sMode2.ElementPrefab.Name = "PanelFoodControl";
-        sMode2.ElementPrefab.SourceUrl = ResourcesPath.GetGameObjectPath(sMode2.ElementPrefab.Name, "UI");
-        m_ElementList.Add(sMode2);
+        HomeModelInfo foodControlInfo = new HomeModelInfo();
+        foodControlInfo.Index = 4;
+        foodControlInfo.Name = "PanelFoodControl";
+        foodControlInfo.ElementPrefab.Name = "PanelFoodControl";
+        foodControlInfo.ElementPrefab.SourceUrl = ResourcesPath.GetGameObjectPath(foodControlInfo.ElementPrefab.Name, "UI");
+        m_ElementList.Add(foodControlInfo);
 
-        HomeModelInfo dMode = new HomeModelInfo();
-        dMode.Index = 6;
-        dMode.Name = "Hotel";
-        dMode.ElementPrefab.Name = "Hotel";
-        dMode.ElementPrefab.SourceUrl = ResourcesPath.GetGameObjectPath(dMode.ElementPrefab.Name, "UI");
-        m_ElementList.Add(dMode);
+        HomeModelInfo hotelInfo = new HomeModelInfo();
+        hotelInfo.Index = 6;
+        hotelInfo.Name = "Hotel";
+        hotelInfo.ElementPrefab.Name = "Hotel";
+        hotelInfo.ElementPrefab.SourceUrl = ResourcesPath.GetGameObjectPath(hotelInfo.ElementPrefab.Name, "UI");
+        m_ElementList.Add(hotelInfo);
 
         HomeModelInfo vRMode = new HomeModelInfo();
         vRMode.Index = 2;

@@ -247,10 +247,10 @@ public class LightController : EBaseController<LightObject>, IEController
             case LightAnimationType.Spray:
                 if (BaseObject.SpotLight.Enabled)
                 {
-                    Vector2 anum = BaseObject.SpotLight.ArmAngleRange;
+                    Vector2 armAngleRange = BaseObject.SpotLight.ArmAngleRange;
                     // Only a positive span swings; an empty or reversed range pins the arm at the
                     // range start.
-                    if (anum.y - BaseObject.SpotLight.ArmAngleRange.x > 0)
+                    if (armAngleRange.y - BaseObject.SpotLight.ArmAngleRange.x > 0)
                     {
                         // PingPong sweeps between range.x and range.y about the Y axis. Example:
                         // range (10, 70), Speed 1, ArmSpeed 2 at time 20 gives PingPong(40, 60) +
@@ -261,8 +261,8 @@ public class LightController : EBaseController<LightObject>, IEController
                     {
                         LightArm.localEulerAngles = new Vector3(0, BaseObject.SpotLight.ArmAngleRange.x, 0);
                     }
-                    Vector2 hum = BaseObject.SpotLight.HeadAngleRange;
-                    if (hum.y - BaseObject.SpotLight.HeadAngleRange.x > 0)
+                    Vector2 headAngleRange = BaseObject.SpotLight.HeadAngleRange;
+                    if (headAngleRange.y - BaseObject.SpotLight.HeadAngleRange.x > 0)
                     {
                         // Same sweep for the head, tilting about X and scaled by HeadSpeed instead
                         // of ArmSpeed.

@@ -215,22 +215,22 @@ public class PercentagePage : Page
             // Fills the fields from the saved level. The text must parse as {code, data:{...}},
             // and any field missing from data comes back as 0. The per-trait names in data are the
             // field names, not the short codes GetJsonString writes.
-            wai ReqData = JsonMapper.ToObject<wai>(percentJson_zhengwen);
-            inputFieldJSLPer.text = ReqData.data.inputFieldJSLPer.ToString();
-            inputFieldXXLPer.text = ReqData.data.inputFieldXXLPer.ToString();
-            inputFieldYYLPer.text = ReqData.data.inputFieldYYLPer.ToString();
-            inputFieldJYLPer.text = ReqData.data.inputFieldJYLPer.ToString();
-            inputFieldGCLPer.text = ReqData.data.inputFieldGCLPer.ToString();
-            inputFieldSWLPer.text = ReqData.data.inputFieldSWLPer.ToString();
-            inputFieldCZJNPer.text = ReqData.data.inputFieldCZJNPer.ToString();
-            inputFieldQXZLPer.text = ReqData.data.inputFieldQXZLPer.ToString();
-            percentage.text = ReqData.data.percentage.ToString();
-            percentageOne.text = ReqData.data.percentageOne.ToString();
-            percentageTwo.text = ReqData.data.percentageTwo.ToString();
-            percentageThree.text = ReqData.data.percentageThree.ToString();
-            percentageFour.text = ReqData.data.percentageFour.ToString();
-            percentageFive.text = ReqData.data.percentageFive.ToString();
-            percentageSix.text = ReqData.data.percentageSix.ToString();
+            wai savedPercentages = JsonMapper.ToObject<wai>(percentJson_zhengwen);
+            inputFieldJSLPer.text = savedPercentages.data.inputFieldJSLPer.ToString();
+            inputFieldXXLPer.text = savedPercentages.data.inputFieldXXLPer.ToString();
+            inputFieldYYLPer.text = savedPercentages.data.inputFieldYYLPer.ToString();
+            inputFieldJYLPer.text = savedPercentages.data.inputFieldJYLPer.ToString();
+            inputFieldGCLPer.text = savedPercentages.data.inputFieldGCLPer.ToString();
+            inputFieldSWLPer.text = savedPercentages.data.inputFieldSWLPer.ToString();
+            inputFieldCZJNPer.text = savedPercentages.data.inputFieldCZJNPer.ToString();
+            inputFieldQXZLPer.text = savedPercentages.data.inputFieldQXZLPer.ToString();
+            percentage.text = savedPercentages.data.percentage.ToString();
+            percentageOne.text = savedPercentages.data.percentageOne.ToString();
+            percentageTwo.text = savedPercentages.data.percentageTwo.ToString();
+            percentageThree.text = savedPercentages.data.percentageThree.ToString();
+            percentageFour.text = savedPercentages.data.percentageFour.ToString();
+            percentageFive.text = savedPercentages.data.percentageFive.ToString();
+            percentageSix.text = savedPercentages.data.percentageSix.ToString();
             Debug.Log(inputFieldJSLPer.text + "," + inputFieldXXLPer.text + "," + inputFieldYYLPer.text + "," + inputFieldJYLPer.text + "," + inputFieldGCLPer.text + "," + inputFieldSWLPer.text + "," + inputFieldCZJNPer.text + "," + inputFieldQXZLPer.text);
             Debug.Log(percentage.text + "," + percentageOne.text + "," + percentageTwo.text + "," + percentageThree.text + "," + percentageFour.text + "," + percentageFive.text + "," + percentageSix.text);
             Debug.Log("现在为修改关卡模式！");

@@ -221,8 +221,8 @@ public class RankPage : Page
 
             // Score must be a numeric string in the current culture's format, or float.Parse
             // throws. "87.5" is shown as "87.50".
-            var ddd = float.Parse(info.Score);
-            textSelfRankScore.text = ddd.ToString("0.00");
+            var score = float.Parse(info.Score);
+            textSelfRankScore.text = score.ToString("0.00");
 
             rawImageHead.texture = UserModel.Instance.HeadTexture;
         }
