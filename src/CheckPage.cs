@@ -703,7 +703,7 @@ public class CheckPage : Page
     // 下载报告
     private void DownLoadPage()
     {
-        IsSurePage();
+        ClearSurePage();
         // In LevelScene the download page is not shown here. The operation type is recorded so
         // Home2 opens it after the scene change.
         if (SceneController.IsScene("LevelScene")) {
@@ -717,7 +717,7 @@ public class CheckPage : Page
         }
     }
 
-    private void IsSurePage()
+    private void ClearSurePage()
     {
         // surePage is static and shared by all pages. Once a download starts it stays false here.
         surePage = false;

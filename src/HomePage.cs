@@ -361,7 +361,7 @@ public class HomePage : Page
             ParentOperateData.Instance.UpDate();
         }
 
-        IsOnTutorial();
+        UpdateTutorial();
     }
 
     void ShowTipInfo(HomeTipType tipType, bool visiable)
@@ -481,7 +481,7 @@ public class HomePage : Page
         go.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 0);
     }
 
-    public void IsOnTutorial()
+    public void UpdateTutorial()
     {
         t += Time.deltaTime;
         if (t > 1.25 && t < 2)

@@ -50,7 +50,7 @@ public class PlayerCenterPage : Page
     public override void Awake()
     {
         base.Awake();
-        IsSurePage();
+        ApplySurePage();
         // The report list waits for the report service's token.
         App.Instance.StartCoroutine(RequestGetReportToken());
         // Replaces the serialized array with the Toggles found under Panel_left, in hierarchy
@@ -235,7 +235,7 @@ public class PlayerCenterPage : Page
     /// <summary>
     /// 判断是否为二次确认
     /// </summary>
-    private void IsSurePage()
+    private void ApplySurePage()
     {
         // Copied from CheckPage.surePage; when it is false, the sure page object is turned off at
         // Awake.

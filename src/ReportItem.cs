@@ -14,7 +14,7 @@ public class ReportItem : ScrollItem<ReportItemInfo>
     [SerializeField] private Button button_Check;
 
     public static string startTime;
-    public static bool isAge;
+    public static bool isBelowSchoolAge;
     private string itemStartTime;
 
     public override void Start()
@@ -62,11 +62,11 @@ public class ReportItem : ScrollItem<ReportItemInfo>
             }
             if (agesub < 7)
             {
-                isAge = true;
+                isBelowSchoolAge = true;
             }
             else 
             {
-                isAge = false;
+                isBelowSchoolAge = false;
             }
 
         }
