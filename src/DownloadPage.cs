@@ -292,8 +292,7 @@ public class DownloadPage : Page
         if (request.responseCode == 200)
         {
             string result = request.downloadHandler.text;
-            ReportCreateBackAnalysisBaseClass value = new ReportCreateBackAnalysisBaseClass();
-            value = JsonAnalysis.FromJson<ReportCreateBackAnalysisBaseClass>(result);
+            ReportCreateBackAnalysisBaseClass value = JsonAnalysis.FromJson<ReportCreateBackAnalysisBaseClass>(result);
             Debug.Log("分享报告设置状态 成功：" + result);
         }
         else
@@ -322,8 +321,7 @@ public class DownloadPage : Page
         if (request.responseCode == 200)
         {
             string result = request.downloadHandler.text;
-            CreateOrderNumOut value = new CreateOrderNumOut();
-            value = JsonAnalysis.FromJson<CreateOrderNumOut>(result);
+            CreateOrderNumOut value = JsonAnalysis.FromJson<CreateOrderNumOut>(result);
 
             LogModel.Log("创建微信支付: " + UserModel.Instance.LoginUserInfo.Name);
 
@@ -457,8 +455,7 @@ public class DownloadPage : Page
         if (request.responseCode == 200)
         {
             string result = request.downloadHandler.text;
-            PaySucessCallBackOut value = new PaySucessCallBackOut();
-            value = JsonAnalysis.FromJson<PaySucessCallBackOut>(result);
+            PaySucessCallBackOut value = JsonAnalysis.FromJson<PaySucessCallBackOut>(result);
             LogModel.Log("支付成功回调：" + result);
         }
         else

@@ -148,8 +148,7 @@ public class GameManager : MonoBehaviour
                     if (spanTime >= 15f)
                     {
                         Debug.Log("error level:" + StageLoader.StageLoaderData.CurrentStageInfoList[Index].Name);
-                        StageInfo _stageInfo = new StageInfo();
-                        _stageInfo = StageLoader.StageLoaderData.CurrentStageInfoList[Index];
+                        StageInfo _stageInfo = StageLoader.StageLoaderData.CurrentStageInfoList[Index];
                         _stageInfo.BLoadSuccess = false;
                         string strJsonStageInfo = JsonUtility.ToJson(_stageInfo);
                         // Writing BLoadSuccess = false to the cached stage info makes the stage
@@ -188,8 +187,7 @@ public class GameManager : MonoBehaviour
                     TryLoadStage();
                     yield break;
                 }
-                ThemeData themeDataTemp = new ThemeData();
-                themeDataTemp = ThemeData.Instance;
+                ThemeData themeDataTemp = ThemeData.Instance;
                 ThemeData.Instance = themeData;
                 // Only the prefab reference and resources come from the freshly built instance;
                 // every other field stays from the parsed config.
@@ -215,8 +213,7 @@ public class GameManager : MonoBehaviour
                     waittime += Time.deltaTime;
                     if (waittime > 15)
                     {
-                        StageInfo _stageInfo = new StageInfo();
-                        _stageInfo = StageLoader.StageLoaderData.CurrentStageInfoList[Index];
+                        StageInfo _stageInfo = StageLoader.StageLoaderData.CurrentStageInfoList[Index];
                         _stageInfo.BLoadSuccess = false;
                         string strJsonStageInfo = JsonUtility.ToJson(_stageInfo);
                         FileHelper.WriteIntoFile(Application.persistentDataPath + "/StageAsset/QingBao/StageInfoList/" + StageLoader.StageLoaderData.CurrentStageInfoList[Index].StageId, strJsonStageInfo);
@@ -268,8 +265,7 @@ public class GameManager : MonoBehaviour
         // Preview mode always shows stage 1; ShowBufferPage clears the counter text when
         // BIsPreview is set.
         gameView.ShowBufferPage(1, true);
-        ThemeData themeData = new ThemeData();
-        themeData = ThemeData.Instance;
+        ThemeData themeData = ThemeData.Instance;
         ThemeData.Instance = null;
         // Same swap as in LoadStage: build resources with Instance null, then put them on the
         // original theme data.
@@ -656,8 +652,7 @@ public class GameManager : MonoBehaviour
         themeData = ThemeData.Instance;
         ThemeData.Instance = null;
         StageLoader.LoadStageObjects(themeData, false);
-        ThemeData themeDataTemp = new ThemeData();
-        themeDataTemp = ThemeData.Instance;
+        ThemeData themeDataTemp = ThemeData.Instance;
         ThemeData.Instance = themeData;
         ThemeData.Instance.ReferencePrefab = themeDataTemp.ReferencePrefab;
         ThemeData.Instance.ThemeResources = themeDataTemp.ThemeResources;

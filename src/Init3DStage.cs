@@ -60,8 +60,7 @@ public class Init3DStage : MonoBehaviour
         {
             if (wt.NoneError)
             {
-                DataDictSourceAnalysis dataDictAnalysis = new DataDictSourceAnalysis();
-                dataDictAnalysis = JsonAnalysis.FromJson<DataDictSourceAnalysis>(wt.TextContent);
+                DataDictSourceAnalysis dataDictAnalysis = JsonAnalysis.FromJson<DataDictSourceAnalysis>(wt.TextContent);
                 SceneLogicData.Instance.DataDictAllList = dataDictAnalysis.Data;
                 Messenger.Broadcast(Events.EditorEvent.LoadDataDictFinish);
             }
@@ -90,8 +89,7 @@ public class Init3DStage : MonoBehaviour
                 Debug.Log("获取关卡信息：" + wt.TextContent);
                 LogModel.Log("获取关卡简要信息成功");
 
-                StageInfoAnalysis sourceAnalysis = new StageInfoAnalysis();
-                sourceAnalysis = JsonAnalysis.FromJson<StageInfoAnalysis>(wt.TextContent);
+                StageInfoAnalysis sourceAnalysis = JsonAnalysis.FromJson<StageInfoAnalysis>(wt.TextContent);
                 // A null parse result is ignored without any message.
                 if (sourceAnalysis != null)
                 {
@@ -129,8 +127,7 @@ public class Init3DStage : MonoBehaviour
 
             StageLoader.LoadStageObjects(tmpTheme,false);
 
-            ThemeData tmpT = new ThemeData();
-            tmpT = ThemeData.Instance;
+            ThemeData tmpT = ThemeData.Instance;
             ThemeData.Instance = tmpTheme;
 
             ThemeData.Instance.ReferencePrefab = tmpT.ReferencePrefab;
@@ -191,8 +188,7 @@ public class Init3DStage : MonoBehaviour
 
                         StageLoader.LoadStageObjects(theme,false);
 
-                        ThemeData tmp1 = new ThemeData();
-                        tmp1 = ThemeData.Instance;
+                        ThemeData tmp1 = ThemeData.Instance;
                         ThemeData.Instance = theme;
 
                         ThemeData.Instance.ReferencePrefab = tmp1.ReferencePrefab;

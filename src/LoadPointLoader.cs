@@ -52,8 +52,7 @@ public class LoadPointLoader : GameLoader
         if (wt.NoneError)
         {
             Debug.Log("获取关卡信息：" + wt.TextContent);
-            StageInfoAnalysis _stageInfoAnalysis = new StageInfoAnalysis();
-            _stageInfoAnalysis = JsonAnalysis.FromJson<StageInfoAnalysis>(wt.TextContent);
+            StageInfoAnalysis _stageInfoAnalysis = JsonAnalysis.FromJson<StageInfoAnalysis>(wt.TextContent);
             if (_stageInfoAnalysis != null)
             {
                 // The parsed data becomes the active stage info that LoadForTest passes to

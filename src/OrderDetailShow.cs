@@ -265,12 +265,10 @@ public class OrderDetailShow : MonoBehaviour
     {
         if (wt.NoneError)
         {
-            DefaultAnalysis defaultAnalysis = new DefaultAnalysis();
-            defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
+            DefaultAnalysis defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
             if (defaultAnalysis.Code == "200")
             {
-                ResourcesAnalysis resourcesAnalysis = new ResourcesAnalysis();
-                resourcesAnalysis = JsonAnalysis.FromJson<ResourcesAnalysis>(wt.TextContent);
+                ResourcesAnalysis resourcesAnalysis = JsonAnalysis.FromJson<ResourcesAnalysis>(wt.TextContent);
                 Debug.Log("订单模型信息:" + wt.TextContent);
                 if (resourcesAnalysis.Data != null)
                 {
@@ -308,12 +306,10 @@ public class OrderDetailShow : MonoBehaviour
         
         if (wt.NoneError)
         {
-            DefaultAnalysis defaultAnalysis = new DefaultAnalysis();
-            defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
+            DefaultAnalysis defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
             if (defaultAnalysis.Code == "200")
             {
-                OrderThemeInfoAnalysis orderThemeInfoAnalysis = new OrderThemeInfoAnalysis();
-                orderThemeInfoAnalysis = JsonAnalysis.FromJson<OrderThemeInfoAnalysis>(wt.TextContent);
+                OrderThemeInfoAnalysis orderThemeInfoAnalysis = JsonAnalysis.FromJson<OrderThemeInfoAnalysis>(wt.TextContent);
                 // The theme objects load before the header is shown, and LoadThemeObjects replaces
                 // wt with a new instance.
                 m_OrderThemeInfo = orderThemeInfoAnalysis.Data;
@@ -351,12 +347,10 @@ public class OrderDetailShow : MonoBehaviour
     {
         if (wt.NoneError)
         {
-            DefaultAnalysis defaultAnalysis = new DefaultAnalysis();
-            defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
+            DefaultAnalysis defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
             if (defaultAnalysis.Code == "200")
             {
-                OrderClientInfoAnalysis orderClientInfoAnalysis = new OrderClientInfoAnalysis();
-                orderClientInfoAnalysis = JsonAnalysis.FromJson<OrderClientInfoAnalysis>(wt.TextContent);
+                OrderClientInfoAnalysis orderClientInfoAnalysis = JsonAnalysis.FromJson<OrderClientInfoAnalysis>(wt.TextContent);
                 m_OrderClientInfo = orderClientInfoAnalysis.Data;
                 ShowClientInfo();
             }
@@ -390,8 +384,7 @@ public class OrderDetailShow : MonoBehaviour
     {
         if (submitWt.NoneError)
         {
-            DefaultAnalysis defaultAnalysis = new DefaultAnalysis();
-            defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(submitWt.TextContent);
+            DefaultAnalysis defaultAnalysis = JsonAnalysis.FromJson<DefaultAnalysis>(submitWt.TextContent);
             if (defaultAnalysis.Code == "200")
             {
                 MessageBox.DisplayBox(defaultAnalysis.Message);

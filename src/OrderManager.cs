@@ -99,8 +99,7 @@ public class OrderManager : MonoBehaviour
         m_OrderView.ClearContent();
         if (wt.NoneError)
         {
-            DefaultAnalysis analysis = new DefaultAnalysis();
-            analysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
+            DefaultAnalysis analysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
             Debug.Log("OrderInfo:" + wt.TextContent);
             if (analysis.Code == "200")
             {
@@ -108,8 +107,7 @@ public class OrderManager : MonoBehaviour
                 // still shows one page so it has something to display.
                 if (wt.TextContent.Contains("data"))
                 {
-                    OrderInfosAnalysis m_OrderInfoAnalysis = new OrderInfosAnalysis();
-                    m_OrderInfoAnalysis = JsonAnalysis.FromJson<OrderInfosAnalysis>(wt.TextContent);
+                    OrderInfosAnalysis m_OrderInfoAnalysis = JsonAnalysis.FromJson<OrderInfosAnalysis>(wt.TextContent);
                     // m_OrderInfoList replaces the previous page, and item Index values are
                     // positions in this list, not server ids.
                     m_OrderInfoList = m_OrderInfoAnalysis.Data.Data;
@@ -241,8 +239,7 @@ public class OrderManager : MonoBehaviour
     {
         if (wt.NoneError)
         {
-            DefaultAnalysis analysis = new DefaultAnalysis();
-            analysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
+            DefaultAnalysis analysis = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
             if (analysis.Code == "200")
             {
                 // On success the server message is shown and the list is reloaded from the first page.

@@ -203,8 +203,7 @@ public class PlayerCenterPage : Page
         {
             string text = request.downloadHandler.text; //拿到服务器返回的文本
             //拿到测评token
-            UserTokenInfo info = new UserTokenInfo();
-            info = JsonAnalysis.FromJson<UserTokenInfo>(text);
+            UserTokenInfo info = JsonAnalysis.FromJson<UserTokenInfo>(text);
             if (info == null || info.Info == null)
             {
                 yield break;

@@ -329,8 +329,7 @@ public class ProduceOrderPage : Page {
             string sRes = request.downloadHandler.text;
 
             //解析json
-            UploadFileResultInfoAnalysis resultInfo = new UploadFileResultInfoAnalysis();
-            resultInfo = JsonAnalysis.FromJson<UploadFileResultInfoAnalysis>(sRes);
+            UploadFileResultInfoAnalysis resultInfo = JsonAnalysis.FromJson<UploadFileResultInfoAnalysis>(sRes);
 
             // Stores the returned config address, which becomes the configUrl field of the create
             // or modify request.
@@ -471,8 +470,7 @@ public class ProduceOrderPage : Page {
         if (wt.NoneError) {
             Debug.Log("生成订单结果反馈：" + wt.TextContent);
 
-            RegisterAnalysis register = new RegisterAnalysis();
-            register = JsonAnalysis.FromJson<RegisterAnalysis>(wt.TextContent);
+            RegisterAnalysis register = JsonAnalysis.FromJson<RegisterAnalysis>(wt.TextContent);
 
             if (register.Code == "200") {
                 // Keeps the id returned by the server, so a later submit from this page takes the

@@ -109,8 +109,7 @@ public class RankPage : Page
         m_RankView.ClearContent();
         if (WwwRequest.NoneError)
         {
-            RankAnalysis rankInfo = new RankAnalysis();
-            rankInfo = JsonAnalysis.FromJson<RankAnalysis>(WwwRequest.TextContent);
+            RankAnalysis rankInfo = JsonAnalysis.FromJson<RankAnalysis>(WwwRequest.TextContent);
             Debug.Log("OrderInfo:"+WwwRequest.TextContent+"");
             if (rankInfo.Success())
             {
@@ -197,8 +196,7 @@ public class RankPage : Page
         if (wt.NoneError)
         {
             Debug.Log("ChildInfo:" + wt.TextContent+"");
-            ChildAnalysis childInfo = new ChildAnalysis();
-            childInfo = JsonAnalysis.FromJson<ChildAnalysis>(wt.TextContent);
+            ChildAnalysis childInfo = JsonAnalysis.FromJson<ChildAnalysis>(wt.TextContent);
             if (childInfo.Success())
             {
                 SetSelfInfo(childInfo.Data);

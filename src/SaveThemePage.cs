@@ -145,8 +145,7 @@ public class SaveThemePage : Page
         {
             string json = request.downloadHandler.text;
           
-                UploadFileResultInfoAnalysis result = new UploadFileResultInfoAnalysis();
-                result = JsonAnalysis.FromJson<UploadFileResultInfoAnalysis>(json);
+                UploadFileResultInfoAnalysis result = JsonAnalysis.FromJson<UploadFileResultInfoAnalysis>(json);
                 StageRuntimeData.ThemeActiveInfo.Path = result.Data.ConfigUrl;
                 Debug.Log("Path:" + StageRuntimeData.ThemeActiveInfo.Path);
                 // The file's address from the reply is kept in ThemeActiveInfo.Path, which the
@@ -184,8 +183,7 @@ public class SaveThemePage : Page
         if (request.responseCode == 200)
         {
             string json = request.downloadHandler.text;
-                UploadFileResultInfoAnalysis result = new UploadFileResultInfoAnalysis();
-                result = JsonAnalysis.FromJson<UploadFileResultInfoAnalysis>(json);
+                UploadFileResultInfoAnalysis result = JsonAnalysis.FromJson<UploadFileResultInfoAnalysis>(json);
                 StageRuntimeData.ThemeActiveInfo.Thumbnail = result.Data.ConfigUrl;
                 Debug.Log("Thumbnail:" + StageRuntimeData.ThemeActiveInfo.Thumbnail);
                 bSumbitTexEnd = true;
@@ -265,8 +263,7 @@ public class SaveThemePage : Page
         if (wt.NoneError)
         {
             Debug.Log("生成订单结果反馈：" + wt.TextContent);
-            DefaultAnalysis failItem = new DefaultAnalysis();
-            failItem = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
+            DefaultAnalysis failItem = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
             // The server's own Code field decides success, separate from the transport-level error
             // check above.
             if (failItem.Code == "200")

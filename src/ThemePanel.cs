@@ -66,8 +66,7 @@ public class ThemePanel : Page {
 
     private void OnRequestEnd(WwwObject arg0) {
         if (wt.NoneError) {
-            ThemeAnalysis analysis = new ThemeAnalysis();
-            analysis = JsonAnalysis.FromJson<ThemeAnalysis>(wt.TextContent);
+            ThemeAnalysis analysis = JsonAnalysis.FromJson<ThemeAnalysis>(wt.TextContent);
             // A reply with no Data is ignored silently; only transport errors show a box.
             if (analysis.Data != null) {
                 if (pagingView) {

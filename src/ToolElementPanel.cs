@@ -106,8 +106,7 @@ public class ToolElementPanel : Page
         Debug.Log("获取资源信息wt.TextContent:" + wt.TextContent);
         if (wt.NoneError)
         {
-            ResourcesAnalysis rad = new ResourcesAnalysis();
-            rad = JsonAnalysis.FromJson<ResourcesAnalysis>(wt.TextContent);
+            ResourcesAnalysis rad = JsonAnalysis.FromJson<ResourcesAnalysis>(wt.TextContent);
             // A reply without Data leaves the list and pager as they were.
             if (rad.Data!=null)
             {

@@ -124,8 +124,7 @@ public class ToolPanel : Page
         if (request.responseCode == 200)
         {
             string res = request.downloadHandler.text;
-            DefaultAnalysis da = new DefaultAnalysis();
-            da = JsonAnalysis.FromJson<DefaultAnalysis>(res);
+            DefaultAnalysis da = JsonAnalysis.FromJson<DefaultAnalysis>(res);
             MessageBox.DisplayBox(da.Message);
             Debug.Log(res);
         }
@@ -144,8 +143,7 @@ public class ToolPanel : Page
         if (wt.NoneError)
         {
             OfficialClassifyAnalysis dp = new OfficialClassifyAnalysis();
-            DefaultAnalysis a = new DefaultAnalysis();
-            a = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
+            DefaultAnalysis a = JsonAnalysis.FromJson<DefaultAnalysis>(wt.TextContent);
             // On a "200" code the roots are children of "game/"; otherwise only built-in
             // categories are used, rooted at classifyRoot.
             if (a.Code == "200")
