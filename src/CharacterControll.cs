@@ -9,7 +9,6 @@ public class CharacterControll : MonoBehaviour
 
     private int IAnimTime;
     private float AnimSpeed;
-    private int index = 0;
     private RawImage RawImage_Content;
 
     private RectTransform rectTrans;
@@ -83,7 +82,6 @@ public class CharacterControll : MonoBehaviour
                         characterObject.CharacterImageList[i].Tex = wi.ImageContent;
                     }
                 }
-                index++;
             }
         }
     }

@@ -23,7 +23,6 @@ public class CharacterPage : Page
     [SerializeField]
     private Button BtnEndEditor;
     int iEditorIndex;
-    int index;
 
     public CharacterObject CurrentSelectObject
     {
@@ -99,7 +98,6 @@ public class CharacterPage : Page
             input_AnimSpeed.text = CurrentSelectObject.Speed;
         }
         // Each image is applied to the slot whose path it was loaded from.
-        index = 0;
         // Needs CharacterImageList to have at least as many entries as RawImageList, or indexing
         // throws.
         for (int i = 0; i < RawImageList.Count; i++)

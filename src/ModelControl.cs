@@ -110,7 +110,6 @@ public class ModelControl : MonoBehaviour
     private Vector3 mouseCurrentPos;
 
     private Vector3 targetDownWorldPos;
-    private Vector3 targetDownSelfPos;
     private Vector3 targetDownSelfScale;
     private Quaternion targetDownWorldQuate;
     private float refAngle;
@@ -307,7 +306,6 @@ public class ModelControl : MonoBehaviour
                     CreateRotateClone();
                     SetOrginNormal();
                     targetDownWorldPos = CurrentControlTarget.ETransform.position;
-                    targetDownSelfPos = CurrentControlTarget.ETransform.localPosition;
                     targetDownWorldQuate = CurrentControlTarget.ETransform.rotation;
                     targetDownSelfScale = CurrentControlTarget.ETransform.localScale;
 

@@ -51,11 +51,8 @@ public class StaffManageControll : MonoBehaviour
 	{
 		if (b)
 		{
-            WwwQueue.RemoveAllMission();
             pageView.Reset();
 			currentPageName = name;
-            wiList.Clear();
-            index = 0;
             OnPageViewChangeClick(1);
 		}
 	}
