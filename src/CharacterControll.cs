@@ -112,15 +112,15 @@ public class CharacterControll : MonoBehaviour
 
     Texture2D GetDirection(Vector3 vEndPos)
     {
-        // Vertical moves win over horizontal ones: slot 1 is up, 0 down, 2 left, 3 right; moves
+        // Vertical moves win over horizontal ones: slot 0 is up, 1 down, 2 left, 3 right; moves
         // within 30 units on both axes keep the current texture.
         if (vEndPos.y - transform.localPosition.y > offset)
         {
-            return this.characterObject.CharacterImageList[1].Tex;
+            return this.characterObject.CharacterImageList[0].Tex;
         }
         if (transform.localPosition.y - vEndPos.y > offset)
         {
-            return this.characterObject.CharacterImageList[0].Tex;
+            return this.characterObject.CharacterImageList[1].Tex;
         }
         if (transform.localPosition.x - vEndPos.x > offset)
         {

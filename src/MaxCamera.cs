@@ -359,9 +359,10 @@ public class MaxCamera : MonoBehaviour
                 case MaxCameraType.TwoTop:
                     blindCamera.orthographic = true;
                     blindCamera.orthographicSize = 30f;
-                    blindCamera.transform.localEulerAngles = new Vector3(90, 0, 0);
-                    // The rig goes 500 units above the target, with the camera pitched 90 degrees
-                    // to look down.
+                    blindCamera.transform.localEulerAngles = new Vector3(0, 0, 0);
+                    // The rig goes 500 units above the target, pitched 90 degrees to look down, so
+                    // the Init that re-enabling runs keeps it there.
+                    transform.rotation = Quaternion.Euler(90, 0, 0);
                     transform.position = target.position + Vector3.up * 500;
                     break;
                 case MaxCameraType.TwoLeft:

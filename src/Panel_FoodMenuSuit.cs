@@ -84,10 +84,9 @@ public class Panel_FoodMenuSuit : MonoBehaviour {
                     hotelSourceInfo.Video = model_lgIn.Data.Data[i].Video;
                     m_hotelsourceInfoList.Add(hotelSourceInfo);
                 }
-                // Page count is worked out with 3 per page while PageTurn shows 4; 10 items gives
-                // 4 pages here but only 3 have items.
-                int n = m_hotelsourceInfoList.Count / 3;
-                if (m_hotelsourceInfoList.Count % 3 > 0)
+                // Four per page, as PageTurn shows them; 10 items give 3 pages.
+                int n = m_hotelsourceInfoList.Count / 4;
+                if (m_hotelsourceInfoList.Count % 4 > 0)
                 {
                     n++;
                 }

@@ -191,9 +191,6 @@ public class ProduceOrderPage : Page {
             }
         }
 
-        // Open is set to "0" before it is read back, so the teacher-only toggle always starts off
-        // when the page is shown.
-        ThemeData.Instance.EduMenuData.Open = "0";
         if (ThemeData.Instance.EduMenuData.Open == "1") {
             toggleOpenState.isOn = true;
         } else {

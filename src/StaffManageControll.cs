@@ -14,7 +14,6 @@ public class StaffManageControll : MonoBehaviour
     private List<HotelSourceInfo> sourceInfoList = new List<HotelSourceInfo>();
     private WwwText wt = new WwwText();
     private List<WwwImage> wiList = new List<WwwImage>();
-    bool showImageLoadOver = false;
     int index = 0;
     // Use this for initialization
     void Start()
@@ -43,7 +42,6 @@ public class StaffManageControll : MonoBehaviour
         WwwQueue.RemoveAllMission();
         wiList.Clear();
         index = 0;
-        showImageLoadOver = false;
         OnQueryHotelStaff(currentPageName, pageNo, 8);
     }
 
@@ -121,6 +119,11 @@ public class StaffManageControll : MonoBehaviour
                             }
                         }
                     }
+                    // Each staff holds two entries, its picture then its header; a missing one stays null.
+                    while (wiList.Count < (i + 1) * 2)
+                    {
+                        wiList.Add(null);
+                    }
                 }
                 staffView.InitScrollView();
             }
@@ -149,24 +152,24 @@ public class StaffManageControll : MonoBehaviour
     }
     private void OnHandlePicShow(WwwObject wo)
     {
-        if (index * 2 > wiList.Count - 1)
+        int n = wiList.IndexOf(wo as WwwImage);
+        if (n < 0)
         {
             return;
         }
-        if (wiList[index].NoneError)
+        index = n / 2;
+        if (wo.NoneError)
         {
-            if (!showImageLoadOver)
+            currentStaff = staffView.ViewContent[index];
+            if (n % 2 == 0)
             {
-                currentStaff.ShowPic = wiList[index * 2].ImageContent;
-                showImageLoadOver = true;
+                currentStaff.ShowPic = wiList[n].ImageContent;
             }
             else
             {
-                currentStaff.Header = wiList[index * 2 + 1].ImageContent;
-                showImageLoadOver = false;
-                SetItemMsgTexture(currentStaff.ShowPic, currentStaff.Header);
-                index++;
+                currentStaff.Header = wiList[n].ImageContent;
             }
+            SetItemMsgTexture(currentStaff.ShowPic, currentStaff.Header);
         }
         else
         {

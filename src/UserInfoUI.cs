@@ -88,7 +88,7 @@ public class UserInfoUI : MonoBehaviour
     {
         UserName.text = UserModel.Instance.LoginUserInfo.Name;
         UserExpreTime_end.text = UserModel.Instance.LoginUserInfo.VipRemainingDate;
-        SetVipLevel(UserModel.Instance.LoginUserInfo.VipType);
+        SetVipLevel(UserModel.Instance.LoginUserInfo.VipLevel);
     }
 
     // Update is called once per frame

@@ -75,8 +75,10 @@ namespace Game.Tests
         {
             Editor(token: MemberToken());
             Do("click Canvas/StageModeSelect/btnDragTitle", "click " + Menu + "toggle_Percentage", "set " + Weights + "inputFieldJYLPer 100",
-               "click " + Weights + "Y_button", "click " + Menu + "toggle_Produce");
+               "click " + Weights + "Y_button", "set " + Menu + "open 1", "click " + Menu + "toggle_Produce");
             Assert.False(Shown(Order + "SumbitOrder"));
+            // The page shows the teacher-only state the menu chose.
+            Assert.True(Get(Order + "toggleOpenState").GetComponent<Toggle>().isOn);
 
             // A level without a name is not sent.
             int stages = Server.Store.Stages.Count;
@@ -91,6 +93,7 @@ namespace Game.Tests
             Assert.Equal("小熊找家", (string)stage["name"]);
             Assert.Equal("drag", (string)stage["type"]);
             Assert.Equal("0100000", (string)stage["label"]);
+            Assert.Equal("1", (string)stage["state"]);
             Assert.Equal("M_M01_M0101_31_1_007", (string)stage["code"]);
             Assert.Contains("{\"name\":\"M\",\"per\":100}", (string)stage["psychologicalRate"]);
             // The level file is served back from the address the upload answered.

@@ -260,6 +260,10 @@ namespace Game.Tests
             CameraWork.ChangeCameraType(MaxCameraType.TwoTop);
             Assert.True(CameraWork.BlindCamera.orthographic);
             Assert.Equal(rig.Target.position + Vector3.up * 500, rig.transform.position, new Near());
+            // The rig stays above the target, the camera looking down, once frames have run.
+            Player.Settle(0.5f);
+            Assert.Equal(rig.Target.position + Vector3.up * 500, rig.transform.position, new Near());
+            Assert.Equal(Vector3.down, CameraWork.BlindCamera.transform.forward, new Near());
         }
 
         class Near : System.Collections.Generic.IEqualityComparer<Vector3>

@@ -153,16 +153,31 @@ namespace Game.Tests
         public void StaffFoodAndHotelPagesShowTheHotelsResources()
         {
             Home();
+            // A photographer with one picture ahead of the seeded one, and three more set meals: four fill one page.
+            var single = Server.Store.HotelResources[0].DeepClone().AsObject();
+            single["name"] = "赵摄影";
+            single["pictures"] = "/files/images/hotel.png";
+            var meals = Enumerable.Range(0, 3).Select(_ => Server.Store.HotelResources.Single(x => (string)x["id"] == "6").DeepClone().AsObject()).ToList();
+            Server.Store.HotelResources.Insert(0, single);
+            Server.Store.HotelResources.AddRange(meals);
             const string Staff = Child + "Panel_StaffManage(Clone)/";
+            System.Func<string, Texture> image = path => Get(Staff + "StaffView/Content/" + path).GetComponent<UnityEngine.UI.RawImage>().texture;
             Do("click Canvas/Panel_MerryFood");
-            Assert.Equal("张摄影", Text(Staff + "StaffView/Content/Item_0/staffName"));
-            Until(() => Get(Staff + "StaffView/Content/Item_0/headerImage").GetComponent<UnityEngine.UI.RawImage>().texture != null, 5);
+            Assert.Equal("张摄影", Text(Staff + "StaffView/Content/Item_1/staffName"));
+            // Each staff shows its own pictures, the one-picture staff without a header.
+            Until(() => image("Item_1/headerImage") != null, 5);
+            Assert.NotNull(image("Item_1/showPicImage"));
+            Assert.NotNull(image("Item_0/showPicImage"));
+            Assert.Null(image("Item_0/headerImage"));
             Do("click " + Staff + "Toggle_Host");
             Assert.Equal("婚礼主持", Text(Staff + "StaffView/Content/Item_0/city"));
 
             const string Food = Child + "PanelFoodControl(Clone)/";
             Do("click Canvas/Panel_Food");
             Assert.Equal("十人一桌", Text(Food + "Panel_FoodMenuSuit/Content/Panel_FoodSuitItem(Clone)/Text_DescribeSuit"));
+            Assert.Equal("1", Text(Food + "Panel_FoodMenuSuit/PagingView/text_Total"));
+            Server.Store.HotelResources.Remove(single);
+            meals.ForEach(m => Server.Store.HotelResources.Remove(m));
             Do("click " + Food + "Menu/Toggles/Toggle_Dish");
             Assert.True(Shown(Food + "Panel_FoodMenu"));
             var dishes = Get(Food + "Panel_FoodMenu/Content").GetComponentsInChildren<FoodItem>();

@@ -387,8 +387,7 @@ namespace UnityEngine.UI
 		}
 
 		/// <summary>
-		/// Copies the entries into the existing list and always rebuilds the drop-down list, even
-		/// if it was closed.
+		/// Copies the entries into the existing list; rebuilds only if the list is currently open.
 		/// </summary>
 		public void SetOptionsData(List<OptionData> optionlist)
 		{
@@ -400,8 +399,8 @@ namespace UnityEngine.UI
 			if (dropDownList != null)
 			{
 				DestroyDropdownList(dropDownList);
+				dropDownList = CreateDropdownList(template.gameObject);
 			}
-			dropDownList = CreateDropdownList(template.gameObject);
 		}
 
 		/// <summary>
