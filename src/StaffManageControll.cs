@@ -41,7 +41,6 @@ public class StaffManageControll : MonoBehaviour
     {
         WwwQueue.RemoveAllMission();
         wiList.Clear();
-        index = 0;
         OnQueryHotelStaff(currentPageName, pageNo, 8);
     }
 
